@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SolnoNor.Protocol
+{
+    public class Frame_0100_01 : BaseFrame
+    {
+        public Frame_0100_01()
+        {
+        }
+
+        /// <summary>
+        /// 更新用户数据存储区
+        /// </summary>
+        /// <param name="dataIndex"></param>
+        /// <param name="data"></param>
+        public Frame_0100_01(UInt32 dataIndex, byte[] data)
+        {
+            try
+            {
+                if (data.Length > 1000)
+                {
+                    throw new Exception("Overflow！");
+                }
+
+                CW = new ControlWord();
+                CW.CW_8_11 = "0100";
+                CW.CW_MID = 1;
+
+                var li = new List<byte>();
+                li.AddRange(GetReverseU32(dataIndex));
+                li.AddRange(GetReverseU16((UInt16)data.Length));
+                li.AddRange(data);
+
+                Data = li.ToArray();
+                Data_Len = (UInt16)Data.Length;
+
+            }
+            catch (Exception ex)
+            {
+                throw new Exception("Frame_0100_01(),Error！" + ex.Message);
+            }
+        }
+
+
+        /// <summary>
+        /// 返回写入的数据长度
+        /// </summary>
+        /// <returns></returns>
+        public override string GetReturnData()
+        {
+            var retnString="";
+            try
+            {
+                var int16Len = GetU16ByBytes(Data, 0);
+                retnString = int16Len + "|" + Data[4];
+            }
+            catch { retnString = ""; }
+            return retnString;
+        }
+
+    }
+}

@@ -1,0 +1,12 @@
+namespace SolnoNor.ProtocolParam
+{
+    public class SetParamFactory
+    {
+        public SetParamFactory() { }
+    }
+
+    public abstract class BaseSetParam
+    {
+        public BaseSetParam() { }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace CommonClasses
+{
+    public static class FileLog
+    {
+        private static object lockWrite = new object();
+        private static ConcurrentQueue<string> messageQueue = new ConcurrentQueue<string>();
+        private static Task task=null;
+        public static string FilePath = String.Empty;
+        public static void Write(string message)
+        {
+            messageQueue.Enqueue(message);
+
+            if (task == null || (task != null && task.Status != TaskStatus.Running))
+            {
+                task = new Task(() => { WriteAsync(); });
+                task.Start();
+            }
+        }
+
+        private static void WriteAsync()
+        {
+            string outItem;
+            while (messageQueue.TryDequeue(out outItem))
+            {
+                if (String.IsNullOrWhiteSpace(FilePath))
+                {
+                    DateTime d = DateTime.Now;
+                    FilePath = Path.Combine(Directory.GetCurrentDirectory(), "error" + d.Year.ToString("D4") + d.Month.ToString("D2") + d.Day.ToString("D2") + d.Hour.ToString("D2") + d.Minute.ToString("D2") + d.Second.ToString("D2") + ".log");
+                }
+
+                File.AppendAllText(FilePath, outItem);
+                Thread.Sleep(100);
+            }
+        }
+    }
+
+}

@@ -1,0 +1,10 @@
+using System.Runtime.Serialization;
+
+namespace MELMERO.CommunicationClient.Interfaces
+{
+    [DataContract]
+    public class RFIDCommandGetPhysicalReaderLicenseStatus : RFIDCommand
+    {
+
+    }
+}

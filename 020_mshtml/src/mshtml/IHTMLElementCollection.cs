@@ -1,0 +1,24 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace mshtml
+{
+	[ComImport]
+	[DefaultMember("item")]
+	[TypeIdentifier]
+	[Guid("3050F21F-98B5-11CF-BB82-00AA00BDCE0B")]
+	public interface IHTMLElementCollection : IEnumerable
+	{
+		[DispId(-4)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=1.0.3300.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
+		new IEnumerator GetEnumerator();
+		[DispId(0)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		[return: MarshalAs(UnmanagedType.IDispatch)]
+		object item([In, Optional, MarshalAs(UnmanagedType.Struct)] object name, [MarshalAs(UnmanagedType.Struct), In, Optional] object index);
+	}
+}

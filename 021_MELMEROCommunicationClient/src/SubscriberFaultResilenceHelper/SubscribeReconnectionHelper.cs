@@ -1,0 +1,209 @@
+/*
+ * Restores a broken subscription channel and tests whether a server can be reached. Reconnect
+ * probes the current channel with KeepAlive(true). If the probe throws, it aborts the factory,
+ * rebuilds the channel through CreateSubService and subscribes every reader in ReaderNames again.
+ * IsServerUp and Connect test a TCP endpoint with a timed asynchronous connect. Connect and its
+ * callback share a static event and a static exception field.
+ */
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel.Description;
+using System.Threading;
+using MELMERO.CommunicationClient.Interfaces;
+
+namespace MELMERO.CommunicationClient.SubscriberFaultResilenceHelper
+{
+    public class SubscribeReconnectionHelper
+    {
+        private static System.Exception _asynexception;
+        /// <summary>
+        /// Returns true when the channel answered or was rebuilt and resubscribed. It returns false
+        /// when the channel is null or any step fails.
+        /// </summary>
+        public static bool Reconnect(ISubscription br, Communicate communicate, ProtocolType protocoltype)
+        {
+            var receiverData = new ReceiverThreadParam
+            {
+                CommunicationObject = br,
+                Communicate = communicate,
+                ReceiverProtocolType = protocoltype
+            };
+            return TryToConnect(receiverData);
+        }
+
+        private static bool TryToConnect(object threadparam)
+        {
+            var comobject = ((ReceiverThreadParam)threadparam).CommunicationObject;
+            var communicate = ((ReceiverThreadParam)threadparam).Communicate;
+            var receiverProtocolType = ((ReceiverThreadParam)threadparam).ReceiverProtocolType;
+            var endpoint = ((ReceiverThreadParam)threadparam).Communicate.ChannelFactorySub.Endpoint;
+            return ReestablishConnectionWithServer(comobject, communicate, receiverProtocolType);
+            
+        }
+
+        private static bool ReestablishConnectionWithServer(ISubscription communicationObject, Communicate communicate, ProtocolType receiverProtocolType)
+        {
+            try
+            {
+                if (communicationObject == null)
+                    throw new ArgumentNullException("communicationObject");
+
+                try
+                {
+                    communicate.ProxySub.KeepAlive(true);
+                }
+                catch (Exception ex)
+                {
+                    string ss = ex.Message;
+                    communicate.ChannelFactorySub.Abort();
+                    // CreateSubService with only a protocol uses the local endpoint name, so a
+                    // channel first built for a remote address is recreated with the local name.
+                    communicationObject = communicate.CreateSubService(receiverProtocolType);
+                    return Resubscribe(communicationObject, communicate);
+                }
+            }
+            catch 
+            {
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Subscribes every reader from a copy of ReaderNames and skips empty names. On the first
+        /// failure it rewrites ReaderNames from the copy, sets IsSubscribed and returns false;
+        /// later readers are not subscribed. After all succeed, it sends a final KeepAlive(true)
+        /// whose failure is ignored. An empty list returns true without calling the server.
+        /// </summary>
+        public static bool Resubscribe(ISubscription communicationObject, Communicate communicate)
+        {
+            if (communicate.ReaderNames.Count > 0)
+            {
+                var arrReaders = new System.Collections.Generic.List<string>();
+                // The loop runs over a copy, not the live list.
+                arrReaders.AddRange(communicate.ReaderNames);
+                foreach (var reader in arrReaders)
+                {
+                    if (!string.IsNullOrEmpty(reader))
+                    {
+                        try
+                        {
+                            communicationObject.Subscribe(reader);
+                        }
+                        catch (Exception)
+                        {
+                            communicate.IsSubscribed = true;
+                            communicate.ReaderNames.Clear();
+                            communicate.ReaderNames.AddRange(arrReaders);
+                            return false;
+                        }
+                    }
+                }
+                try
+                {
+                    communicate.ProxySub.KeepAlive(true);
+                }
+                catch (Exception ex)
+                {
+                    string ss = ex.Message;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Return the status of endpoint if server is up or not
+        /// </summary>
+        /// <param name="endpoint">Wcf Service uri</param>
+        /// <returns> true if server is up and false if server is not up</returns>
+        public static bool IsServerUp(string endpoint)
+        {
+            var str = endpoint.Split(new[] { ':' });
+            if (str[0] != null)
+            {
+                if (str[0] == "net.pipe")
+                    return true;
+            }
+            if (str[1] != null && str[2] != null)
+            {
+                var ipAddress = IPAddress.Parse(str[1].Remove(0, 2));
+                var port = Convert.ToInt32((str[2].Split("/".ToCharArray()))[0]);
+                var remoteEndPoint = new IPEndPoint(ipAddress, port);
+
+                var isSuccessfulConnection = Connect(remoteEndPoint, 4000);
+                return isSuccessfulConnection;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Connect to remoteEndPoint with timeout ms
+        /// </summary>
+        /// <param name="remoteEndPoint">Endpoint to connect</param>
+        /// <param name="timeoutMSec">timeout in ms</param>
+        /// <returns>true if successfully connected to endpoint</returns>
+        public static bool Connect(IPEndPoint remoteEndPoint, int timeoutMSec)
+        {
+            // Starts an asynchronous connect and waits up to timeoutMSec for the callback to
+            // signal. It returns true only if the signal came in time with no recorded exception;
+            // on a timeout it closes the client and returns false.
+            var serverIP = Convert.ToString(remoteEndPoint.Address);
+            var serverPort = remoteEndPoint.Port;
+            // Reset before each attempt so a signal left over from an earlier call is not taken as
+            // this call's result.
+            Waitob.Reset();
+            _asynexception = null;
+            TcpClient tcpclient = new TcpClient();
+            tcpclient.BeginConnect(serverIP, serverPort, ConnectCallBack, tcpclient);
+            if (Waitob.WaitOne(timeoutMSec, false))
+            {
+                if (_asynexception == null)
+                {
+                    return true;
+                }
+                return false;
+            }
+            Waitob.Reset();
+            tcpclient.Close();
+
+            return false;
+        }
+
+        /// <summary>
+        /// Completes the connect and records any failure in _asynexception, including a client that
+        /// is still not connected afterwards. The finally block always sets Waitob, so Connect
+        /// wakes even on error.
+        /// </summary>
+        private static void ConnectCallBack(IAsyncResult ar)
+        {
+            try
+            {
+                var tcp = ar.AsyncState as TcpClient;
+
+                if (tcp != null)
+                {
+                    if (tcp.Client != null)
+                    {
+                        tcp.EndConnect(ar);
+                    }
+                    if (!tcp.Connected)
+                    {
+                        _asynexception = new System.Exception();
+                    }
+                }
+            }
+            catch (System.Exception e)
+            {
+                _asynexception = e;
+            }
+            finally
+            {
+                Waitob.Set();
+            }
+        }
+
+        private static readonly ManualResetEvent Waitob = new ManualResetEvent(false);
+
+    }
+}

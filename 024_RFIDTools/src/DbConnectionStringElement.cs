@@ -1,0 +1,14 @@
+using TagConverter;
+using RFIDTools.Properties;
+
+namespace RFIDTools
+{
+    public enum DbConnectionStringElement
+    {
+        DBServer = 0,
+        DBName = 1,
+        DBUser = 2,
+        DBPassword = 3
+    };
+
+}
