@@ -38,7 +38,7 @@ namespace CommonClasses
             // отправку почты в случае ошибки, если разрешена такая опция
             try
             {
-                if (ProgramConfiguration.GetBoolean("SendMail", false) && (messageType == EventLogEntryType.Error))
+                if (ProgramConfiguration.GetBooleanOnce("SendMail", false) && (messageType == EventLogEntryType.Error))
                     SendMail(message);
             }
             catch

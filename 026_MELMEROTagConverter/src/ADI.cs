@@ -362,12 +362,12 @@ namespace MELMERO.TagConverter
 
         public override string getEPC()
         {
-            return "urn:epc:tag:adi-var:" + BinToDec(filter) + "." + BinToCage(cag) + "." + BinToString6(pno,false) + "." + adibadexp(BinToString6(ser,true));
+            return "urn:epc:tag:adi-var:" + BinToDec(filter) + "." + BinToCage(cag) + "." + adibadexp(BinToString6(pno,false)) + "." + adibadexp(BinToString6(ser,true));
         }
 
         public override string getPureEPC()
         {
-            return "urn:epc:id:adi:" + BinToCage(cag) + "." + BinToString6(pno,false) + "." + adibadexp(BinToString6(ser,true));
+            return "urn:epc:id:adi:" + BinToCage(cag) + "." + adibadexp(BinToString6(pno,false)) + "." + adibadexp(BinToString6(ser,true));
         }
 
         public override string getHEX()

@@ -380,7 +380,7 @@ namespace MELMERO.TagConverter
         }
         public override string getGS1()
         {
-            return "(253)" + Add0(BinToDec(this.gtin), gtinLen) + BinToDec(this.serial);
+            return "(253)" + Add0(BinToDec(this.gtin), gtinLen) + BinToDec(this.serial).Substring(1);
         }
     }
 }

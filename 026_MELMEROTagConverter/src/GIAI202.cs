@@ -386,7 +386,7 @@ namespace MELMERO.TagConverter
             if ((BinToDec(comprefix)).Length > clen)
                 throw wrcpir;
 
-            if ((BinToDec(ast)).Length > 29 - clen)
+            if ((BinToString7(ast)).Length > gtinLen - clen)
                 throw wrcpir;
 
             fromEPC();
@@ -718,7 +718,7 @@ namespace MELMERO.TagConverter
                     break;
             }
 
-            return "(8004)" + BinToDec(gtin.Substring(0, i2)) + BinToString7(gtin.Substring(i2, j2));
+            return "(8004)" + Add0(BinToDec(gtin.Substring(0, i2)), cplen) + BinToString7(gtin.Substring(i2, j2));
         }
     }
 }

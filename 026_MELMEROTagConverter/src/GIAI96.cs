@@ -500,7 +500,7 @@ namespace MELMERO.TagConverter
         private void toGS1fEPC()
         {
             cplen = clen;
-            gtin = (Add0(BinToDec(comprefix), cplen) + BinToDec(ast));
+            gtin = (Add0(BinToDec(comprefix), cplen) + Add0(BinToDec(ast), gtinLen - cplen));
             gtin = DecToBin(gtin, gtinLen);
         }
 
@@ -546,14 +546,14 @@ namespace MELMERO.TagConverter
         /// <returns>string GIAI key</returns>
         public override string getGS1()
         {
-            string gs1key = BinToDec(gtin);
+            string gs1key = Add0(BinToDec(gtin), gtinLen);
 
             gs1key = gs1key.Substring(cplen, gs1key.Length- cplen);
             for (; gs1key.Substring(0,1) == "0"; gs1key = gs1key.Substring(1,(gs1key.Length-1)))
             {
             }
 
-            return "(8004)" + BinToDec(gtin).Substring(0, cplen) + gs1key; 
+            return "(8004)" + Add0(BinToDec(gtin), gtinLen).Substring(0, cplen) + gs1key; 
         }
     }
 }

@@ -104,7 +104,7 @@ namespace MELMERO.TagConverter
         public string Extension
         {
             get { return badexp(BinToString7(extens)); }
-            set { extens = badcol(String7ToBin(value, extens.Length, true)); }
+            set { extens = String7ToBin(badcol(value), extens.Length, true); }
         }
 
         public override string GS1Key

@@ -3,9 +3,25 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace MELMERO.TagConverter {
-	public abstract class TagM {
+	/// <summary>
+	/// Pure abstract class GTIN, dedicated to conversions between GS1 Key, EPC tag URI and hexadecimal encoding
+	/// </summary>
+	public abstract partial class TagM {
+		/// <summary>
+		/// Initializes a new Instance of the <see cref="TagM" /> class.
+		/// </summary>
+		public TagM() { }
+		/// <summary>
+		/// Transforms code in HEX to EPC.
+		/// </summary>
 		public abstract void fromHex();
+		/// <summary>
+		/// Transforms code in EPC to HEX.
+		/// </summary>
 		public abstract void fromEPC();
+		/// <summary>
+		/// Transforms code in GS1 to HEX.
+		/// </summary>
 		public abstract void fromGS1();
 		public abstract String getHEX();
 		public abstract String getEPC();

@@ -1,0 +1,22 @@
+using System;
+using System.Linq;
+
+namespace Examples
+{
+    // One short example per library, picked by the first argument (see README).
+    static class Program
+    {
+        static int Main(string[] args)
+        {
+            string[] rest = args.Skip(1).ToArray();
+            switch (args.FirstOrDefault())
+            {
+                case "tagconverter": return TagConverterExample.Run(rest);
+                case "tcp": return TcpExample.Run(rest);
+                default:
+                    Console.WriteLine("usage: Examples.exe tagconverter|tcp ...");
+                    return 1;
+            }
+        }
+    }
+}
