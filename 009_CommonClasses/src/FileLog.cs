@@ -34,7 +34,7 @@ namespace CommonClasses
                     FilePath = Path.Combine(Directory.GetCurrentDirectory(), "error" + d.Year.ToString("D4") + d.Month.ToString("D2") + d.Day.ToString("D2") + d.Hour.ToString("D2") + d.Minute.ToString("D2") + d.Second.ToString("D2") + ".log");
                 }
 
-                File.AppendAllText(FilePath, outItem);
+                lock (lockWrite) File.AppendAllText(FilePath, outItem);
                 Thread.Sleep(100);
             }
         }

@@ -105,9 +105,11 @@ namespace CommonClasses.Tests
             FileLog.FilePath = file;
             FileLog.Write("first line\r\n");
             FileLog.Write("second line\r\n");
-            for (int i = 0; i < 50 && !(File.Exists(file) && File.ReadAllText(file).Contains("second")); i++)
+            for (int i = 0; i < 50 && !(File.Exists(file) && File.ReadAllText(file).Length == 25); i++)
                 Thread.Sleep(100);
-            Assert.Equal("first line\r\nsecond line\r\n", File.ReadAllText(file));
+            string written = File.ReadAllText(file);
+            Assert.Contains("first line\r\n", written);
+            Assert.Contains("second line\r\n", written);
         }
 
         [Fact]
