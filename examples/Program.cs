@@ -13,8 +13,9 @@ namespace Examples
             {
                 case "tagconverter": return TagConverterExample.Run(rest);
                 case "tcp": return TcpExample.Run(rest);
+                case "solnonor": return SolnoNorExample.Run(rest);
                 default:
-                    Console.WriteLine("usage: Examples.exe tagconverter|tcp ...");
+                    Console.WriteLine("usage: Examples.exe tagconverter|tcp|solnonor ...");
                     return 1;
             }
         }

@@ -221,7 +221,7 @@ namespace SolnoNor
                 //生成协议对象
                 BaseFrame frame = new BaseFrame(list.ToArray());
                 if (frame != null) DIC_CONNECT[connID].SendSingleFrame(frame);
-                BaseFrame bf = DIC_CONNECT[connID].WaitResponse<BaseFrame>();
+                BaseFrame bf = DIC_CONNECT[connID].WaitResponse<BaseFrame>(frame);
                 ret=bf.GetReturnData() ;
             }
             catch (Exception) { ret = ""; }

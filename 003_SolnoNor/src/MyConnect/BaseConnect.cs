@@ -238,10 +238,10 @@ namespace SolnoNor.MyConnect
         }
 
         /// <summary>
-        /// 等待命令回复
+        /// 等待命令回复（sent：按已发送帧的控制字等待，用于自定义命令）
         /// </summary>
         /// <returns></returns>
-        public T WaitResponse<T>() where T : BaseFrame, new()
+        public T WaitResponse<T>(BaseFrame sent = null) where T : BaseFrame, new()
         {
             string cw8_11 = "";
             byte cwMid = 0xFF;
@@ -255,6 +255,11 @@ namespace SolnoNor.MyConnect
                     cwMid = MyString.StringToByte(temp[2])[0];
                 }
                 catch { }
+            }
+            if (sent != null)
+            {
+                cw8_11 = sent.CW.CW_8_11;
+                cwMid = sent.CW.CW_MID;
             }
 
             T ret = new T();

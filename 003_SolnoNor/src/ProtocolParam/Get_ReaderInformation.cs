@@ -70,7 +70,6 @@ namespace SolnoNor.ProtocolParam
 
         public override BaseGetParam GetParamObject(string rtParam)
         {
-            Get_ReaderInformation getReaderInformation = new Get_ReaderInformation();
             // Both sentinel strings set IsReturn to false and leave the properties unchanged.
             if (rtParam.Equals(S_TIMEOUT))
             {
@@ -95,7 +94,7 @@ namespace SolnoNor.ProtocolParam
                     this.PowerOnTime = uint.Parse(Params[2]);
                 }
             }
-            return getReaderInformation;
+            return this;
         }
     }
 }
