@@ -339,8 +339,8 @@ namespace MELMERO.CommunicationClient
 
         /// <summary>
         /// Server callback carrying a batch. Each message is upserted by DictionaryID, so
-        /// duplicates within a batch collapse to the last one. The first batch starts the main
-        /// processing thread. A null batch returns early and does not refresh LastReceiveEvent.
+        /// duplicates within a batch collapse to the last one. A batch that finds no main
+        /// processing thread starts one. A null batch returns early and does not refresh LastReceiveEvent.
         /// </summary>
         public void OnEvent(RFIDMessage[] e)
         {
@@ -452,6 +452,8 @@ namespace MELMERO.CommunicationClient
             {
                 byte val1;
                 IncomeMessageProcessor.TryRemove(Thread.CurrentThread, out val1);
+                // The next batch starts a new main thread once this one has ended.
+                if (MainIncomeMessageProcessor == Thread.CurrentThread) MainIncomeMessageProcessor = null;
             }
         }
 

@@ -120,6 +120,8 @@ namespace MELMERO.CommunicationClient.Interfaces
       types.Add(typeof (RFIDCommandSetWorkMode));
       types.Add(typeof (RFIDCommandSetWorkModeResult));
       types.Add(typeof (RFIDCommandSetCounterpartInfo));
+      types.Add(typeof (RFIDCommandSetCounterpartInfoResult));
+      types.Add(typeof (RFIDCommandDelCounterpartInfo));
       types.Add(typeof (RFIDCommandDelCounterpartInfoResult));
       types.Add(typeof (RFIDCommandSetProductInfo));
       types.Add(typeof (RFIDCommandSetProductInfoResult));

@@ -1,7 +1,7 @@
 /*
  * Restores a broken subscription channel and tests whether a server can be reached. Reconnect
  * probes the current channel with KeepAlive(true). If the probe throws, it aborts the factory,
- * rebuilds the channel through CreateSubService and subscribes every reader in ReaderNames again.
+ * rebuilds the channel under its endpoint name and subscribes every reader in ReaderNames again.
  * IsServerUp and Connect test a TCP endpoint with a timed asynchronous connect. Connect and its
  * callback share a static event and a static exception field.
  */
@@ -11,6 +11,7 @@ using System.Net.Sockets;
 using System.ServiceModel.Description;
 using System.Threading;
 using MELMERO.CommunicationClient.Interfaces;
+using ProtocolType = MELMERO.CommunicationClient.Interfaces.ProtocolType;
 
 namespace MELMERO.CommunicationClient.SubscriberFaultResilenceHelper
 {
@@ -57,9 +58,9 @@ namespace MELMERO.CommunicationClient.SubscriberFaultResilenceHelper
                 {
                     string ss = ex.Message;
                     communicate.ChannelFactorySub.Abort();
-                    // CreateSubService with only a protocol uses the local endpoint name, so a
-                    // channel first built for a remote address is recreated with the local name.
-                    communicationObject = communicate.CreateSubService(receiverProtocolType);
+                    // Rebuilt under the endpoint name the client uses, local or remote.
+                    communicate.ReconnectProxySub();
+                    communicationObject = communicate.ProxySub;
                     return Resubscribe(communicationObject, communicate);
                 }
             }
