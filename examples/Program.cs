@@ -14,8 +14,10 @@ namespace Examples
                 case "tagconverter": return TagConverterExample.Run(rest);
                 case "tcp": return TcpExample.Run(rest);
                 case "solnonor": return SolnoNorExample.Run(rest);
+                case "exchange": return ExchangeExample.Run(rest);
+                case "json": return JsonExample.Run(rest);
                 default:
-                    Console.WriteLine("usage: Examples.exe tagconverter|tcp|solnonor ...");
+                    Console.WriteLine("usage: Examples.exe tagconverter|tcp|solnonor|exchange|json ...");
                     return 1;
             }
         }

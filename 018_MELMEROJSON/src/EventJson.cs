@@ -63,7 +63,7 @@ namespace MELMERO.JSON
                         case "Antenna": retVal.Antenna = v.ToString(); break;
                         case "Direction": retVal.Direction = v.ToString(); break;
                         case "RfidTag": retVal.TagData.Add(new JsonTagInfo() { MemBank = "EPC", Value = v.ToString() }); break;
-                        case "MemBankInfo": if (v is List<TagMemBankInfo>) ((List<TagMemBankInfo>)v).ForEach(item => { if (item.MemBank != TagMemBank.Undefined && !string.IsNullOrWhiteSpace(item.HEXData)) retVal.TagData.Add(new JsonTagInfo() { MemBank = item.MemBank.ToString(), Value = item.HEXData }); }); break;
+                        case "MemBankInfo": if (v is List<TagMemBankInfo>) ((List<TagMemBankInfo>)v).ForEach(item => { if (item.MemBank != MemBank.Undefined && !string.IsNullOrWhiteSpace(item.HEXData)) retVal.TagData.Add(new JsonTagInfo() { MemBank = item.MemBank.ToString(), Value = item.HEXData }); }); break;
                     }
                 }
 

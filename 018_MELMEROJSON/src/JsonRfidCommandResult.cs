@@ -83,7 +83,7 @@ namespace MELMERO.JSON
         public static IEnumerable<Type> GetKnownType()
         {
             List<Type> lst = new List<Type>();
-            lst.AddRange(TypeInformer.GetInerfaceCommandInternal(null));
+            lst.AddRange(CommandInformer.GetCommandTypesInternal());
 
             var lst1 = SerializedZensarioObject.GetKnownType();
             lst.AddRange(lst1);

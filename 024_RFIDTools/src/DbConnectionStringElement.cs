@@ -1,6 +1,3 @@
-using TagConverter;
-using RFIDTools.Properties;
-
 namespace RFIDTools
 {
     public enum DbConnectionStringElement

@@ -12,8 +12,6 @@ using System.Runtime.Serialization.Json;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
-using TCFContent;
-using RFIDTools.TCFModel;
 using System.Reflection;
 using RFIDTools.SerializedObjects;
 
@@ -175,7 +173,7 @@ namespace RFIDTools
                                             {
                                                 case SqlDbType.DateTime:
                                                     string cDateValue1 = dr[v_Parameter.Name].ToString();
-                                                    v = DateTime.ParseExact(cDateValue1, ComConfig.GetSingleValue(null, new List<string>() { "General", "DateFormat" }, "yyyy-MM-ddThh:mm:ss"), null);
+                                                    v = DateTime.ParseExact(cDateValue1, ComConfig.GetSingleValue(null, new List<string>() { "General", "DateFormat" }, "yyyy-MM-ddTHH:mm:ss"), null);
                                                     if (((DateTime)v).Year < 1900) v = new DateTime(1900, 01, 01, 0, 0, 0);
                                                     break;
                                                 case SqlDbType.Int:
@@ -237,7 +235,7 @@ namespace RFIDTools
                                             {
                                                 case SqlDbType.DateTime:
                                                     string cDateValue1 = fv_Parameter.Name.ToString();
-                                                    v = DateTime.ParseExact(cDateValue1, ComConfig.GetSingleValue(null, new List<string>() { "General", "DateFormat" }, "yyyy-MM-ddThh:mm:ss"), null);
+                                                    v = DateTime.ParseExact(cDateValue1, ComConfig.GetSingleValue(null, new List<string>() { "General", "DateFormat" }, "yyyy-MM-ddTHH:mm:ss"), null);
                                                     break;
                                                 case SqlDbType.Int:
                                                     v = Convert.ToInt32(fv_Parameter.Name.ToString());
@@ -489,127 +487,5 @@ namespace RFIDTools
 
         }
 
-    }
-
-    public class FilterParameter
-    {
-        public enum FilterType
-        {
-            InOutHKHigh,
-            General,
-            InOut,
-            Inventory,
-            Sport
-        }
-        private FilterType _filter;
-        private string _configName;
-        private bool canReadValues = false, isSetupString = false;
-
-        public FilterParameter(FilterType filter, string configName)
-        {
-            _filter = filter;
-            if (!File.Exists(configName)) throw new System.Exception("Не удается найти файл с именем \"" + configName + "\"");
-            _configName = configName;
-        }
-
-        public Dictionary<string, string> getFilterParameters()
-        {
-            string param = "";
-            switch (_filter)
-            {
-                case FilterType.InOutHKHigh:
-                    param = "InOutHKHighFilter";
-                    break;
-                case FilterType.General:
-                    param = "GeneralFilter";
-                    break;
-                case FilterType.InOut:
-                    param = "InOutFilter";
-                    break;
-                case FilterType.Inventory:
-                    param = "InventoryFilter";
-                    break;
-                case FilterType.Sport:
-                    param = "SportFilter";
-                    break;
-                default:
-                    throw new System.Exception("Отсутствует реализация метода получения параметров фильтра");
-            }
-
-            Dictionary<string, string> filterParams = new Dictionary<string, string>();
-
-            XmlTextReader textReader = new XmlTextReader(_configName);
-            textReader.XmlResolver = null;
-
-            while (textReader.Read())
-            {
-                switch (textReader.NodeType)
-                {
-                    case XmlNodeType.EndElement:
-                        isSetupString = false;
-                        if (canReadValues)
-                            if (textReader.Name == "ArrayOfString")
-                                canReadValues = false;
-                        break;
-                    case XmlNodeType.Element:
-                        isSetupString = false;
-                        if (textReader.Name == "setting")
-                        {
-                            if (textReader.AttributeCount == 0)
-                            {
-                                break;
-                            }
-                            if (textReader.GetAttribute(0) == param)
-                                canReadValues = true;
-
-                        }
-                        else
-                            if (textReader.Name == "string")
-                            {
-                                if (canReadValues)
-                                    isSetupString = true;
-                                else
-                                    isSetupString = false;
-                            }
-                        break;
-
-                    case XmlNodeType.Text:
-                        if (isSetupString)
-                        {
-                            if (textReader.Value.Length > 0)
-                                if (textReader.Value.Contains("="))
-                                {
-                                    string tmpStr = "";
-                                    if (textReader.Value.Contains(";")) tmpStr = textReader.Value.Split(';')[0];
-                                    else tmpStr = textReader.Value;
-                                    if (!tmpStr.Contains("="))
-                                    {
-                                        break;
-                                    }
-                                    bool valFirst = false;
-                                    string tmpName = "";
-                                    string tmpVal = "";
-                                    foreach (char chr in tmpStr.ToArray())
-                                    {
-                                        if (chr == '=')
-                                        {
-                                            valFirst = true;
-                                        }
-                                        else
-                                            if (!valFirst) tmpName += chr;
-                                            else tmpVal += chr;
-                                    }
-
-                                    filterParams.Add(tmpName.Trim(), tmpVal.Trim());
-                                }
-                        }
-                        break;
-                }
-            }
-
-            textReader.Close();
-
-            return filterParams;
-        }
     }
 }

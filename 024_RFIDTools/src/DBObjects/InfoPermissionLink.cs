@@ -29,11 +29,11 @@ namespace RFIDTools.DBObjects
             };
 
             // VALID_FROM and VALID_TO go to @VALIDFROM and @VALIDTO, without the underscore;
-            // PERMISSION goes to @PERMISSION.
+            // PERMISSION_GUID goes to @PERMISSION.
             _ObjDBParamLink = new Dictionary<string, string>()
             {
                 {"GUID", "@GUID"},
-                {"PERMISSION", "@PERMISSION"},
+                {"PERMISSION_GUID", "@PERMISSION"},
                 {"OBJECT_TYPE", "@OBJECT_TYPE"},
                 {"OBJECT_GUID", "@OBJECT_GUID"},
                 {"VALID_FROM", "@VALIDFROM"},
@@ -44,14 +44,14 @@ namespace RFIDTools.DBObjects
             _ObjFldType = new Dictionary<string, ObjDBType>()
             {
                 { "GUID", new ObjDBType(System.Data.SqlDbType.VarChar, 256)},
-                { "PERMISSION", new ObjDBType(System.Data.SqlDbType.VarChar, 256)},
+                { "PERMISSION_GUID", new ObjDBType(System.Data.SqlDbType.VarChar, 256)},
                 { "OBJECT_TYPE", new ObjDBType(System.Data.SqlDbType.VarChar, 256)},
                 { "OBJECT_GUID", new ObjDBType(System.Data.SqlDbType.VarChar, 256)},
                 { "VALID_FROM", new ObjDBType(System.Data.SqlDbType.DateTime)},
                 { "VALID_TO", new ObjDBType(System.Data.SqlDbType.DateTime)}
             };
-            // The PERMISSION property reads column PERMISSION_GUID, while the parameter and type
-            // maps above use the key PERMISSION; every other name maps to itself.
+            // The PERMISSION property reads column PERMISSION_GUID, the key of the parameter and
+            // type maps above; every other name maps to itself.
             _ObjDBFieldLink = new Dictionary<string, string>()
             {
                 {"GUID", "GUID"},

@@ -25,7 +25,7 @@ namespace RFIDTools.DBObjects
             public System.Data.SqlDbType FldType;
             public int Size;
 
-            public ObjDBType(SqlDbType FldType, int Size)
+            public ObjDBType(SqlDbType FldType, int Size = 0)
             {
                 this.FldType = FldType;
                 this.Size = Size;
@@ -960,7 +960,7 @@ namespace RFIDTools.DBObjects
         /// <param name="FldName">имя поля</param>
         /// <param name="FldValue">значение</param>
         /// <param name="NotifyName">отображаемое имя</param>
-        public void SetFieldValue(string FldName, object FldValue, string NotifyName)
+        public void SetFieldValue(string FldName, object FldValue, string NotifyName = null)
         {
             if (string.IsNullOrWhiteSpace(FldName)) return;
             object OldValue = null;

@@ -532,7 +532,7 @@ namespace RFIDTools.SerializedObjects
                         case 1: tmpObjObjectType.Статус = СтатусОУ.FOUND; break;
                         case 2: tmpObjObjectType.Статус = СтатусОУ.NOTFOUND; break;
                         case 3: tmpObjObjectType.Статус = СтатусОУ.FOUNDOTHERPLACE; break;
-                        case 4: tmpObjObjectType.Статус = СтатусОУ.NOTREGISTERED; break;
+                        case 4: tmpObjObjectType.Статус = СтатусОУ.INTERNAL; break;
                         case 5: tmpObjObjectType.Статус = СтатусОУ.NOTREGISTERED; break;
                         case 6: tmpObjObjectType.Статус = СтатусОУ.FOUND; break;
                         case 7: tmpObjObjectType.Статус = СтатусОУ.ERROR; break;

@@ -151,8 +151,8 @@ namespace RFIDTools.SerializedObjects
                         return retVal;
                     }
 
-                    //Теперь строки ответа надо добавить в текущий объект
-                    resultMessage.CommandContainer.Сообщение.ToList().ForEach(item => { AddObject(item); });
+                    //Теперь строки ответа надо добавить в ответный контейнер
+                    foreach (типСообщение item in resultMessage.CommandContainer.Сообщение) replyData.AddObject(item);
                 }
 
                 retVal = true;

@@ -553,7 +553,7 @@ namespace RFIDTools.SerializedObjects
                                     docProducts.FirstOrDefault(item => 
                                         item.PRODUCTGUID == tmpID && 
                                         item.PRODUCTDESCGUID == (curProductDesc == null ? null : curProductDesc.GUID));
-                                if (tmpDetail != null)
+                                if (tmpDocProduct != null)
                                     docProducts.Remove(tmpDocProduct);
                             }
 
