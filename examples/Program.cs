@@ -16,8 +16,10 @@ namespace Examples
                 case "solnonor": return SolnoNorExample.Run(rest);
                 case "exchange": return ExchangeExample.Run(rest);
                 case "json": return JsonExample.Run(rest);
+                case "dbexchange": return DatabaseExamples.SaveExchange(rest);
+                case "csv": return DatabaseExamples.ImportAndOutput(rest);
                 default:
-                    Console.WriteLine("usage: Examples.exe tagconverter|tcp|solnonor|exchange|json ...");
+                    Console.WriteLine("usage: Examples.exe tagconverter|tcp|solnonor|exchange|json|dbexchange|csv ...");
                     return 1;
             }
         }

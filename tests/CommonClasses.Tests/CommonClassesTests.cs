@@ -105,7 +105,8 @@ namespace CommonClasses.Tests
             FileLog.FilePath = file;
             FileLog.Write("first line\r\n");
             FileLog.Write("second line\r\n");
-            for (int i = 0; i < 50 && !(File.Exists(file) && File.ReadAllText(file).Length == 25); i++)
+            // the file is read once the writer is done: a reader holding it open makes a write fail
+            for (int i = 0; i < 50 && !(File.Exists(file) && new FileInfo(file).Length == 25); i++)
                 Thread.Sleep(100);
             string written = File.ReadAllText(file);
             Assert.Contains("first line\r\n", written);

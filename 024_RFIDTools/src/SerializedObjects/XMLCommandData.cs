@@ -461,7 +461,6 @@ namespace RFIDTools.SerializedObjects
         }
 
         /// <remarks/>
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
         public ВидыДокументов ВидДокумента {
             get {
                 return this.видДокумента;
