@@ -18,8 +18,9 @@ namespace Examples
                 case "json": return JsonExample.Run(rest);
                 case "dbexchange": return DatabaseExamples.SaveExchange(rest);
                 case "csv": return DatabaseExamples.ImportAndOutput(rest);
+                case "reader": return ReaderExample.Run(rest);
                 default:
-                    Console.WriteLine("usage: Examples.exe tagconverter|tcp|solnonor|exchange|json|dbexchange|csv ...");
+                    Console.WriteLine("usage: Examples.exe tagconverter|tcp|solnonor|exchange|json|dbexchange|csv|reader ...");
                     return 1;
             }
         }

@@ -90,7 +90,7 @@ namespace AccumulateFilter
                 return;
 
             var curMsg = eEvent as RFIDMessageTagData;
-            curMsg.Direction = RFIDMessage.TagDirection.Income;
+            curMsg.Direction = RFIDMessage.TagDirection.IN;
             curMsg.MessageFrom = Topic;
             curMsg.MessageTo = ServerAgentName;
 

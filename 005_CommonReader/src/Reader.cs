@@ -15,15 +15,6 @@ using CommonClasses;
 
 namespace CommonReader
 {
-    /// <summary>
-    /// Тип подключения
-    /// </summary>
-    public enum ConnectionMode
-    {
-        TCP,
-        SERIAL
-    }
-
     public abstract class Reader : IReader, IDisposable
     {
         protected const int PING_TIMEOUT = 1000;

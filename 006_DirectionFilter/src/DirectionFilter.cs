@@ -125,7 +125,7 @@ namespace DirectionFilter
 
         protected override CommonClasses.FilterParameter.FilterType FilterInstanceType
         {
-            get { return CommonClasses.FilterParameter.FilterType.Tags; }
+            get { return CommonClasses.FilterParameter.FilterType.Direction; }
         }
 
         private bool CheckTagInfo(RFIDMessageTagData msgToCheck)
@@ -338,8 +338,8 @@ namespace DirectionFilter
 
             if (reqDel)
             {
-                while (!incomeMsgSet.TryRemove(curTi.MsgKey, out curTi))
-                    Thread.Sleep(20);
+                TagInfo removed;
+                if (incomeMsgSet.TryRemove(curTi.MsgKey, out removed)) curTi = removed;
 
                 LogData(msgEvent.Reader, $"DirectionFilter (CheckData): deltete {msgEvent.RfidTag}" +
                     $"\r\nFirst event - {curTi.FirstObservation.ToString()}" +

@@ -16,6 +16,11 @@ namespace CommonClasses
             Write(message, messageType, 0);
         }
 
+        public static void Write(string message, EventLogEntryType messageType, EventIDExceptionsEnum eventID)
+        {
+            Write(message, messageType, (int)eventID);
+        }
+
         public static void Write(string message, EventLogEntryType messageType, int eventID)
         {
             // инф. сооб-я не пишем в журнал, если эта настрока отключена 

@@ -9,7 +9,7 @@ namespace NullFilter
     {
         protected override FilterParameter.FilterType FilterInstanceType
         {
-            get { return FilterParameter.FilterType.FTNull; }
+            get { return FilterParameter.FilterType.Null; }
         }
 
         public NullFilter() : base("NullFilter") { }

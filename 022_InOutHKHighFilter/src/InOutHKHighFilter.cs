@@ -23,7 +23,7 @@ namespace InOutHKHighFilter
         {
             get
             {
-                return FilterParameter.FilterType.GPIDirectionHKHigh;
+                return FilterParameter.FilterType.InOutHKHigh;
             }
         }
 
@@ -151,6 +151,7 @@ namespace InOutHKHighFilter
                             DataRow newRow = Tags.NewRow();
                             newRow["Reader"] = ((RFIDMessageTagData)e).Reader;
                             newRow["Antenna"] = ((RFIDMessageTagData)e).Antenna;
+                            newRow["RSSI"] = ((RFIDMessageTagData)e).RSSI;
                             newRow["RFID"] = ((RFIDMessageTagData)e).RfidTag;
                             newRow["CountOfRead"] = ((RFIDMessageTagData)e).Count;
                             newRow["Time"] = DateTime.Now.Ticks;
@@ -471,7 +472,7 @@ namespace InOutHKHighFilter
                                 }
                                 if (returnTriggerTimeout)
                                 {
-                                    string usedDirection = isInOut ? row["Direction"].ToString() : "IN";
+                                    string usedDirection = isInOut ? row["Direction"].ToString() : "OUT";
 
                                     RFIDMessageTagData HEM = new RFIDMessageTagData
                                     {

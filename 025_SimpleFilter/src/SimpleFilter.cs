@@ -21,7 +21,7 @@ namespace SimpleFilter
         {
             get
             {
-                return FilterParameter.FilterType.SIMPLE_FILTER;
+                return FilterParameter.FilterType.Simple;
             }
         }
 
@@ -41,7 +41,7 @@ namespace SimpleFilter
                     // is changed before HandleFilterData runs.
                     tagData.MessageFrom = Topic;
                     tagData.MessageTo = ServerAgentName;
-                    tagData.Direction = RFIDMessage.TagDirection.ENTRY;
+                    tagData.Direction = RFIDMessage.TagDirection.IN;
 
                     HandleFilterData(tagData);
                 }

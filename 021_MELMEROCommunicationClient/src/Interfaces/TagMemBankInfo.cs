@@ -23,6 +23,9 @@ namespace MELMERO.CommunicationClient.Interfaces
     public class ReadDataResult
     {
         [DataMember(EmitDefaultValue = false)]
+        public string Target { get; set; }
+
+        [DataMember(EmitDefaultValue = false)]
         public List<TagMemBankInfo> MemBankData { get; set; }
     }
 
