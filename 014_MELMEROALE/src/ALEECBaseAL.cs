@@ -9,7 +9,6 @@ using MELMERO.CommunicationClient.Interfaces;
 using MELMERO.TagConverter;
 using RFIDTools;
 using RFIDTools.DBObjects;
-using TCPClient;
 
 namespace MELMERO.ALE
 {
@@ -1118,6 +1117,7 @@ namespace MELMERO.ALE
             tmpBool = true;
             request.Define.spec.logicalReaders.ToList().ForEach(item =>
             {
+                if (!tmpBool) return;
                 tmpBool = ALTypeInformer.IsNameValid("logicalReader", item, out tmpString);
                 if (!tmpBool)
                 {
@@ -1196,6 +1196,7 @@ namespace MELMERO.ALE
                 tmpBool = true;
                 tmpStringList.ForEach(item =>
                 {
+                    if (!tmpBool) return;
                     tmpBool = ALTypeInformer.IsNameValid("startTrigger", item, out tmpString);
                     if (!tmpBool)
                         return;
@@ -1229,6 +1230,7 @@ namespace MELMERO.ALE
                 tmpBool = true;
                 tmpStringList.ForEach(item =>
                 {
+                    if (!tmpBool) return;
                     tmpBool = ALTypeInformer.IsNameValid("stopTrigger", item, out tmpString);
                     if (!tmpBool)
                         return;
@@ -1312,6 +1314,7 @@ namespace MELMERO.ALE
             tmpBool = true;
             request.Define.spec.reportSpecs.ToList().ForEach(item =>
             {
+                if (!tmpBool) return;
                 tmpBool = ALTypeInformer.IsNameValid("reportName", item.reportName, out tmpString);
                 if (!tmpBool)
                 {
@@ -1351,10 +1354,12 @@ namespace MELMERO.ALE
             tmpString = String.Empty;
             request.Define.spec.reportSpecs.ToList().ForEach(item =>
             {
+                if (!tmpBool) return;
                 try
                 {
                     item.filterSpec.includePatterns.ToList().ForEach(val =>
                     {
+                        if (!tmpBool) return;
                         tmpBool = ALTypeInformer.IsTagFilterValid("includePatterns", val, out tmpString);
                         if (!tmpBool)
                         {
@@ -1381,10 +1386,12 @@ namespace MELMERO.ALE
             tmpString = String.Empty;
             request.Define.spec.reportSpecs.ToList().ForEach(item =>
             {
+                if (!tmpBool) return;
                 try
                 {
                     item.filterSpec.excludePatterns.ToList().ForEach(val =>
                     {
+                        if (!tmpBool) return;
                         tmpBool = ALTypeInformer.IsTagFilterValid("excludePatterns", val, out tmpString);
                         if (!tmpBool)
                         {
@@ -1409,11 +1416,13 @@ namespace MELMERO.ALE
             // output.fieldList.fieldname - Дополнительные поля, выводимые в результате выполнения запроса
             request.Define.spec.reportSpecs.ToList().ForEach(item =>
             {
+                if (!tmpBool) return;
                 tmpStringList.Clear();
                 try
                 {
                     item.output.extension.fieldList.ToList().ForEach(val =>
                     {
+                        if (!tmpBool) return;
                         if (!String.IsNullOrWhiteSpace(val.fieldspec.fieldname))
                         {
                             tmpBool = ALTypeInformer.IsNameValid("output.fieldspec.fieldname", val.fieldspec.fieldname, out tmpString);
@@ -1454,6 +1463,7 @@ namespace MELMERO.ALE
             {
                 request.Define.spec.reportSpecs.ToList().ForEach(item =>
                 {
+                    if (!tmpBool) return;
                     // Шаблоны в нотации "Standard Gen2 Filter Pattern Language"
                     tmpBool = ALTypeInformer.IsNameValid("groupSpec.extension.fieldspec.fieldname", item.groupSpec.extension.fieldspec.fieldname, out tmpString);
                     if (!tmpBool)

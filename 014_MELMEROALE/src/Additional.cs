@@ -500,7 +500,7 @@ namespace MELMERO.ALE
             {
                 try
                 {
-                    using (FileStream fstr = File.Open(bUri.AbsoluteUri, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                    using (FileStream fstr = File.Open(bUri.LocalPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                     }
                 }

@@ -6,7 +6,6 @@ using MELMERO.ALE.AL;
 
 using System.Timers;
 using MELMERO.CommunicationClient.Interfaces;
-using MELMERO.Utility;
 using System.IO;
 using MELMERO.TCP;
 using RFIDTools;
@@ -145,7 +144,7 @@ namespace MELMERO.ALE
                     rfidCommandResult = this.dlgExecServerCommand(
                         new RFIDCommandSetGPO()
                         {
-                            ComandReceiver = RFIDComandReceiver.ConfigReader,
+                            ComandReceiver = RFIDComandReceiver.RFIDLogicalReader,
                             ReceiverName = inpData[0],
                             ChannelsConfig = channelGPO,
                         }
@@ -159,7 +158,7 @@ namespace MELMERO.ALE
                         rfidCommandResult = this.dlgExecServerCommand(
                             new RFIDCommandStartRead()
                             {
-                                ComandReceiver = RFIDComandReceiver.ConfigReader,
+                                ComandReceiver = RFIDComandReceiver.RFIDLogicalReader,
                                 ReceiverName = inpData[0],
                             }
                         );
@@ -168,7 +167,7 @@ namespace MELMERO.ALE
                         rfidCommandResult = this.dlgExecServerCommand(
                             new RFIDCommandStopRead()
                             {
-                                ComandReceiver = RFIDComandReceiver.ConfigReader,
+                                ComandReceiver = RFIDComandReceiver.RFIDLogicalReader,
                                 ReceiverName = inpData[0],
                             }
                         );
@@ -552,6 +551,8 @@ namespace MELMERO.ALE
                         if (StartTriggerList.Count == 0) State = SpecInfoState.Active;
                         break;
                     }
+                case SpecInfoState.Active:
+                    break;
                 default :
                     {
                         State = SpecInfoState.Requested;

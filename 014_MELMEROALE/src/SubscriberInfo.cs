@@ -127,6 +127,7 @@ namespace MELMERO.ALE
                         }
                         System.Threading.Thread.Sleep(50);
                         if (ALiveFIle.Exists) ALiveFIle.Delete();
+                        newFile.Refresh();
                         newFile.MoveTo(ALiveFIle.FullName);
                         System.Threading.Thread.Sleep(50);
                         break;

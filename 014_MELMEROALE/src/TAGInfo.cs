@@ -24,7 +24,7 @@ namespace MELMERO.ALE
                  #region set MEM BANK
                  try
                  {
-                     EPC=tagInfo.MemBankInfo.Find(item => item.MemBank == MemBank.EPC_Memory).HEXData;
+                     EPC=tagInfo.MemBankInfo.Find(item => item.MemBank == MemBank.EPC).HEXData;
                  }
                  catch { }
 
@@ -32,18 +32,18 @@ namespace MELMERO.ALE
 
                  try
                  {
-                     reserved=tagInfo.MemBankInfo.Find(item => item.MemBank == MemBank.Reserved_Memory).HEXData;
+                     reserved=tagInfo.MemBankInfo.Find(item => item.MemBank == MemBank.KillPassword).HEXData;
                  }
                  catch { }
                  try
                  {
-                     TID=tagInfo.MemBankInfo.Find(item => item.MemBank == MemBank.TID_Memory).HEXData;
+                     TID=tagInfo.MemBankInfo.Find(item => item.MemBank == MemBank.TID).HEXData;
                  }
                  catch { }
 
                  try
                  {
-                     user=tagInfo.MemBankInfo.Find(item => item.MemBank == MemBank.User_Memory).HEXData;
+                     user=tagInfo.MemBankInfo.Find(item => item.MemBank == MemBank.User).HEXData;
                  }
                  catch { }
                  #endregion

@@ -52,6 +52,8 @@ namespace MELMERO.ALE.AL
             }
             set
             {
+                memberFieldList.Clear();
+                if (value != null) foreach (ECReportGroupListMember item in value) addMemberField(memberFieldList.Count.ToString(), item);
             }
         }
 

@@ -97,7 +97,8 @@ namespace MELMERO.ALE.AL {
                 return reportsFieldList.Values.ToArray();
             }
             set {
-                
+                reportsFieldList.Clear();
+                if (value != null) foreach (ECReport report in value) addReportsField(report);
             }
         }
         
