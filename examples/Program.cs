@@ -19,8 +19,9 @@ namespace Examples
                 case "dbexchange": return DatabaseExamples.SaveExchange(rest);
                 case "csv": return DatabaseExamples.ImportAndOutput(rest);
                 case "reader": return ReaderExample.Run(rest);
+                case "publish": return PublishExample.Run(rest);
                 default:
-                    Console.WriteLine("usage: Examples.exe tagconverter|tcp|solnonor|exchange|json|dbexchange|csv|reader ...");
+                    Console.WriteLine("usage: Examples.exe tagconverter|tcp|solnonor|exchange|json|dbexchange|csv|reader|publish ...");
                     return 1;
             }
         }

@@ -28,13 +28,13 @@ namespace MELMERO.HTTP
         {
             get
             {
-                return wcfConfig == null || wcfConfig.GetSingleValue<bool>(null, new List<string> { "TCPSettings", "HTTPServer", "StopOnError" }, true);
+                return wcfConfig == null || wcfConfig.GetSingleValue(null, new List<string> { "TCPSettings", "HTTPServer", "StopOnError" }, true);
             }
         }
 
         private string SelfServiceName
         {
-            get { return wcfConfig == null ? AppDomain.CurrentDomain.FriendlyName : wcfConfig.GetSingleValue<string>(null, new List<string> { "General", "SelfServiceName" }, AppDomain.CurrentDomain.FriendlyName); }
+            get { return wcfConfig == null ? AppDomain.CurrentDomain.FriendlyName : wcfConfig.GetSingleValue(null, new List<string> { "General", "SelfServiceName" }, AppDomain.CurrentDomain.FriendlyName); }
         }
 
         private string ServerAddress
@@ -48,14 +48,14 @@ namespace MELMERO.HTTP
         public System.Text.Encoding MessageEncoding
         {
             get {
-                return wcfConfig == null ? Encoding.Default : Encoding.GetEncoding(wcfConfig.GetSingleValue<string>(null, new List<string> { "TCPSettings", "HTTPServer", "MessageEncoding" }, "utf-8")); 
+                return wcfConfig == null ? Encoding.Default : Encoding.GetEncoding(wcfConfig.GetSingleValue(null, new List<string> { "TCPSettings", "HTTPServer", "MessageEncoding" }, "utf-8")); 
             
             }
         }
 
         private int MelmeroCommunicationTimeout
         {
-            get { return wcfConfig.GetSingleValue<int>(null, new List<string> { "TCPSettings", "HTTPServer", "MELMEROCommunicationTimeout" },5)*1000; }
+            get { return wcfConfig.GetSingleValue(null, new List<string> { "TCPSettings", "HTTPServer", "MELMEROCommunicationTimeout" },5)*1000; }
         }
 
         public MelmeroHttpServer(XMLConfigParameters wcfConfig)
@@ -64,14 +64,14 @@ namespace MELMERO.HTTP
             if (this.wcfConfig == null)
                 throw new Exception("Не определены параметры конфигурации");
 
-            string hostAndPort = this.wcfConfig.GetSingleValue<string>(null, new List<string> { "TCPSettings", "HTTPServer", "Address" }, "");
+            string hostAndPort = this.wcfConfig.GetSingleValue(null, new List<string> { "TCPSettings", "HTTPServer", "Address" }, "");
             if (string.IsNullOrWhiteSpace(hostAndPort))
                 throw new Exception("Отсутствуют настройки локального сервера HTTP");
             string[] parts = hostAndPort.Split(new[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length != 2)
                 throw new Exception("Неверный формат адреса для регистрации сервера HTTP: \"" + hostAndPort + "\"");
             serverAddress = IPAddress.Parse(parts[0]);
-            port = Convert.ToInt16(parts[1]);
+            port = Convert.ToInt32(parts[1]);
             isWorking = false;
         }
 
@@ -156,6 +156,8 @@ namespace MELMERO.HTTP
         private string ProcessInput(string jsonData)
         {
             JsonRfidCommand incomeRequest = DeSerialiseFromJson(jsonData);
+            if (incomeRequest == null)
+                return "{}";
             if (incomeRequest.RfidCommand != null)
             {
                 if (ComClient != null)
@@ -305,13 +307,8 @@ namespace MELMERO.HTTP
                 {
                     AsyncCallback callback = new AsyncCallback(ListenerCallback);
                     IAsyncResult result = listener.BeginGetContext(callback, listener);
-                    if (!result.AsyncWaitHandle.WaitOne(2000, true))
+                    while (isWorking && !result.AsyncWaitHandle.WaitOne(2000, true))
                     {
-                        try
-                        {
-                            listener.EndGetContext(result);
-                        }
-                        catch { }
                     }
                 }
                 catch (Exception ex)

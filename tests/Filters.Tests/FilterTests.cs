@@ -145,6 +145,8 @@ namespace Filters.Tests
             var left = Tags(output).Last();
             Assert.Equal("A1:OUT", left.RfidTag + ":" + left.Direction);
             Assert.Equal("High", left.RSSI);
+            // the row is removed just after the departure is published
+            for (int i = 0; i < 20 && ((RFIDCommandGetTagsResult)filter.GetTags("Gate1")).TagsList.Count > 0; i++) Thread.Sleep(50);
             Assert.Empty(((RFIDCommandGetTagsResult)filter.GetTags("Gate1")).TagsList);
             filter.Stop();
         }

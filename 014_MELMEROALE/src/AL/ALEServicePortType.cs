@@ -11,40 +11,39 @@ using System.Xml.Schema;
 namespace MELMERO.ALE.AL
 {
     [ServiceContract(Namespace = "urn:epcglobal:ale:wsdl:1")]
-    [XmlSerializerFormat]
     public interface ALEServicePortType
     {
-        [OperationContract]
+        [OperationContract, XmlSerializerFormat]
         defineResponse define(defineRequest request);
 
-        [OperationContract]
+        [OperationContract, XmlSerializerFormat]
         undefineResponse undefine(undefineRequest request);
 
-        [OperationContract]
+        [OperationContract, XmlSerializerFormat]
         getECSpecResponse getECSpec(getECSpecRequest request);
 
-        [OperationContract]
+        [OperationContract, XmlSerializerFormat]
         getECSpecNamesResponse getECSpecNames(getECSpecNamesRequest request);
 
-        [OperationContract]
+        [OperationContract, XmlSerializerFormat]
         subscribeResponse subscribe(subscribeRequest request);
 
-        [OperationContract]
+        [OperationContract, XmlSerializerFormat]
         unsubscribeResponse unsubscribe(unsubscribeRequest request);
 
-        [OperationContract]
+        [OperationContract, XmlSerializerFormat]
         pollResponse poll(pollRequest request);
 
-        [OperationContract]
+        [OperationContract, XmlSerializerFormat]
         immediateResponse immediate(immediateRequest request);
 
-        [OperationContract]
+        [OperationContract, XmlSerializerFormat]
         getSubscribersResponse getSubscribers(getSubscribersRequest request);
 
-        [OperationContract]
+        [OperationContract, XmlSerializerFormat]
         getStandardVersionResponse getStandardVersion(getStandardVersionRequest request);
 
-        [OperationContract]
+        [OperationContract, XmlSerializerFormat]
         getVendorVersionResponse getVendorVersion(getVendorVersionRequest request);
     }
 
@@ -132,56 +131,56 @@ namespace MELMERO.ALE.AL
     [MessageContract(IsWrapped = false)]
     public class defineRequest
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(Namespace = "urn:epcglobal:ale:wsdl:1")]
         public Define Define;
     }
 
     [MessageContract(IsWrapped = false)]
     public class defineResponse
     {
-        [MessageBodyMember(Name = "DefineResult", Namespace = "urn:epcglobal:ale:wsdl:1")]
-        public VoidHolder VoidHolder;
+        [MessageBodyMember(Name = "DefineResult", Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(ElementName = "DefineResult", Namespace = "urn:epcglobal:ale:wsdl:1")]
+        public VoidHolder VoidHolder = new VoidHolder();
     }
 
     [MessageContract(IsWrapped = false)]
     public class undefineRequest
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(Namespace = "urn:epcglobal:ale:wsdl:1")]
         public Undefine Undefine;
     }
 
     [MessageContract(IsWrapped = false)]
     public class undefineResponse
     {
-        [MessageBodyMember(Name = "UndefineResult", Namespace = "urn:epcglobal:ale:wsdl:1")]
-        public VoidHolder VoidHolder;
+        [MessageBodyMember(Name = "UndefineResult", Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(ElementName = "UndefineResult", Namespace = "urn:epcglobal:ale:wsdl:1")]
+        public VoidHolder VoidHolder = new VoidHolder();
     }
 
     [MessageContract(IsWrapped = false)]
     public class getECSpecRequest
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(Namespace = "urn:epcglobal:ale:wsdl:1")]
         public GetECSpec GetECSpec;
     }
 
     [MessageContract(IsWrapped = false)]
     public class getECSpecResponse
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(Namespace = "urn:epcglobal:ale:wsdl:1")]
         public ECSpec GetECSpecResult;
     }
 
     [MessageContract(IsWrapped = false)]
     public class getECSpecNamesRequest
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(Namespace = "urn:epcglobal:ale:wsdl:1")]
         public EmptyParms GetECSpecNames;
     }
 
     [MessageContract(IsWrapped = false)]
     public class getECSpecNamesResponse
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlArray(Namespace = "urn:epcglobal:ale:wsdl:1")]
         [XmlArrayItem("string", Form = XmlSchemaForm.Unqualified, IsNullable = false)]
         public string[] GetECSpecNamesResult;
     }
@@ -189,70 +188,70 @@ namespace MELMERO.ALE.AL
     [MessageContract(IsWrapped = false)]
     public class subscribeRequest
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(Namespace = "urn:epcglobal:ale:wsdl:1")]
         public Subscribe Subscribe;
     }
 
     [MessageContract(IsWrapped = false)]
     public class subscribeResponse
     {
-        [MessageBodyMember(Name = "SubscribeResult", Namespace = "urn:epcglobal:ale:wsdl:1")]
-        public VoidHolder VoidHolder;
+        [MessageBodyMember(Name = "SubscribeResult", Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(ElementName = "SubscribeResult", Namespace = "urn:epcglobal:ale:wsdl:1")]
+        public VoidHolder VoidHolder = new VoidHolder();
     }
 
     [MessageContract(IsWrapped = false)]
     public class unsubscribeRequest
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(Namespace = "urn:epcglobal:ale:wsdl:1")]
         public Unsubscribe Unsubscribe;
     }
 
     [MessageContract(IsWrapped = false)]
     public class unsubscribeResponse
     {
-        [MessageBodyMember(Name = "UnsubscribeResult", Namespace = "urn:epcglobal:ale:wsdl:1")]
-        public VoidHolder VoidHolder;
+        [MessageBodyMember(Name = "UnsubscribeResult", Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(ElementName = "UnsubscribeResult", Namespace = "urn:epcglobal:ale:wsdl:1")]
+        public VoidHolder VoidHolder = new VoidHolder();
     }
 
     [MessageContract(IsWrapped = false)]
     public class pollRequest
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(Namespace = "urn:epcglobal:ale:wsdl:1")]
         public Poll Poll;
     }
 
     [MessageContract(IsWrapped = false)]
     public class pollResponse
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(Namespace = "urn:epcglobal:ale:wsdl:1")]
         public ECReports PollResult;
     }
 
     [MessageContract(IsWrapped = false)]
     public class immediateRequest
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(Namespace = "urn:epcglobal:ale:wsdl:1")]
         public Immediate Immediate;
     }
 
     [MessageContract(IsWrapped = false)]
     public class immediateResponse
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(Namespace = "urn:epcglobal:ale:wsdl:1")]
         public ECReports ImmediateResult;
     }
 
     [MessageContract(IsWrapped = false)]
     public class getSubscribersRequest
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(Namespace = "urn:epcglobal:ale:wsdl:1")]
         public GetSubscribers GetSubscribers;
     }
 
     [MessageContract(IsWrapped = false)]
     public class getSubscribersResponse
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlArray(Namespace = "urn:epcglobal:ale:wsdl:1")]
         [XmlArrayItem("string", Form = XmlSchemaForm.Unqualified, IsNullable = false)]
         public string[] GetSubscribersResult;
     }
@@ -260,28 +259,28 @@ namespace MELMERO.ALE.AL
     [MessageContract(IsWrapped = false)]
     public class getStandardVersionRequest
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(Namespace = "urn:epcglobal:ale:wsdl:1")]
         public EmptyParms GetStandardVersion;
     }
 
     [MessageContract(IsWrapped = false)]
     public class getStandardVersionResponse
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(Namespace = "urn:epcglobal:ale:wsdl:1")]
         public string GetStandardVersionResult;
     }
 
     [MessageContract(IsWrapped = false)]
     public class getVendorVersionRequest
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(Namespace = "urn:epcglobal:ale:wsdl:1")]
         public EmptyParms GetVendorVersion;
     }
 
     [MessageContract(IsWrapped = false)]
     public class getVendorVersionResponse
     {
-        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1")]
+        [MessageBodyMember(Namespace = "urn:epcglobal:ale:wsdl:1"), XmlElement(Namespace = "urn:epcglobal:ale:wsdl:1")]
         public string GetVendorVersionResult;
     }
 

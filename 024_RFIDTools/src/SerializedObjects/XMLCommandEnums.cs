@@ -15,7 +15,8 @@ namespace RFIDTools.SerializedObjects
         Событие,
         [System.Xml.Serialization.XmlEnumAttribute("Статус выполнения")]
         Статусвыполнения,
-        Предупреждение
+        Предупреждение,
+        УправлениеРFID
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.melmero.ru/xsd")]

@@ -1,0 +1,16 @@
+using System;
+using System.Threading;
+
+namespace CommunicationServer
+{
+    static class Program
+    {
+        static void Main()
+        {
+            var server = new Server();
+            server.Start();
+            Console.WriteLine("communication server stand-in is running; Ctrl+C stops it");
+            new ManualResetEvent(false).WaitOne();
+        }
+    }
+}
