@@ -355,7 +355,7 @@ namespace Bagoperation
             if (!manager.IsStart) throw new Exception("Служба RFID недоступна");
 
             RFIDCommandResult res = null;
-            client = new Client(ProtocolType.Local);
+            client = new Client(ProtocolType.IPC);
             /////Инициализация считывателя
             RFIDCommandInitPhysicalReader Init = new RFIDCommandInitPhysicalReader();
             Init.ComandReceiver = RFIDComandReceiver.RFIDSystem;
@@ -438,7 +438,7 @@ namespace Bagoperation
             RFIDCommandResult resp = null;
             if (client == null)
             {
-                client = new Client(ProtocolType.Local);
+                client = new Client(ProtocolType.IPC);
             }
             RFIDCommandStopRead Command = new RFIDCommandStopRead();
             Command.ComandReceiver = RFIDComandReceiver.RFIDPhysicalReader;
@@ -454,7 +454,7 @@ namespace Bagoperation
 
             if (client == null)
             {
-                client = new Client(ProtocolType.Local);
+                client = new Client(ProtocolType.IPC);
             }
             RFIDCommandRemovePhysicalReader Delete = new RFIDCommandRemovePhysicalReader();
             Delete.ComandReceiver = RFIDComandReceiver.RFIDPhysicalReader;
@@ -485,7 +485,7 @@ namespace Bagoperation
             {
                 RFIDMessageTagData resMessage = new RFIDMessageTagData()
                 {
-                    Direction = RFIDMessage.TagDirection.In,
+                    Direction = RFIDMessage.TagDirection.IN,
                     MessageFrom = GetTagsCommand.ReceiverName,
                     MessageNumber = GetTagsCommand.MessageID,
                     Reader = GetTagsCommand.ReceiverName,

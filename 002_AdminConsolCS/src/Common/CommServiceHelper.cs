@@ -25,7 +25,8 @@ using System.ServiceModel.Channels;
 using System.Xml.XPath;
 using System.Windows;
 using AdminConsolCS.Windows;
-using AdminConsolCS.ComServerSOAP;
+using Bagoperation.ComServerSOAP;
+using ClientOwnerObject = AdapterManager.ClientOwnerObject;
 
 namespace AdminConsolCS.Common
 {

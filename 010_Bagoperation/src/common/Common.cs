@@ -40,7 +40,7 @@ namespace Bagoperation.common
         {
             get
             {
-                if (comClient == null) comClient = new MELMERO.CommunicationClient.Client(MELMERO.CommunicationClient.Interfaces.ProtocolType.ProtobufTcp);
+                if (comClient == null) comClient = new MELMERO.CommunicationClient.Client(MELMERO.CommunicationClient.Interfaces.ProtocolType.TCP);
                 return comClient;
             }
             set

@@ -18,7 +18,6 @@ using Forms = System.Windows.Forms;
 
 using MELMERO.CommunicationClient.Interfaces;
 using MELMERO.CommunicationClient;
-using Bagoperation.Utils;
 
 namespace Bagoperation.common
 {
@@ -327,7 +326,7 @@ namespace Bagoperation.common
                     if (!client_isExist)
                     {
                         rt = AsyncStatus.ServerFailed;
-                        client = new Client(MELMERO.CommunicationClient.Interfaces.ProtocolType.ADONET);
+                        client = new Client(MELMERO.CommunicationClient.Interfaces.ProtocolType.HTTP);
                     }
                     status = Status;
                     if ((status == null) || (status != ServiceControllerStatus.Running))
@@ -336,7 +335,7 @@ namespace Bagoperation.common
                     }
                     rt = AsyncStatus.ReaderFailed;
                     var comm1 = new MELMERO.CommunicationClient.Interfaces.RFIDCommandInitPhysicalReader();
-                    comm1.ComandReceiver = MELMERO.CommunicationClient.Interfaces.RFIDComandReceiver.DB;
+                    comm1.ComandReceiver = MELMERO.CommunicationClient.Interfaces.RFIDComandReceiver.RFIDSystem;
                     comm1.Name = readerAddress;
                     comm1.Type = readerType;
                     res = client.ExecCommand(null, comm1);
@@ -350,7 +349,7 @@ namespace Bagoperation.common
                     else
                     {
                         var comm2 = new MELMERO.CommunicationClient.Interfaces.RFIDCommandGetPhysicalReaderLicenseStatus();
-                        comm2.ComandReceiver = MELMERO.CommunicationClient.Interfaces.RFIDComandReceiver.RTM;
+                        comm2.ComandReceiver = MELMERO.CommunicationClient.Interfaces.RFIDComandReceiver.RFIDPhysicalReader;
                         comm2.ReceiverName = readerAddress;
                         res = client.ExecCommand(null, comm2);
                         if (res is MELMERO.CommunicationClient.Interfaces.RFIDCommandGetPhysicalReaderLicenseStatusResult)
@@ -369,7 +368,7 @@ namespace Bagoperation.common
                     }
                     Thread.Sleep(500);
                     var comm3 = new MELMERO.CommunicationClient.Interfaces.RFIDCommandRemovePhysicalReader();
-                    comm3.ComandReceiver = MELMERO.CommunicationClient.Interfaces.RFIDComandReceiver.RTM;
+                    comm3.ComandReceiver = MELMERO.CommunicationClient.Interfaces.RFIDComandReceiver.RFIDPhysicalReader;
                     comm3.ReceiverName = readerAddress;
                     res = client.ExecCommand(new object(), comm3);
                 }
@@ -388,7 +387,7 @@ namespace Bagoperation.common
                         }
                     }
                 }
-                return (curReaderLicense.IsLicensed? AsyncStatus.OK : AsyncStatus.ReaderErrorDataEntry);
+                return (curReaderLicense.IsLicensed? AsyncStatus.OK : AsyncStatus.NoLicenseForReader);
             });
 
             awaiter.Start();
@@ -495,9 +494,9 @@ namespace Bagoperation.common
                     client.Close();
                     client = null;
                 }
-                client = new Client(MELMERO.CommunicationClient.Interfaces.ProtocolType.ADONET);
+                client = new Client(MELMERO.CommunicationClient.Interfaces.ProtocolType.HTTP);
                 var comm = new MELMERO.CommunicationClient.Interfaces.RFIDCommandGetLicenseData();
-                comm.ComandReceiver = MELMERO.CommunicationClient.Interfaces.RFIDComandReceiver.DB;
+                comm.ComandReceiver = MELMERO.CommunicationClient.Interfaces.RFIDComandReceiver.RFIDSystem;
                 RFIDCommandResult rt = client.ExecCommand(this, comm);
                 if (rt.IsOK)
                 {
@@ -579,9 +578,9 @@ namespace Bagoperation.common
                     client.Close();
                     client = null;
                 }
-                client = new Client(MELMERO.CommunicationClient.Interfaces.ProtocolType.ADONET);
+                client = new Client(MELMERO.CommunicationClient.Interfaces.ProtocolType.HTTP);
                 var comm = new MELMERO.CommunicationClient.Interfaces.RFIDCommandGetLicenseData();
-                comm.ComandReceiver = MELMERO.CommunicationClient.Interfaces.RFIDComandReceiver.DB;
+                comm.ComandReceiver = MELMERO.CommunicationClient.Interfaces.RFIDComandReceiver.RFIDSystem;
                 RFIDCommandResult rt = client.ExecCommand(this, comm);
                 if (rt.IsOK)
                 {

@@ -79,12 +79,12 @@ namespace Bagoperation.wins
                 ReaderAntennas = antList,
                 HEXData = hex,
                 ReceiverName = readerName,
-                ComandReceiver = RFIDComandReceiver.LogicalReader,
+                ComandReceiver = RFIDComandReceiver.RFIDLogicalReader,
                 TagBank = MemBank.EPC,
                 RfidTagToSeek = rfid_
             };
             if(client == null)
-                client = new MELMERO.CommunicationClient.Client(ProtocolType.SOAP);
+                client = new MELMERO.CommunicationClient.Client(ProtocolType.HTTP);
             RFIDCommandResult res = client.ExecCommand(this, cmd);
 
             if (res != null)

@@ -2,7 +2,6 @@ namespace AdapterConsole
 {
     using System.Windows;
     using System.Windows.Threading;
-    using CommunicationClient;
 
     /// <summary>
     /// Логика взаимодействия для App.xaml

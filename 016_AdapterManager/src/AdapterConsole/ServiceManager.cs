@@ -1,10 +1,7 @@
 using AdapterManager;
-using AdapterManager.Common;
-using AdapterManager.ComServerSOAP;
-using AdapterManager.Model.Readers;
-using AdapterManager.View;
+using static AdapterManager.Common;
+using AsyncStatus = Bagoperation.common.AsyncStatus;
 using MELMERO.CommunicationClient.Interfaces;
-using MELMERO.UsefulClasses.Interfaces;
 using RFIDTools;
 using System;
 using System.Collections.Generic;
@@ -263,8 +260,8 @@ namespace AdapterConsole
                     {
                         if (!Equals(filePath, licFilePath))
                         {
-                            var fileCommand = new RFIDCommandLoadLicenseFile() { ComandReceiver = "SERVER", FileName = filePath };
-                            using (var service = new UserService())
+                            var fileCommand = new Bagoperation.ComServerSOAP.RFIDCommandLoadLicenseFile() { ComandReceiver = "SERVER", FileName = filePath };
+                            using (var service = new Bagoperation.ComServerSOAP.UserService())
                             {
                                 var resultCommand = service.ExecCommand(fileCommand);
                                 if (!resultCommand.IsOK)
@@ -367,7 +364,7 @@ namespace AdapterConsole
                 }
                 intResult = AsyncStatus.ReaderFailed;
                 RFIDCommandInitPhysicalReader reader = new RFIDCommandInitPhysicalReader();
-                reader.ComandReceiver = RFIDComandReceiver.Server;
+                reader.ComandReceiver = RFIDComandReceiver.RFIDSystem;
                 reader.Name = readerAddress;
                 reader.Type = readerType;
                 answer = ServiceManager.client.ExecCommand(null, reader);
@@ -383,7 +380,7 @@ namespace AdapterConsole
                 else
                 {
                     RFIDCommandGetPhysicalReaderLicenseStatus statusReader = new RFIDCommandGetPhysicalReaderLicenseStatus();
-                    statusReader.ComandReceiver = RFIDComandReceiver.Reader;
+                    statusReader.ComandReceiver = RFIDComandReceiver.RFIDPhysicalReader;
                     statusReader.ReceiverName = readerAddress;
                     answer = ServiceManager.client.ExecCommand(null, statusReader);
                     if (answer is RFIDCommandGetPhysicalReaderLicenseStatusResult)
@@ -403,7 +400,7 @@ namespace AdapterConsole
                 }
                 Thread.Sleep(500);
                 RFIDCommandRemovePhysicalReader readerRem = new RFIDCommandRemovePhysicalReader();
-                readerRem.ComandReceiver = RFIDComandReceiver.Reader;
+                readerRem.ComandReceiver = RFIDComandReceiver.RFIDPhysicalReader;
                 readerRem.ReceiverName = readerAddress;
                 answer = ServiceManager.client.ExecCommand(new object(), readerRem);
             }
@@ -461,7 +458,7 @@ namespace AdapterConsole
                 client = new global::MELMERO.CommunicationClient.Client(ProtocolType.HTTP);
 
                 var readerRem = new RFIDCommandGetLicenseData();
-                readerRem.ComandReceiver = RFIDComandReceiver.Server;
+                readerRem.ComandReceiver = RFIDComandReceiver.RFIDSystem;
                 var answer = client.ExecCommand(this, readerRem);
                 //Если успешно
                 if (answer.IsOK)
@@ -552,7 +549,7 @@ namespace AdapterConsole
                 client = new global::MELMERO.CommunicationClient.Client(ProtocolType.HTTP);
 
                 var readerRem = new RFIDCommandGetLicenseData();
-                readerRem.ComandReceiver = RFIDComandReceiver.Server;
+                readerRem.ComandReceiver = RFIDComandReceiver.RFIDSystem;
                 var answer = client.ExecCommand(this, readerRem);
                 //Если успешно
                 if (answer.IsOK)

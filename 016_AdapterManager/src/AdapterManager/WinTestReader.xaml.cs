@@ -1,11 +1,11 @@
 using AdapterConsole;
+using AsyncStatus = Bagoperation.common.AsyncStatus;
 using System;
 using System.Xml.Serialization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using Microsoft.Runtime.CompilerServices;
 using System.IO;
 
 namespace AdapterManager
@@ -138,7 +138,7 @@ namespace AdapterManager
                 WaitBar(false);
             }
 
-            if (status == AsyncStatus.Success || status == AsyncStatus.ReaderNoLicensed)
+            if (status == AsyncStatus.OK || status == AsyncStatus.NoLicenseForReader)
             {
                 tbMessage.Dispatcher.Invoke(new Action(() =>
                     {

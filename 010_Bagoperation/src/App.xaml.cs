@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Bagoperation
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace AdapterManager
+{
+    /// <summary>
+    /// Настройки адаптера, которые хранятся в файле конфигурации
+    /// </summary>
+    public interface ISettings
+    {
+    }
+}
