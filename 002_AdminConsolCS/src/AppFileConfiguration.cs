@@ -877,7 +877,7 @@ namespace AdminConsolCS
             Dictionary<string, string> filtesDic =
             (from x in filterDic
             where !x.Key.StartsWith("READER")
-            select new { key = x.Key, value = ((x.Value.Split(';').Count() > 1) ? (x.Value.Split(';')[2]) : "")})
+            select new { key = x.Key, value = ((x.Value.Split(';').Count() > 2) ? (x.Value.Split(';')[2]) : "")})
                 .ToDictionary(y => y.key, z => z.value);
 
             Dictionary<string, string> filtersWithDescription =

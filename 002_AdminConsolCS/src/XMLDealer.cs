@@ -1374,7 +1374,7 @@ namespace AdminConsolCS
                         {
                             if (rows.InnerXml.Contains("<PortNumber>" + antenna + "</PortNumber>"))
                             {
-                                XmlNodeList lst = configNode.SelectNodes("descendant::*");
+                                XmlNodeList lst = rows.SelectNodes("descendant::*");
                                 if (lst != null)
                                 {
                                     foreach (XmlNode node in lst)

@@ -114,7 +114,7 @@ namespace CommunicationServer.Tests
             string reply = Post(JsonRfidCommand.SerialiseToJson(new JsonRfidCommand(container.CommandContainer)));
 
             var answer = JsonRfidCommandResult.DeSerialiseFromJson(reply, Encoding.UTF8).Контейнер;
-            Assert.Contains(answer.Сообщение, m => m.ВидСообщения == "OperationStatus" && m.Комментарий == "OK" && m.НомерДокумента == "H-1");
+            Assert.True(answer.Сообщение.Any(m => m.ВидСообщения == "OperationStatus" && m.Комментарий == "OK" && m.НомерДокумента == "H-1"), reply);
             Assert.True(InfoDocument.GetExisted("INVOICE", "Перемещение ОС", "H-1").isExistedValue);
         }
 

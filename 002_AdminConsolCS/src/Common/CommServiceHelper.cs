@@ -85,7 +85,7 @@ namespace AdminConsolCS.Common
         /// Static, so database settings parsed by Init and changed by the Set methods are shared by
         /// every instance and read back by SaveConfigFile.
         /// </summary>
-        public static DBObject DBObj = new DBObject();
+        public static DBOptions DBObj = new DBOptions();
         private MailObject mailObj = new MailObject();
         private ClientOwnerObject clientOwnerObject = new ClientOwnerObject();
         private ServiceControllerStatus state = ServiceControllerStatus.Paused;

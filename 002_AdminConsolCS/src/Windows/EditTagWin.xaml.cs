@@ -13,7 +13,7 @@ namespace AdminConsolCS.Windows
     {
         #region ' FIELDS '
 
-        internal TagMessage message;
+        internal RFIDMessageTagData message;
         internal Client client;
 
         MemBank inMBank = MemBank.EPC;
@@ -31,22 +31,22 @@ namespace AdminConsolCS.Windows
         /// </summary>
         /// <param name="message"></param>
         /// <param name="client"></param>
-        public EditTagWin(TagMessage message, Client client)
+        public EditTagWin(RFIDMessageTagData message, Client client)
         {
             InitializeComponent();
 
             this.message = message;
-            this.client = new Client(ProtocolType.HttpPost);
+            this.client = new Client(ProtocolType.HTTP);
         }
 
-        public EditTagWin(TagMessage message, Client client, MemBank mbank)
+        public EditTagWin(RFIDMessageTagData message, Client client, MemBank mbank)
         {
             InitializeComponent();
             this.message = message;
-            this.client = new Client(ProtocolType.HttpPost);
+            this.client = new Client(ProtocolType.HTTP);
             inMBank = mbank;
 
-            if (mbank == MemBank.ElectronicProductCode)
+            if (mbank == MemBank.TID)
             {
                 tagName.Text = "Метка (TID)";
             }
@@ -83,7 +83,7 @@ namespace AdminConsolCS.Windows
             this.lockstate.DataContext = lst;
             this.lockstate.SelectedIndex = 0;
 
-            tag.Text = inMBank == MemBank.ElectronicProductCode ? message.TID : message.RfidTag;
+            tag.Text = inMBank == MemBank.TID ? message.TID : message.RfidTag;
             antenna.Text = message.Antenna;
             var result = ReaderController.Instance.Antennas
                   .Where(x => x.LogicalName.Equals(message.Reader))
@@ -125,12 +125,12 @@ namespace AdminConsolCS.Windows
         /// ' Получить сообщение для записи
         /// </summary>
         /// <param name="message"></param>
-        internal void SetMessage(TagMessage message)
+        internal void SetMessage(RFIDMessageTagData message)
         {
             this.message = message;
 
             if (message == null) return;
-            tag.Text = inMBank == MemBank.ElectronicProductCode ? message.TID : message.RfidTag;
+            tag.Text = inMBank == MemBank.TID ? message.TID : message.RfidTag;
             antenna.Text = message.Antenna;
         }
 
@@ -191,10 +191,10 @@ namespace AdminConsolCS.Windows
                 case MemBank.EPC:
                     payload = LockDataField.EPC;
                     break;
-                case MemBank.ElectronicProductCode:
+                case MemBank.TID:
                     payload = LockDataField.TID;
                     break;
-                case MemBank.UserMemory:
+                case MemBank.User:
                     payload = LockDataField.UserData;
                     break;
             }
@@ -205,8 +205,8 @@ namespace AdminConsolCS.Windows
             RFIDCommandLockTag command = new RFIDCommandLockTag
             {
                 ReceiverName = phreader.SelectedValue.ToString(),
-                ComandReceiver = RFIDComandReceiver.AdapterTCP,
-                RfidTagToSeek = inMBank == MemBank.ElectronicProductCode ? message.RfidTag : tag.Text,
+                ComandReceiver = RFIDComandReceiver.RFIDPhysicalReader,
+                RfidTagToSeek = inMBank == MemBank.TID ? message.RfidTag : tag.Text,
                 LockPassword = lockpass.Text.Trim(),
                 ReaderAntenna = antenna.Text.Trim(),
                 Payloads =
@@ -238,18 +238,18 @@ namespace AdminConsolCS.Windows
         {
             if (!client.isServerOnline)
             {
-                result.Text = "Нет связи с сервером.";
+                this.result.Text = "Нет связи с сервером.";
                 return;
             }
 
             RFIDCommand command = null;
-            if (inMBank == MemBank.ElectronicProductCode)
+            if (inMBank == MemBank.TID)
             {
                 command = new RFIDCommandWriteListTags
                 {
                     ReaderAntenna = antenna.Text,
                     ReceiverName = phreader.SelectedValue.ToString(),
-                    ComandReceiver = RFIDComandReceiver.AdapterTCP,
+                    ComandReceiver = RFIDComandReceiver.RFIDPhysicalReader,
                     AccessPassword = string.IsNullOrWhiteSpace(lockpass.Text) ? "00000000" : lockpass.Text,
                     Tags = new List<WriteData>
                 {
@@ -280,7 +280,7 @@ namespace AdminConsolCS.Windows
                                          ReaderAntenna = antenna.Text.Trim(),
                                          HEXData = hex.Text,
                                          ReceiverName = phreader.SelectedValue.ToString(),
-                                         ComandReceiver = RFIDComandReceiver.AdapterTCP,
+                                         ComandReceiver = RFIDComandReceiver.RFIDPhysicalReader,
                                          TagBank = (MemBank)Enum.Parse(typeof(MemBank), membank.SelectedValue.ToString()),
                                          RfidTagToSeek = tag.Text
                                      };
@@ -323,9 +323,9 @@ namespace AdminConsolCS.Windows
             RFIDCommandReadTag rfidCommand = new RFIDCommandReadTag()
                                                  {
                                                      ReceiverName = phreader.SelectedValue.ToString(),
-                                                     ComandReceiver = RFIDComandReceiver.AdapterTCP,
+                                                     ComandReceiver = RFIDComandReceiver.RFIDPhysicalReader,
                                                      TagBank = (MemBank)Enum.Parse(typeof(MemBank), membank.SelectedValue.ToString()),
-                                                     RfidTagToSeek = inMBank == MemBank.ElectronicProductCode ? message.RfidTag : tag.Text,
+                                                     RfidTagToSeek = inMBank == MemBank.TID ? message.RfidTag : tag.Text,
                                                      ReaderAntenna = antenna.Text.Trim()
                                                  };
 

@@ -158,7 +158,7 @@ namespace AdminConsolCS.Windows
             {
                 MemBanks = new List<MemBank> { (MemBank)2 },
 
-                ComandReceiver = RFIDComandReceiver.ReaderManager,
+                ComandReceiver = RFIDComandReceiver.RFIDPhysicalReader,
                 ReceiverName = Reader.Name
             };
             Reader.CommandQueue.Enqueue(command);

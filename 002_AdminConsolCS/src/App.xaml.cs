@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace AdminConsolCS
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using System.Linq;
+using AdminConsolCS.Common;
+using Xunit;
+
+namespace AdminConsolCS.Tests
+{
+    // The server configuration file as the console edits it: readers, logical readers and filters.
+    public class ConfigurationTests : IDisposable
+    {
+        readonly string file = Path.GetTempFileName();
+
+        public ConfigurationTests()
+        {
+            // what CommServiceHelper reads from the console's settings at its start
+            CommServiceHelper.ServiceSection = "MELMERO.CommunicationServer.Properties.Settings";
+            File.WriteAllText(file, @"<?xml version=""1.0"" encoding=""utf-8""?>
+<configuration>
+  <applicationSettings>
+    <MELMERO.CommunicationServer.Properties.Settings>
+      <setting name=""PhisicalReaders"" serializeAs=""Xml""><value><ArrayOfString>
+        <string>127.0.0.1:4333;NordicReader</string>
+        <string>127.0.0.2:5084;LLRPReader</string>
+      </ArrayOfString></value></setting>
+      <setting name=""LogicalReaders"" serializeAs=""Xml""><value><ArrayOfString>
+        <string>127.0.0.1;1=Gate1</string>
+        <string>127.0.0.2;1=Dock1</string>
+      </ArrayOfString></value></setting>
+      <setting name=""EventsFilters"" serializeAs=""Xml""><value><ArrayOfString>
+        <string>Gate1=AccumulateFilter</string>
+        <string>Dock1=SimpleFilter</string>
+      </ArrayOfString></value></setting>
+      <setting name=""WriteToDBReaders"" serializeAs=""Xml""><value><ArrayOfString>
+        <string>Gate1=True</string>
+      </ArrayOfString></value></setting>
+      <setting name=""LogicalReadersDescriptions"" serializeAs=""Xml""><value><ArrayOfString /></value></setting>
+      <setting name=""AccumulateFilter"" serializeAs=""Xml""><value><ArrayOfString>
+        <string>Timeout=1500;True;Время ожидания</string>
+        <string>MinRSSI=-70;True</string>
+      </ArrayOfString></value></setting>
+    </MELMERO.CommunicationServer.Properties.Settings>
+  </applicationSettings>
+</configuration>");
+        }
+
+        public void Dispose()
+        {
+            File.Delete(file);
+        }
+
+        AppFileConfiguration Config()
+        {
+            return new AppFileConfiguration(file, true);
+        }
+
+        [Fact]
+        public void ReadersAndTheirFiltersAreReadAddedReplacedAndRemoved()
+        {
+            var config = Config();
+            Assert.Equal(new[] { "127.0.0.1:4333", "127.0.0.2:5084" }, config.GetPhysicalReadersIPs());
+            Assert.Equal(5084, config.GetPort("127.0.0.2"));
+            Assert.Equal("NordicReader", config.GetType("127.0.0.1"));
+            Assert.Equal(new[] { "Gate1", "Dock1" }, config.GetLogicalReadersNames());
+            Assert.Equal("SimpleFilter", config.GetFilter("Dock1"));
+            Assert.Equal("", config.GetFilter("Missing"));
+
+            Assert.True(config.AddPhReader("127.0.0.3", 4333, "NordicReader"));
+            config.AddLReader("127.0.0.3", 2, "Gate3", "NullFilter", "третий", false);
+            config.UpdateFilter("Gate1", "DirectionFilter");
+            config.RemoveLReader("Dock1");
+
+            config = Config();
+            Assert.Equal(4333, config.GetPort("127.0.0.3"));
+            Assert.Equal(new[] { "Gate1", "Gate3" }, config.GetLogicalReadersNames());
+            Assert.Equal("DirectionFilter", config.GetFilter("Gate1"));
+            Assert.Equal("NullFilter", config.GetFilter("Gate3"));
+            Assert.Equal("", config.GetFilter("Dock1"));
+            Assert.Equal("третий", config.GetLReaderDescription("Gate3"));
+        }
+
+        [Fact]
+        public void AFilterDefaultKeepsItsDescriptionBesideEntriesWithout()
+        {
+            Config().ChangeDefaultParam("Timeout", "3000", "AccumulateFilter", "True");
+
+            Assert.Equal("3000;True;Время ожидания", Config().GetFilterExtDicData("AccumulateFilter")["Timeout"]);
+        }
+
+        [Fact]
+        public void XArrayPowerIsReadForTheAntennaAsked()
+        {
+            File.WriteAllText(file, "<Config><Antennas>" +
+                "<Antenna><PortNumber>1</PortNumber><TransmitPower>2000</TransmitPower></Antenna>" +
+                "<Antenna><PortNumber>2</PortNumber><TransmitPower>3000</TransmitPower></Antenna>" +
+                "</Antennas></Config>");
+
+            Assert.Equal(3000, XMLDealer.GetXMLPowerXArray(file, 2, "TransmitPower"));
+            Assert.Equal(0, XMLDealer.GetXMLPowerXArray(file, 5, "TransmitPower"));
+        }
+
+        [Fact]
+        public void ReaderTypesCarryTheirDefaultPortsAndServicesTheirJournals()
+        {
+            Assert.Equal(4333, ReaderTypeEnum.NordicReader.GetAttribute<ReaderDefaultPortAttribute>().Value[ReaderConnectType.TCP]);
+            Assert.Equal(-1, ReaderTypeEnum.NordicReader.GetAttribute<ReaderDefaultPortAttribute>().Value[ReaderConnectType.COM]);
+            Assert.Equal(-1, ReaderTypeEnum.ZeroReader.GetAttribute<ReaderDefaultPortAttribute>().Value[ReaderConnectType.TCP]);
+            Assert.Equal("MELMERO Communication Server", ServiceType.CommunicationServer.GetAttribute<JournalNameAttribute>().Value);
+        }
+    }
+}
