@@ -398,7 +398,7 @@ namespace Bagoperation
             RFIDCommandSetFiltersData SetFilterTimeout = new RFIDCommandSetFiltersData();
             SetFilterTimeout.ComandReceiver = RFIDComandReceiver.RFIDSystem;
             SetFilterTimeout.FilterName = "AccumulateFilter";
-            SetFilterTimeout.OptionName = "TimeOut";
+            SetFilterTimeout.OptionName = "Timeout";
             SetFilterTimeout.Data = readerTimeout;
             res = client.ExecCommand(this, SetFilterTimeout);
             if (!res.IsOK) throw new Exception("Не удалось запустить считыватель");

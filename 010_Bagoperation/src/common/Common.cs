@@ -27,8 +27,8 @@ namespace Bagoperation.common
 
     class TagOw
     {
-        public string Mode;
-        public string Rfid;
+        public string Mode { get; set; }
+        public string Rfid { get; set; }
     }
 
     public class MELMEROClient

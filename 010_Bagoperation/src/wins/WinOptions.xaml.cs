@@ -54,15 +54,15 @@ namespace Bagoperation.wins
                 else
                     cmbReaderTimeout.SelectedIndex = 0;
             }
-            if (!String.IsNullOrWhiteSpace(MainWindow.readerName))
+            if (!String.IsNullOrWhiteSpace(MainWindow.serverIP))
             {
                 tbServerIP.Text = MainWindow.serverIP;
             }
-            if (!String.IsNullOrWhiteSpace(MainWindow.readerName))
+            if (!String.IsNullOrWhiteSpace(MainWindow.serverPort))
             {
                 tbServerPort.Text = MainWindow.serverPort;
             }
-            if (!String.IsNullOrWhiteSpace(MainWindow.readerName))
+            if (!String.IsNullOrWhiteSpace(MainWindow.serverLogin))
             {
                 tbServerLogin.Text = MainWindow.serverLogin;
             }

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using Bagoperation.common;
+using Xunit;
+
+namespace Bagoperation.Tests
+{
+    public class SettingsTests
+    {
+        [Fact]
+        public void OptionsSavedByTheWindowAreReadBackAtTheNextStart()
+        {
+            string file = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+            string original = File.ReadAllText(file);
+            try
+            {
+                Assert.True(Common.SetAppSetting("Timeout", "5000"));
+                Assert.True(Common.SetAppSetting("ServerIP", "127.0.0.1"));
+
+                var options = new Dictionary<string, List<string>>();
+                Assert.True(Common.GetAppSettings("Bagoperation.Properties.Settings", ref options));
+                Assert.Equal(new[] { "5000" }, options["Timeout"]);
+                Assert.Equal(new[] { "127.0.0.1" }, options["ServerIP"]);
+                Assert.Equal(new[] { "10", "30" }, options["ReaderPowers"]);
+            }
+            finally
+            {
+                File.WriteAllText(file, original);
+            }
+        }
+
+        [Fact]
+        public void TagRowsShowTheirModeAndTagInTheWindowsColumns()
+        {
+            var row = new TagOw { Mode = "Мешок", Rfid = "3074257BF7194E4000001A85" };
+            var properties = TypeDescriptor.GetProperties(row);
+
+            Assert.Equal("Мешок", properties["Mode"].GetValue(row));
+            Assert.Equal("3074257BF7194E4000001A85", properties["Rfid"].GetValue(row));
+        }
+    }
+}
