@@ -20,8 +20,9 @@ namespace Examples
                 case "csv": return DatabaseExamples.ImportAndOutput(rest);
                 case "reader": return ReaderExample.Run(rest);
                 case "publish": return PublishExample.Run(rest);
+                case "bho": return BhoExample.Run(rest);
                 default:
-                    Console.WriteLine("usage: Examples.exe tagconverter|tcp|solnonor|exchange|json|dbexchange|csv|reader|publish ...");
+                    Console.WriteLine("usage: Examples.exe tagconverter|tcp|solnonor|exchange|json|dbexchange|csv|reader|publish|bho ...");
                     return 1;
             }
         }

@@ -47,7 +47,8 @@ namespace SqlServerStandIn
 
         public override void Open()
         {
-            Inner = new SqliteConnection("Data Source=" + DataSource + ";Version=3;Default Timeout=30");
+            // not enlisted in an ambient transaction: Mono's WCF leaves one on pool threads
+            Inner = new SqliteConnection("Data Source=" + DataSource + ";Version=3;Default Timeout=30;Enlist=N");
             Inner.Open();
             Engine = TSql.For(Inner);
         }

@@ -319,7 +319,8 @@ namespace SqlServerStandIn
 
         public DbDataReader Query(string sql, Dictionary<string, object> values)
         {
-            return new TypedReader(Command(Translate(sql), values).ExecuteReader());
+            SqliteCommand command = Command(Translate(sql), values);
+            return new TypedReader(command.ExecuteReader(), command);
         }
 
         public int Execute(string sql, Dictionary<string, object> values)

@@ -16,8 +16,14 @@ namespace SqlServerStandIn
     {
         private static readonly Regex DateText = new Regex(@"^\d{4}-\d{2}-\d{2}[ T]\d{2}:\d{2}:\d{2}(\.\d+)?$");
         private readonly SqliteDataReader inner;
+        private readonly SqliteCommand command;
 
-        public TypedReader(SqliteDataReader inner) { this.inner = inner; }
+        // the command goes with the reader, so that no statement outlives it and keeps the file locked
+        public TypedReader(SqliteDataReader inner, SqliteCommand command)
+        {
+            this.inner = inner;
+            this.command = command;
+        }
 
         private bool IsDate(int i)
         {
@@ -41,7 +47,7 @@ namespace SqlServerStandIn
         public override bool HasRows { get { return inner.HasRows; } }
         public override bool IsClosed { get { return inner.IsClosed; } }
         public override int RecordsAffected { get { return inner.RecordsAffected; } }
-        public override void Close() { inner.Close(); }
+        public override void Close() { inner.Close(); command.Dispose(); }
         public override DataTable GetSchemaTable() { return inner.GetSchemaTable(); }
         public override bool GetBoolean(int i) { return inner.GetBoolean(i); }
         public override byte GetByte(int i) { return inner.GetByte(i); }
@@ -63,6 +69,6 @@ namespace SqlServerStandIn
         public override bool IsDBNull(int i) { return inner.IsDBNull(i); }
         public override bool NextResult() { return inner.NextResult(); }
         public override bool Read() { return inner.Read(); }
-        protected override void Dispose(bool disposing) { if (disposing) inner.Dispose(); base.Dispose(disposing); }
+        protected override void Dispose(bool disposing) { if (disposing) { inner.Dispose(); command.Dispose(); } base.Dispose(disposing); }
     }
 }

@@ -6,7 +6,6 @@ namespace mshtml
 {
 	[Guid("3050F55F-98B5-11CF-BB82-00AA00BDCE0B")]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-	[TypeIdentifier]
 	[ComImport]
 	public interface DispHTMLDocument
 	{

@@ -9,7 +9,6 @@ namespace mshtml
 	[ComImport]
 	[DefaultMember("item")]
 	[Guid("3050F5AB-98B5-11CF-BB82-00AA00BDCE0B")]
-	[TypeIdentifier]
 	public interface IHTMLDOMChildrenCollection : IEnumerable
 	{
 		[DispId(-4)]

@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 namespace mshtml
 {
 	[Guid("3050F5DA-98B5-11CF-BB82-00AA00BDCE0B")]
-	[TypeIdentifier]
 	[ComImport]
 	public interface IHTMLDOMNode
 	{

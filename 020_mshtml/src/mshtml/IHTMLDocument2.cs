@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 
 namespace mshtml
 {
-	[TypeIdentifier]
 	[Guid("332C4425-26CB-11D0-B483-00C04FD90119")]
 	[ComImport]
 	public interface IHTMLDocument2 : IHTMLDocument

@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 
 namespace mshtml
 {
-	[TypeIdentifier]
 	[Guid("3050F485-98B5-11CF-BB82-00AA00BDCE0B")]
 	[ComImport]
 	public interface IHTMLDocument3

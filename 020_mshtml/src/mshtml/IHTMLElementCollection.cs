@@ -8,7 +8,6 @@ namespace mshtml
 {
 	[ComImport]
 	[DefaultMember("item")]
-	[TypeIdentifier]
 	[Guid("3050F21F-98B5-11CF-BB82-00AA00BDCE0B")]
 	public interface IHTMLElementCollection : IEnumerable
 	{

@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 namespace mshtml
 {
 	[DefaultMember("item")]
-	[TypeIdentifier]
 	[Guid("332C4426-26CB-11D0-B483-00C04FD90119")]
 	[ComImport]
 	public interface IHTMLFramesCollection2
