@@ -134,6 +134,8 @@ namespace CommunicationClient.Tests
                     // after the last topic is released, a new subscription receives again
                     Assert.True(subscriber.UnSubscribe("Gate1", out status), status);
                     Assert.False(subscriber.UnSubscribe("Gate1", out status));
+                    // Mono's net.tcp may reset a new connection opened while the closed one still winds down
+                    Thread.Sleep(1000);
                     Assert.True(subscriber.Subscribe("Gate2", out status), status);
                     publisher.SendMessage(Tag("Gate2", "B2"));
                     WaitFor(received, r => r.Any(t => t.RfidTag == "B2"));
