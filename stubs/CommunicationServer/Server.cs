@@ -36,7 +36,7 @@ namespace CommunicationServer
         private readonly ConcurrentDictionary<string, ConcurrentDictionary<string, RFIDMessageTagData>> tags = new ConcurrentDictionary<string, ConcurrentDictionary<string, RFIDMessageTagData>>();
         private readonly ConcurrentDictionary<string, ConcurrentDictionary<MemBank, string>> banks = new ConcurrentDictionary<string, ConcurrentDictionary<MemBank, string>>();
         private readonly ConcurrentDictionary<string, object> readerState = new ConcurrentDictionary<string, object>();
-        private ServiceHost host, aleHost;
+        private ServiceHost host, aleHost, soapHost;
         private MelmeroHttpServer http;
 
         public ALEECBaseAL Ale { get; private set; }
@@ -67,6 +67,8 @@ namespace CommunicationServer
             aleHost = new ServiceHost(Ale);
             aleHost.Description.Behaviors.Find<ServiceBehaviorAttribute>().InstanceContextMode = InstanceContextMode.Single;
             aleHost.Open();
+            soapHost = new ServiceHost(typeof(SoapCommandService));
+            soapHost.Open();
 
             string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["MELMEROConfig"] ?? "MELMEROConfig.xml");
             http = new MelmeroHttpServer(new XMLConfigParameters(new FileInfo(config))) { ComClient = new Client(ProtocolType.TCP) };
@@ -79,6 +81,7 @@ namespace CommunicationServer
             http.ComClient.Close();
             Ale.Stop();
             aleHost.Close();
+            soapHost.Close();
             host.Close();
             foreach (IFilter filter in readerFilters.Values.Distinct())
                 filter.Stop();

@@ -126,6 +126,18 @@ namespace CommunicationServer.Tests
         }
 
         [Fact]
+        public void ALicenceFileSentOverSoapIsRefused()
+        {
+            using (var service = new Bagoperation.ComServerSOAP.UserService { Url = "http://127.0.0.1:18837/MELMEROCommunicationServer/" })
+            {
+                var result = service.ExecCommand(new Bagoperation.ComServerSOAP.RFIDCommandLoadLicenseFile { ComandReceiver = "SERVER", FileName = "license.key" });
+                Assert.IsType<Bagoperation.ComServerSOAP.RFIDCommandLoadLicenseFileResult>(result);
+                Assert.False(result.IsOK);
+                Assert.Equal("refused", result.Status);
+            }
+        }
+
+        [Fact]
         public void AlePollReturnsTheTagsSentToTheServer()
         {
             var ale = new ALEServicePortTypeClient(new BasicHttpBinding(), new EndpointAddress("http://127.0.0.1:18836/ALE"));
