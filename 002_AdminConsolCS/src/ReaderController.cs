@@ -122,7 +122,8 @@ namespace AdminConsolCS
 
         public static void AddConfigFile(ReaderTypeEnum type, Models model, string host, bool replace)
         {
-            AddConfigsFile(type, model, host, Math.Max(1, int.Parse(Helpers.GetAttribute<ReaderAntNumAttribute>(type).Value == "" ? "1" : Helpers.GetAttribute<ReaderAntNumAttribute>(type).Value)), replace);
+            int antNum;
+            AddConfigsFile(type, model, host, int.TryParse(Helpers.GetAttribute<ReaderAntNumAttribute>(type).Value, out antNum) ? Math.Max(1, antNum) : 1, replace);
         }
 
         /// <summary>

@@ -28,7 +28,8 @@ namespace MELMERO.ALE.AL
                 string[] parts = FieldName.Substring(1).Split(new char[] { '.' }, 2);
                 if (parts.Length == 2 && parts[1].StartsWith("urn:oid:"))
                     return ALEFieldType.Variable;
-                if (FieldName.Substring(1).Split('.').Length == 3 && FieldName.Substring(1).Split('.').All(item => item.Length > 0 && item.All(Char.IsDigit)))
+                string[] address = FieldName.Substring(1).Split('.');
+                if (address.Length == 3 && address.All(item => item.Length > 0 && item.All(Char.IsDigit)))
                     return ALEFieldType.Absolute;
                 return ALEFieldType.UnKnown;
             }
