@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows;
+using System.Windows.Input;
 using AdminConsolCS.Common;
 using AdminConsolCS.UserControls;
 using AdminConsolCS.Windows;
@@ -25,14 +27,14 @@ namespace AdminConsolCS
         public ConsoleWindow()
         {
             InitializeComponent();
+            PhysicalEditWindow.CloseWindowRoutedCommand = new RoutedUICommand("Закрыть", "CloseWindow", typeof(PhysicalEditWindow), new InputGestureCollection { new KeyGesture(Key.Escape) });
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             Helpers.GetAppSettings("MELMERO.CommunicationServer.Properties.Settings", ref MainWindow.options);
             server = new CommServiceHelper();
-            txbServiceState.Text = server.Description + ": " + server.State;
-            dbSettingsHost.Content = new DBSettings(CommServiceHelper.DBObj);
+            ShowState();
             lvEventLog.ItemsSource = server.EventLog.Entries;
 
             var client = new ServiceHelper(ServiceType.WCFClientRFID);
@@ -44,19 +46,33 @@ namespace AdminConsolCS
 
             CallBacks.callbackAddReaderEventHandler = changed => RefreshReaders();
             CallBacks.callbackPhReaderChangesEventHandler = changed => RefreshReaders();
-            CallBacks.callbackSubscribeEventHandler = started => Dispatcher.Invoke(new Action(() => { txbServiceState.Text = server.Description + ": " + server.State; }));
+            CallBacks.callbackSubscribeEventHandler = started => Dispatcher.Invoke(new Action(ShowState));
             if (string.IsNullOrEmpty(CommServiceHelper.ConfigFile)) return;
 
             RefreshReaders();
             lvTags.ItemsSource = tags;
-            var readerClient = ReaderController.Instance.Client;
-            readerClient.OnMessageEvent += (s, message) =>
+            try
             {
-                var tag = message as RFIDMessageTagData;
-                if (tag != null) Dispatcher.BeginInvoke(new Action(() => tags.Insert(0, tag)));
-            };
-            foreach (string reader in ReaderController.Instance.Antennas.Select(antenna => antenna.LogicalName).Distinct())
-                readerClient.Subscribe(reader);
+                var readerClient = ReaderController.Instance.Client;
+                readerClient.OnMessageEvent += (s, message) =>
+                {
+                    var tag = message as RFIDMessageTagData;
+                    if (tag != null) Dispatcher.BeginInvoke(new Action(() => tags.Insert(0, tag)));
+                };
+                foreach (string reader in ReaderController.Instance.Antennas.Select(antenna => antenna.LogicalName).Distinct())
+                    readerClient.Subscribe(reader);
+            }
+            catch (Exception ex)
+            {
+                MainWindow.ErrorMessageLog(ex, MethodBase.GetCurrentMethod());
+            }
+        }
+
+        // State holds what was last assigned, so it is read from the service before it is used
+        private void ShowState()
+        {
+            if (server.IsInstalled) server.State = server.GetCommunicationServiceStatus();
+            txbServiceState.Text = server.Description + ": " + server.State;
         }
 
         private void RefreshReaders()
@@ -73,12 +89,25 @@ namespace AdminConsolCS
 
         private void btnStart_Click(object sender, RoutedEventArgs e)
         {
+            ShowState();
             server.Start();
+            ShowState();
         }
 
         private void btnStop_Click(object sender, RoutedEventArgs e)
         {
+            ShowState();
             server.Stop();
+            ShowState();
+        }
+
+        private void btnDBSettings_Click(object sender, RoutedEventArgs e)
+        {
+            var settings = new DBSettings(CommServiceHelper.DBObj);
+            var window = new Window { Title = "База данных", Content = settings, Owner = this, SizeToContent = SizeToContent.WidthAndHeight };
+            settings.ConnectionEvent += (s, isCreate) => AlertWindow.Show(settings.Result, "База данных");
+            settings.CloseEvent += (s, isClose) => window.Close();
+            window.ShowDialog();
         }
 
         private void btnAddReader_Click(object sender, RoutedEventArgs e)
@@ -97,9 +126,16 @@ namespace AdminConsolCS
         {
             var reader = lbReaders.SelectedItem as PhysicalReader;
             if (reader == null) return;
-            var window = new ReaderOptionsWin(reader) { Owner = this };
-            window.SetData();
-            window.ShowDialog();
+            try
+            {
+                var window = new ReaderOptionsWin(reader) { Owner = this };
+                window.SetData();
+                window.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                MainWindow.ErrorMessage(ex, MethodBase.GetCurrentMethod());
+            }
         }
 
         private void btnEditTag_Click(object sender, RoutedEventArgs e)
