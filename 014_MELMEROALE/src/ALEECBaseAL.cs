@@ -451,6 +451,7 @@ namespace MELMERO.ALE
 
                 if (curTI2 != null)
                 {
+                    curTI2.READER = curTI.READER;
                     curTI = curTI2;
 
                     if (curTI.TagReportSet == TagSetType.DELETIONS)

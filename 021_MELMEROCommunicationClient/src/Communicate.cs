@@ -734,10 +734,11 @@ namespace MELMERO.CommunicationClient
                         }
                         catch (Exception ex)
                         {
-                            // When the server counts as online, the next attempt runs without
-                            // recording this exception; isServerOnline may already have rebuilt
-                            // ProxyCom. When it is offline, the error text is kept and the loop
-                            // still runs until the attempts are used up.
+                            // The failed channel is aborted, so isServerOnline rebuilds ProxyCom
+                            // through ReconnectProxyCom; when the server is back, the next attempt
+                            // runs without recording this exception. When it is offline, the error
+                            // text is kept and the loop still runs until the attempts are used up.
+                            ProxyCom.InnerChannel.Abort();
                             if (isServerOnline)
                             {
                                 continue; 

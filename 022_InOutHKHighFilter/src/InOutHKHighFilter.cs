@@ -18,7 +18,8 @@ namespace InOutHKHighFilter
         private static bool _isDebugMode;
         private static int _timeOut = 1500;
         private static DateTime _lastRefreshTime = DateTime.Now;
-        private static readonly Dictionary<string, string> InOutHKHighFilterParameters = new Dictionary<string, string>();
+        // the per-reader signal switches (<Reader>_<signal>) among the parameters the base Filter keeps
+        private static System.Collections.Concurrent.ConcurrentDictionary<string, string> InOutHKHighFilterParameters { get { return FilterParameters.GetOrAdd(FilterParameter.FilterType.InOutHKHigh, type => new System.Collections.Concurrent.ConcurrentDictionary<string, string>()); } }
         protected override FilterParameter.FilterType FilterInstanceType
         {
             get

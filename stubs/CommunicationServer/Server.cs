@@ -30,7 +30,8 @@ namespace CommunicationServer
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
     public class Server : ISubscription, IEvent, IERFIDCommand
     {
-        private readonly Dictionary<string, List<IEvent>> subscribers = new Dictionary<string, List<IEvent>>();
+        // the callback of each session subscribed to a reader (Mono hands a new callback object to each call)
+        private readonly Dictionary<string, Dictionary<string, IEvent>> subscribers = new Dictionary<string, Dictionary<string, IEvent>>();
         private readonly Dictionary<string, IFilter> readerFilters = new Dictionary<string, IFilter>();
         // the newest message of each tag of each reader, and the memory banks of each tag by its EPC
         private readonly ConcurrentDictionary<string, ConcurrentDictionary<string, RFIDMessageTagData>> tags = new ConcurrentDictionary<string, ConcurrentDictionary<string, RFIDMessageTagData>>();
@@ -94,16 +95,15 @@ namespace CommunicationServer
             var callback = OperationContext.Current.GetCallbackChannel<IEvent>();
             lock (subscribers)
             {
-                if (!subscribers.ContainsKey(topicName)) subscribers[topicName] = new List<IEvent>();
-                if (!subscribers[topicName].Contains(callback)) subscribers[topicName].Add(callback);
+                if (!subscribers.ContainsKey(topicName)) subscribers[topicName] = new Dictionary<string, IEvent>();
+                subscribers[topicName][OperationContext.Current.SessionId] = callback;
             }
         }
 
         public void UnSubscribe(string topicName)
         {
-            var callback = OperationContext.Current.GetCallbackChannel<IEvent>();
             lock (subscribers)
-                if (subscribers.ContainsKey(topicName)) subscribers[topicName].Remove(callback);
+                if (subscribers.ContainsKey(topicName)) subscribers[topicName].Remove(OperationContext.Current.SessionId);
         }
 
         public void KeepAlive(bool requestAnswer)
@@ -120,7 +120,7 @@ namespace CommunicationServer
         {
             foreach (RFIDMessage message in e)
             {
-                if (message is RFIDMessageTagData tag) Store(tag);
+                if (message is RFIDMessageTagData tag && !string.IsNullOrEmpty(tag.RfidTag)) Store(tag);
                 Ale.OnEvent(this, message);
                 IFilter filter;
                 if (message.Reader != null && readerFilters.TryGetValue(message.Reader, out filter))
@@ -132,13 +132,13 @@ namespace CommunicationServer
 
         private void Deliver(RFIDMessage message)
         {
-            List<IEvent> targets;
+            List<KeyValuePair<string, IEvent>> targets;
             lock (subscribers)
-                targets = message.Reader != null && subscribers.ContainsKey(message.Reader) ? subscribers[message.Reader].ToList() : new List<IEvent>();
-            foreach (IEvent target in targets)
+                targets = message.Reader != null && subscribers.ContainsKey(message.Reader) ? subscribers[message.Reader].ToList() : new List<KeyValuePair<string, IEvent>>();
+            foreach (var target in targets)
             {
-                try { target.OnEvent(new[] { message }); }
-                catch (Exception) { lock (subscribers) subscribers[message.Reader].Remove(target); }
+                try { target.Value.OnEvent(new[] { message }); }
+                catch (Exception) { lock (subscribers) subscribers[message.Reader].Remove(target.Key); }
             }
         }
 
@@ -223,6 +223,15 @@ namespace CommunicationServer
                 case RFIDCommandSetAntennaPower c:
                     readerState[reader + "/power"] = c.ConfigToSet;
                     return Result(command, true);
+
+                case RFIDCommandGetMaxAntennas _:
+                    return new RFIDCommandGetMaxAntennasResult { IsOK = true, antennas = uint.Parse(ConfigurationManager.AppSettings["ReaderAntennas"]) };
+
+                case RFIDCommandGetTransmitPowerIndexes _:
+                    return new RFIDCommandGetTransmitPowerIndexesResult { IsOK = true, powerIndexes = Indexes("ReaderTransmitPowerIndexes") };
+
+                case RFIDCommandGetReceiverSensitivityIndexes _:
+                    return new RFIDCommandGetReceiverSensitivityIndexesResult { IsOK = true, powerIndexes = Indexes("ReaderReceiverSensitivityIndexes") };
 
                 case RFIDCommandGetAntennaPower _:
                     return new RFIDCommandGetAntennaPowerResult { IsOK = true, AntennasInfo = State(reader + "/power", new List<AntennaInfo>()) };
@@ -317,6 +326,12 @@ namespace CommunicationServer
         {
             ConcurrentDictionary<string, RFIDMessageTagData> readerTags;
             return tags.TryGetValue(reader, out readerTags) ? readerTags.Values : Enumerable.Empty<RFIDMessageTagData>();
+        }
+
+        // the index=value pairs of a setting of the readers, e.g. 1=1000,2=1500
+        private static Dictionary<int, int> Indexes(string setting)
+        {
+            return (ConfigurationManager.AppSettings[setting] ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(pair => pair.Split('=')).ToDictionary(pair => int.Parse(pair[0]), pair => int.Parse(pair[1]));
         }
 
         private T State<T>(string key, T empty)

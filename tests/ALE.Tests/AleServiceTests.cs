@@ -1,12 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Xml.Linq;
 using System.Xml.Serialization;
-using ALEBase.ALEECCallback;
 using MELMERO.ALE;
 using MELMERO.ALE.AL;
 using MELMERO.CommunicationClient.Interfaces;
@@ -14,17 +15,32 @@ using Xunit;
 
 namespace ALE.Tests
 {
-    // Receives the reports of an HTTP subscriber. Test code only.
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
-    public class CallbackReceiver : ALEECCallbackSoap
+    // Receives the reports of an HTTP subscriber as the SOAP XML that arrives. Test code only.
+    public class CallbackReceiver : IDisposable
     {
-        public readonly ManualResetEventSlim Received = new ManualResetEventSlim();
-        public ECReports Reports;
+        readonly HttpListener listener = new HttpListener();
+        public readonly Task<ECReports> Reports;
 
-        public void callbackResults(ECReports reports)
+        public CallbackReceiver(string prefix)
         {
-            Reports = reports;
-            Received.Set();
+            listener.Prefixes.Add(prefix);
+            listener.Start();
+            Reports = Task.Run(() =>
+            {
+                HttpListenerContext context = listener.GetContext();
+                XDocument body;
+                using (var reader = new StreamReader(context.Request.InputStream))
+                    body = XDocument.Parse(reader.ReadToEnd());
+                context.Response.StatusCode = 202;
+                context.Response.Close();
+                XElement reports = body.Descendants().First(item => item.Name.LocalName == "reports");
+                return (ECReports)new XmlSerializer(typeof(ECReports), new XmlRootAttribute("reports") { Namespace = reports.Name.NamespaceName }).Deserialize(reports.CreateReader());
+            });
+        }
+
+        public void Dispose()
+        {
+            listener.Close();
         }
     }
 
@@ -144,24 +160,30 @@ namespace ALE.Tests
         public void SubscribersOverFileAndHttpReceiveTheReport()
         {
             string file = Path.Combine(Path.GetTempPath(), "ale-" + Guid.NewGuid() + ".xml");
-            var receiver = new CallbackReceiver();
-            using (var callbackHost = new ServiceHost(receiver, new Uri("http://127.0.0.1:18742/callback")))
+            using (var receiver = new CallbackReceiver("http://127.0.0.1:18742/callback/"))
             {
-                callbackHost.AddServiceEndpoint(typeof(ALEECCallbackSoap), new BasicHttpBinding(), "");
-                callbackHost.Open();
-
                 client.define(new Define() { specName = "door", spec = Spec("Door1", Report("all")) });
                 client.subscribe(new Subscribe() { specName = "door", notificationURI = new Uri(file).AbsoluteUri });
-                client.subscribe(new Subscribe() { specName = "door", notificationURI = "http://127.0.0.1:18742/callback" });
+                client.subscribe(new Subscribe() { specName = "door", notificationURI = "http://127.0.0.1:18742/callback/" });
                 Assert.Equal(2, client.getSubscribers(new GetSubscribers() { specName = "door" }).Length);
 
                 Read("Door1", Tag6789);
-                Assert.True(receiver.Received.Wait(TimeSpan.FromSeconds(10)));
-                Assert.Equal(new[] { "urn:epc:tag:sgtin-96:3.0614141.812345.6789" }, Tags(receiver.Reports, "all"));
+                Assert.True(receiver.Reports.Wait(TimeSpan.FromSeconds(10)));
+                Assert.Equal(new[] { "urn:epc:tag:sgtin-96:3.0614141.812345.6789" }, Tags(receiver.Reports.Result, "all"));
                 var fromFile = (ECReports)new XmlSerializer(typeof(ECReports)).Deserialize(new StringReader(File.ReadAllText(file)));
                 Assert.Equal(new[] { "urn:epc:tag:sgtin-96:3.0614141.812345.6789" }, Tags(fromFile, "all"));
                 File.Delete(file);
             }
+        }
+
+        [Fact]
+        public void ASpecOfOneReaderReportsTagsThatAnotherReaderSawFirst()
+        {
+            client.define(new Define() { specName = "gate2", spec = Spec("Gate2", Report("all")) });
+            Task<ECReports> poll = Task.Run(() => client.poll(new Poll() { specName = "gate2" }));
+            Read("Gate1", Tag6789);
+            Read("Gate2", Tag6789);
+            Assert.Equal(new[] { "urn:epc:tag:sgtin-96:3.0614141.812345.6789" }, Tags(poll.Result, "all"));
         }
 
         [Fact]

@@ -150,6 +150,26 @@ namespace CommunicationClient.Tests
         }
 
         [Fact]
+        public void CommandsRecoverAfterTheServerRestarts()
+        {
+            var server = new TestServer(18731);
+            var client = new Client(ProtocolType.TCP);
+            try
+            {
+                Assert.True(client.ExecCommand(this, new RFIDCommandGetTags { ReceiverName = "Gate1" }).IsOK);
+                server.Dispose();
+                server = new TestServer(18731);
+                var result = client.ExecCommand(this, new RFIDCommandGetTags { ReceiverName = "Gate1" });
+                Assert.True(result.IsOK, result.Status);
+            }
+            finally
+            {
+                client.Close();
+                server.Dispose();
+            }
+        }
+
+        [Fact]
         public void ReconnectsToTheAddressItWasGiven()
         {
             var server = new TestServer(18732);

@@ -151,6 +151,18 @@ namespace Filters.Tests
             filter.Stop();
         }
 
+        [Fact]
+        public void ASignalSwitchedOnForAReaderLetsItsTagsIn()
+        {
+            Filter.UpdateSingleParam(FilterParameter.FilterType.InOutHKHigh, "Gate3_EventINPubEnabled", "true");
+            Filter.UpdateSingleParam(FilterParameter.FilterType.InOutHKHigh, "Gate3_Low", "true");
+            var output = new List<RFIDMessage>();
+            var filter = Load("InOutHKHighFilter", output);
+            Send(filter, Tag("Gate3", "C1", rssi: "Low"));
+            Assert.Equal(new[] { "C1:IN" }, Tags(output).Select(t => t.RfidTag + ":" + t.Direction));
+            filter.Stop();
+        }
+
         private class Unnamed : Filter
         {
             public Unnamed() : base(" ") { }

@@ -9,10 +9,9 @@ using MELMERO.ALE.AL;
 namespace ALEBase.ALEECCallback
 {
     [ServiceContract(Namespace = "urn:epcglobal:ale:wsdl:1")]
-    [XmlSerializerFormat]
     public interface ALEECCallbackSoap
     {
-        [OperationContract(IsOneWay = true)]
+        [OperationContract(IsOneWay = true), XmlSerializerFormat]
         void callbackResults(ECReports reports);
     }
 
