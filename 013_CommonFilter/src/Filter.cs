@@ -6,6 +6,7 @@ using CommonClasses;
 using MELMERO.CommunicationClient.Interfaces;
 using MELMERO.JSON;
 using RFIDTools;
+using FilterParameter = CommonClasses.FilterParameter;
 
 namespace CommonFilter
 {

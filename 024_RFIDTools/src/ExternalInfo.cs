@@ -488,4 +488,126 @@ namespace RFIDTools
         }
 
     }
+
+    public class FilterParameter
+    {
+        public enum FilterType
+        {
+            InOutHKHigh,
+            General,
+            InOut,
+            Inventory,
+            Sport
+        }
+        private FilterType _filter;
+        private string _configName;
+        private bool canReadValues = false, isSetupString = false;
+
+        public FilterParameter(FilterType filter, string configName)
+        {
+            _filter = filter;
+            if (!File.Exists(configName)) throw new System.Exception("Не удается найти файл с именем \"" + configName + "\"");
+            _configName = configName;
+        }
+
+        public Dictionary<string, string> getFilterParameters()
+        {
+            string param = "";
+            switch (_filter)
+            {
+                case FilterType.InOutHKHigh:
+                    param = "InOutHKHighFilter";
+                    break;
+                case FilterType.General:
+                    param = "GeneralFilter";
+                    break;
+                case FilterType.InOut:
+                    param = "InOutFilter";
+                    break;
+                case FilterType.Inventory:
+                    param = "InventoryFilter";
+                    break;
+                case FilterType.Sport:
+                    param = "SportFilter";
+                    break;
+                default:
+                    throw new System.Exception("Отсутствует реализация метода получения параметров фильтра");
+            }
+
+            Dictionary<string, string> filterParams = new Dictionary<string, string>();
+
+            XmlTextReader textReader = new XmlTextReader(_configName);
+            textReader.XmlResolver = null;
+
+            while (textReader.Read())
+            {
+                switch (textReader.NodeType)
+                {
+                    case XmlNodeType.EndElement:
+                        isSetupString = false;
+                        if (canReadValues)
+                            if (textReader.Name == "ArrayOfString")
+                                canReadValues = false;
+                        break;
+                    case XmlNodeType.Element:
+                        isSetupString = false;
+                        if (textReader.Name == "setting")
+                        {
+                            if (textReader.AttributeCount == 0)
+                            {
+                                break;
+                            }
+                            if (textReader.GetAttribute(0) == param)
+                                canReadValues = true;
+
+                        }
+                        else
+                            if (textReader.Name == "string")
+                            {
+                                if (canReadValues)
+                                    isSetupString = true;
+                                else
+                                    isSetupString = false;
+                            }
+                        break;
+
+                    case XmlNodeType.Text:
+                        if (isSetupString)
+                        {
+                            if (textReader.Value.Length > 0)
+                                if (textReader.Value.Contains("="))
+                                {
+                                    string tmpStr = "";
+                                    if (textReader.Value.Contains(";")) tmpStr = textReader.Value.Split(';')[0];
+                                    else tmpStr = textReader.Value;
+                                    if (!tmpStr.Contains("="))
+                                    {
+                                        break;
+                                    }
+                                    bool valFirst = false;
+                                    string tmpName = "";
+                                    string tmpVal = "";
+                                    foreach (char chr in tmpStr.ToArray())
+                                    {
+                                        if (chr == '=')
+                                        {
+                                            valFirst = true;
+                                        }
+                                        else
+                                            if (!valFirst) tmpName += chr;
+                                            else tmpVal += chr;
+                                    }
+
+                                    filterParams.Add(tmpName.Trim(), tmpVal.Trim());
+                                }
+                        }
+                        break;
+                }
+            }
+
+            textReader.Close();
+
+            return filterParams;
+        }
+    }
 }

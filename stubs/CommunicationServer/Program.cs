@@ -1,3 +1,7 @@
+/*
+ * Stands in for the RFID communication server's program, which is absent here: starts the stand-in
+ * Server (see Server.cs) and keeps it running until the process is stopped.
+ */
 using System;
 using System.Threading;
 

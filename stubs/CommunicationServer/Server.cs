@@ -24,6 +24,7 @@ using MELMERO.CommunicationClient.Interfaces;
 using MELMERO.HTTP;
 using RFIDTools;
 using RFIDTools.XMLConfig;
+using FilterParameter = CommonClasses.FilterParameter;
 
 namespace CommunicationServer
 {

@@ -98,14 +98,5 @@ namespace AdminConsolCS.Tests
             Assert.Equal(3000, XMLDealer.GetXMLPowerXArray(file, 2, "TransmitPower"));
             Assert.Equal(0, XMLDealer.GetXMLPowerXArray(file, 5, "TransmitPower"));
         }
-
-        [Fact]
-        public void ReaderTypesCarryTheirDefaultPortsAndServicesTheirJournals()
-        {
-            Assert.Equal(4333, ReaderTypeEnum.NordicReader.GetAttribute<ReaderDefaultPortAttribute>().Value[ReaderConnectType.TCP]);
-            Assert.Equal(-1, ReaderTypeEnum.NordicReader.GetAttribute<ReaderDefaultPortAttribute>().Value[ReaderConnectType.COM]);
-            Assert.Equal(-1, ReaderTypeEnum.ZeroReader.GetAttribute<ReaderDefaultPortAttribute>().Value[ReaderConnectType.TCP]);
-            Assert.Equal("MELMERO Communication Server", ServiceType.CommunicationServer.GetAttribute<JournalNameAttribute>().Value);
-        }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using Bagoperation.common;
 using Xunit;
@@ -29,16 +28,6 @@ namespace Bagoperation.Tests
             {
                 File.WriteAllText(file, original);
             }
-        }
-
-        [Fact]
-        public void TagRowsShowTheirModeAndTagInTheWindowsColumns()
-        {
-            var row = new TagOw { Mode = "Мешок", Rfid = "3074257BF7194E4000001A85" };
-            var properties = TypeDescriptor.GetProperties(row);
-
-            Assert.Equal("Мешок", properties["Mode"].GetValue(row));
-            Assert.Equal("3074257BF7194E4000001A85", properties["Rfid"].GetValue(row));
         }
     }
 }

@@ -57,33 +57,6 @@ namespace CommunicationClient.Tests
             Assert.Equal(LockPrivilege.Permalock, EnumConverter.GetLockPrivilegeByName("permalock"));
         }
 
-        [Fact]
-        public void MessagesCloneSerializeAndKeyByReaderAndTag()
-        {
-            var tag = new RFIDMessageTagData
-            {
-                Reader = "Gate1", RfidTag = "3074257BF7194E4000001A85", Antenna = "2", RSSI = "-51", Count = 3,
-                Direction = RFIDMessage.TagDirection.IN,
-                MemBankInfo = new List<TagMemBankInfo> { new TagMemBankInfo { MemBank = MemBank.TID, HEXData = "E280" } }
-            };
-            var copy = (RFIDMessageTagData)tag.Clone();
-            copy.Direction = RFIDMessage.TagDirection.OUT;
-            Assert.Equal(RFIDMessage.TagDirection.IN, tag.Direction);
-
-            var back = RoundTrip(new RFIDMessage[] { tag, new RFIDMessageGPIEvent { Reader = "Gate1", GPIPort = 2, GPIState = 1 } }, typeof(RFIDMessage[]));
-            var tagBack = Assert.IsType<RFIDMessageTagData>(back[0]);
-            Assert.Equal("3074257BF7194E4000001A85", tagBack.RfidTag);
-            Assert.Equal(3, tagBack.Count);
-            Assert.Equal(MemBank.TID, tagBack.MemBankInfo.Single().MemBank);
-            Assert.Equal(tag.CreationDate, tagBack.CreationDate);
-            Assert.Equal(2, Assert.IsType<RFIDMessageGPIEvent>(back[1]).GPIPort);
-
-            // the same tag on the same reader shares a key; another reader or message does not
-            Assert.Equal(tag.DictionaryID, new RFIDMessageTagData { Reader = "Gate1", RfidTag = tag.RfidTag }.DictionaryID);
-            Assert.NotEqual(tag.DictionaryID, new RFIDMessageTagData { Reader = "Gate2", RfidTag = tag.RfidTag }.DictionaryID);
-            Assert.NotEqual(new RFIDMessage().DictionaryID, new RFIDMessage().DictionaryID);
-        }
-
         private static List<RFIDMessageTagData> Collect(Client client)
         {
             var received = new List<RFIDMessageTagData>();

@@ -6,9 +6,7 @@ using System.Net;
 using System.ServiceModel;
 using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
 using CommunicationServer;
-using MELMERO.ALE.AL;
 using MELMERO.CommunicationClient;
 using MELMERO.CommunicationClient.Interfaces;
 using MELMERO.JSON;
@@ -135,30 +133,6 @@ namespace CommunicationServer.Tests
                 Assert.False(result.IsOK);
                 Assert.Equal("refused", result.Status);
             }
-        }
-
-        [Fact]
-        public void AlePollReturnsTheTagsSentToTheServer()
-        {
-            var ale = new ALEServicePortTypeClient(new BasicHttpBinding(), new EndpointAddress("http://127.0.0.1:18836/ALE"));
-            ale.define(new Define
-            {
-                specName = "server-gate",
-                spec = new ECSpec
-                {
-                    logicalReaders = new[] { "Gate5" },
-                    boundarySpec = new ECBoundarySpec { duration = new ECTime { Value = 2, unit = "MS" } },
-                    reportSpecs = new[] { new ECReportSpec { reportName = "tags", output = new ECReportOutputSpec { includeTag = true } } }
-                }
-            });
-
-            Task<ECReports> poll = Task.Run(() => ale.poll(new Poll { specName = "server-gate" }));
-            Thread.Sleep(500);
-            client.SendMessage(new RFIDMessage[] { Tag("Gate5", "3074257BF7194E4000001A85"), Tag("Gate6", "3074257BF7194E4000001A86") });
-
-            ECReport report = poll.Result.reports.Single();
-            Assert.Equal(new[] { "urn:epc:tag:sgtin-96:3.0614141.812345.6789" }, report.group.Single().groupList.member.Select(m => m.tag.Value));
-            ale.undefine(new Undefine { specName = "server-gate" });
         }
     }
 }

@@ -119,6 +119,13 @@ namespace RFIDTools.Tests
             Assert.False(saved);
             Assert.Equal("Обработка сообщения прервана:" + Environment.NewLine + "Для сообщения вида \"Документ\" должен быть определен его Класс, Тип и Номер", status);
             Assert.False(InfoDocument.GetExisted("INVOICE", "T", "D-8").isExistedValue);
+
+            // a line that can't be saved gives its reason in the status and in the reply
+            var reply = Save(Message("D-9", "Перемещение", "DRAFT", Line("P1", null, "A1").Replace("<Количество>1<", "<Количество>много<")), out saved, out status);
+            Assert.False(saved);
+            string reason = reply.CommandContainer.Сообщение.Single(m => m.ВидСообщения == "OperationStatus").Комментарий;
+            Assert.False(string.IsNullOrWhiteSpace(reason));
+            Assert.Equal("Обработка сообщения прервана:" + Environment.NewLine + reason, status);
         }
 
         private XMLConfigParameters Config()
@@ -172,6 +179,7 @@ namespace RFIDTools.Tests
             var output = (XMLCommandContainer)SerializedZensarioObject.GetRootElement(xml, out reason);
             var docMessage = output.CommandContainer.Сообщение.Single(m => m.ВидСообщения == "RFIDDOC");
             Assert.Equal("D-3", docMessage.НомерДокумента);
+            Assert.Equal(КлассДокумента.Перемещение, docMessage.КлассДокумента);
             var units = docMessage.СтрокиДокумента.SelectMany(l => l.ОбъектУчета).ToList();
             Assert.Equal(СтатусОУ.FOUND, units.Single(u => u.Метка.Hex == "A1").Статус);
             Assert.Equal(СтатусОУ.INTERNAL, units.Single(u => u.Метка.Hex == "A9").Статус);

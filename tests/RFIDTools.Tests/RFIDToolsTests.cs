@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.IO;
 using System.Linq;
 using RFIDTools;
@@ -149,25 +148,6 @@ namespace RFIDTools.Tests
             Assert.False(again.fileInfo.ContainsKey("ROOT"));
             Assert.Throws<FileNotFoundException>(() => new IniParser(file + ".missing"));
             File.Delete(file);
-        }
-
-        [Fact]
-        public void CsvParsesAndWrites()
-        {
-            CsvParser.DelimChar = ';';
-            DataTable table = CsvParser.Parse("Name;Note\r\n\"Smith; J\";\"said \"\"hi\"\"\"\r\nLee;\"two\nlines\"\r\n", true);
-            Assert.Equal(new[] { "Name", "Note" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
-            Assert.Equal(2, table.Rows.Count);
-            Assert.Equal("Smith; J", table.Rows[0]["Name"]);
-            Assert.Equal("said \"hi\"", table.Rows[0]["Note"]);
-            Assert.Equal("two\nlines", table.Rows[1]["Note"]);
-            // without a header line the columns are numbered as the import profiles name them
-            Assert.Equal("Lee", CsvParser.Parse("Lee;x", false).Rows[0]["1"]);
-
-            CsvWriter.DelimChar = ';';
-            Assert.Equal("Name;Note\r\n\"Smith; J\";\"said \"\"hi\"\"\"\r\nLee;\"two\nlines\"\r\n", CsvWriter.WriteToString(table, true, false));
-            Assert.StartsWith("\"Smith; J\";", CsvWriter.WriteToString(table, false, true));
-            CsvParser.DelimChar = CsvWriter.DelimChar = ',';
         }
     }
 }

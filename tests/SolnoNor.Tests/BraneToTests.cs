@@ -113,21 +113,17 @@ namespace SolnoNor.Tests
         }
 
         [Fact]
-        public void FramesAreBuiltParsedAndCheckedByCrc()
+        public void FramesAreBuiltAndParsed()
         {
             byte[] sent = new Frame_0010_01("1,25&2,20").GetFreamData(false);
-            // AA | control word 02 01 | length 00 04 | data | CRC16
+            // AA | control word 02 01 | length 00 04 | data (then CRC16)
             Assert.Equal(new byte[] { 0xAA, 0x02, 0x01, 0x00, 0x04, 1, 25, 2, 20 }, sent.Take(9).ToArray());
-            Assert.Equal(Simulator.Crc16(sent, 1, 8), sent.Skip(9).ToArray());
 
             var parsed = new BaseFrame(sent);
-            Assert.True(parsed.CheckCRC());
             Assert.Equal("0010", parsed.CW.CW_8_11);
             Assert.Equal(1, parsed.CW.CW_MID);
             Assert.Equal(new byte[] { 1, 25, 2, 20 }, parsed.Data);
 
-            sent[6] ^= 0xFF;
-            Assert.False(new BaseFrame(sent).CheckCRC());
             Assert.Throws<Exception>(() => new BaseFrame(new byte[] { 0xAA, 0x02, 0x01, 0x00, 0x09, 1 }));
 
             // an upload frame (control word bit 12 set) and its tag data

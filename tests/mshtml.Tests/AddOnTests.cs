@@ -30,7 +30,9 @@ namespace mshtml.Tests
             var browser = Load("https://markirovka.nalog.ru/kiz", MarkingPage, 2);
 
             Assert.Equal(1, Count(browser, "MELMEROElement"));
-            Assert.Equal("ui grid four column", browser.Page.Root.Descendants().Single(item => item.Id == "MELMEROElement").ParentNode.GetAttributeValue("class", ""));
+            var element = browser.Page.Root.Descendants().Single(item => item.Id == "MELMEROElement");
+            Assert.Equal("ui grid four column", element.ParentNode.GetAttributeValue("class", ""));
+            Assert.Equal("https://markirovka.nalog.ru/kiz", element.GetAttributeValue("CurrentURL", ""));
             Assert.Equal("Маркировка КиЗ RFID", browser.Page.Root.Descendants().Single(item => item.Id == "MELMEROMenuItem").InnerText);
             foreach (string id in new[] { "ERFIDscript", "MELMERODialogBox", "MELMEROReaderDialogBox", "MELMEROMsgBox", "MELMEROMsgBoxKIZ" })
                 Assert.Equal(1, Count(browser, id));

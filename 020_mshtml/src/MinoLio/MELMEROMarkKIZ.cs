@@ -84,6 +84,7 @@ namespace MinoLio
 				return;
 			if (!IsValidUrl (browser.LocationURL))
 				return;
+			url = browser.LocationURL;
 
 			IHTMLDocument2 doc = browser.Document as IHTMLDocument2;
 			IHTMLDocument3 doc3 = browser.Document as IHTMLDocument3;

@@ -425,7 +425,7 @@ namespace RFIDTools.SerializedObjects
             resultValue.ВидДокументаSpecified = true;
             resultValue.ТипДокумента = docInfo.DOCUMENT_PURPOSE;
             if (resultValue.ВидДокумента == ВидыДокументов.Документ)
-                resultValue.КлассДокумента = GetDocClassByName(docInfo.DOCUMENT_TYPE_CODE);
+                resultValue.КлассДокумента = GetDocClassByName(docInfo.DOCUMENT_CLASS);
             resultValue.НомерДокумента = docInfo.NUMBER;
             if (docInfo.DATE.HasValue)
             {

@@ -143,16 +143,16 @@ namespace RFIDTools.SerializedObjects
                 {
                     XMLCommandInfo objCommand = new XMLCommandInfo(message);
                     XMLCommandContainer resultMessage;
-                    if (!objCommand.SaveObjectInfo(out resultMessage, out oprStatus))
+                    bool saved = objCommand.SaveObjectInfo(out resultMessage, out oprStatus);
+                    //Теперь строки ответа надо добавить в ответный контейнер
+                    foreach (типСообщение item in resultMessage.CommandContainer.Сообщение) replyData.AddObject(item);
+                    if (!saved)
                     {
                         if (!String.IsNullOrWhiteSpace(oprStatus))
                             oprStatus = String.Concat("Обработка сообщения прервана:", Environment.NewLine, oprStatus);
                         retVal = false;
                         return retVal;
                     }
-
-                    //Теперь строки ответа надо добавить в ответный контейнер
-                    foreach (типСообщение item in resultMessage.CommandContainer.Сообщение) replyData.AddObject(item);
                 }
 
                 retVal = true;

@@ -709,6 +709,7 @@ namespace RFIDTools.SerializedObjects
                     result.НомерДокумента = CommandData.НомерДокумента;
                     result.Дата = CommandData.Дата;
                     result.Комментарий = ex.Message;
+                    oprStatus = ex.Message;
                     return false;
                 }
                 replyData.AddObject(оПро);
