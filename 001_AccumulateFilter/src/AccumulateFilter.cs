@@ -31,7 +31,7 @@ namespace AccumulateFilter
         private int maxTagCount_ = 1000000;
         private ConcurrentDictionary<string, RFIDMessage> incomeMsgSet = new ConcurrentDictionary<string, RFIDMessage>();
         private ConcurrentDictionary<string, byte> incomeMsgSetSend = new ConcurrentDictionary<string, byte>();
-        private static System.Threading.Thread _threadProcessing;        
+        private System.Threading.Thread _threadProcessing;        
 
         public AccumulateFilter()
             :base("AccumulateFilter")
@@ -151,10 +151,10 @@ namespace AccumulateFilter
                 }
             }
 
-            if (!string.IsNullOrWhiteSpace(curMsg.DopplerFreq))
+            double dopplerAbs;
+            if (!string.IsNullOrWhiteSpace(curMsg.DopplerFreq) && double.TryParse(curMsg.DopplerFreq, out dopplerAbs))
             {
                 //Modulo + filter range
-                var dopplerAbs = System.Convert.ToDouble(curMsg.DopplerFreq);
                 dopplerAbs = Math.Abs(dopplerAbs);
 
                 double sParsed;
@@ -199,7 +199,7 @@ namespace AccumulateFilter
                                         };
             var toSend = incomeMsgSet.Where(item => item.Value.Reader == (string.IsNullOrWhiteSpace(readerID) ? 
                                                                                 item.Value.Reader : readerID))
-                                        .Where(item => !incomeMsgSetSend.ContainsKey(item.Key));
+                                        .Where(item => !incomeMsgSetSend.ContainsKey(item.Key)).ToList();
             newRes = new RFIDCommandGetTagsResult { IsOK = true, Status = "", 
                                                     TagsList = toSend.Select(item => item.Value as RFIDMessageTagData).ToList()
                                                   };
