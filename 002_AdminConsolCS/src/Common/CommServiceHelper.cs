@@ -217,7 +217,7 @@ namespace AdminConsolCS.Common
                     // "C:\Svc\Server.exe" gives C:\Svc.
                     ConfigDirectory = GetPath(Name).Replace('"', ' ').Trim();
                     ConfigDirectory = ConfigDirectory.Substring(0, ConfigDirectory.LastIndexOf('\\'));
-                    // Same WMI path with its first and last characters dropped and .config
+                    // Same WMI path with its quotes and any arguments dropped and .config
                     // appended, for example C:\Svc\Server.exe.config. Every later GetValue call
                     // opens this static path.
                     ConfigFile = GetServiceExeFile(Name);
@@ -538,7 +538,8 @@ namespace AdminConsolCS.Common
                             // the start is repeated.
                             Thread.Sleep(2000);
                             isStartAgain = true;
-                            StartStopService(svcName);
+                            ret = StartStopService(svcName);
+                            isStartAgain = false;
                         }
                     }
                     else
@@ -628,7 +629,7 @@ namespace AdminConsolCS.Common
         }
         /// <summary>
         /// Turns the executable path from GetPath into the path of its .config by dropping the
-        /// first and last characters and appending .config, so a quoted "C:\Svc\Server.exe" becomes
+        /// quotes and any arguments after them and appending .config, so a quoted "C:\Svc\Server.exe" becomes
         /// C:\Svc\Server.exe.config. A result of length 0 or 1 is returned unchanged.
         /// </summary>
         public static string GetServiceExeFile(string svcName)
@@ -636,7 +637,11 @@ namespace AdminConsolCS.Common
             string ret = GetPath(svcName);
             if (!String.IsNullOrEmpty(ret) && ret.Length > 1)
             {
-                ret = ret.Substring(1, ret.Length - 2);
+                if (ret.StartsWith("\""))
+                {
+                    int end = ret.IndexOf('"', 1);
+                    ret = end > 0 ? ret.Substring(1, end - 1) : ret.Substring(1);
+                }
                 ret = string.Format("{0}.config", ret);
             }
             return ret;
@@ -796,12 +801,15 @@ namespace AdminConsolCS.Common
                 "//" + StringIPAddress, ConfigFile);
 
             // Old port numbers come from GetPort with no file, which opens this program's own
-            // application configuration rather than ConfigFile. Each old port, such as :8001, is
+            // application configuration rather than ConfigFile. Each old port found, such as :8001, is
             // then given to ReplacePattern with the new port, such as :9001. GetPortPub also sets
             // NetObj.IPAddress from the publishing host in that configuration.
-            XMLDealer.ReplacePattern("(:" + GetPortPub() + "){1}", ":" + NetObj.PortPub, ConfigFile);
-            XMLDealer.ReplacePattern("(:" + GetPortSub() + "){1}", ":" + NetObj.PortSub, ConfigFile);
-            XMLDealer.ReplacePattern("(:" + GetPortCmd() + "){1}", ":" + NetObj.PortCmd, ConfigFile);
+            int? oldPort = GetPortPub();
+            if (oldPort != null) XMLDealer.ReplacePattern("(:" + oldPort + "){1}", ":" + NetObj.PortPub, ConfigFile);
+            oldPort = GetPortSub();
+            if (oldPort != null) XMLDealer.ReplacePattern("(:" + oldPort + "){1}", ":" + NetObj.PortSub, ConfigFile);
+            oldPort = GetPortCmd();
+            if (oldPort != null) XMLDealer.ReplacePattern("(:" + oldPort + "){1}", ":" + NetObj.PortCmd, ConfigFile);
             // Each extra file gets the same IP rewrite. Its old ports are then looked up in that
             // file, first under the server service names and again under the client interface
             // names. Each port found is rewritten to the matching NetObj port, and a name that is
@@ -1165,7 +1173,7 @@ namespace AdminConsolCS.Common
                     XmlElement xnFilt = (XmlElement)xnVal.SelectSingleNode("ArrayOfString");
                     if (xnFilt != null)
                     {
-                        xnFilt.InnerXml = xnFilt.InnerXml + "<string>" + itemValue + "</string>";
+                        xnFilt.InnerXml = xnFilt.InnerXml + "<string>" + System.Security.SecurityElement.Escape(itemValue) + "</string>";
                         if (val != null) val.AppendChild(xnFilt);
                     }
                 }
