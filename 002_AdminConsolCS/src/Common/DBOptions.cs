@@ -8,6 +8,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data.Common;
 using System.Data.SqlClient;
 using System.Linq;
 
@@ -53,17 +54,20 @@ namespace AdminConsolCS.Common
 					if (!string.IsNullOrWhiteSpace(_DBConnectionString))
 					{
 						var strs = _DBConnectionString.Split(';');
-						// Each segment is split on '='. The text before the first '=' becomes the
-						// key and the text after it becomes the value, so "Data Source=srv" gives
-						// the pair ("Data Source", "srv").
-						var parameters2 = strs.ToDictionary(k => k.Split('=')[0]).Select(i => new KeyValuePair<string, string>(i.Key, i.Value.Split('=')[1]));
+						// The string is parsed with connection string rules. Each key maps to its
+						// whole value, so "Data Source=srv" gives the pair ("Data Source", "srv").
+						var parser = new DbConnectionStringBuilder { ConnectionString = _DBConnectionString };
+						var parameters2 = parser.Keys.Cast<string>().Select(k => new KeyValuePair<string, string>(k, Convert.ToString(parser[k])));
 						if (strs.Length > 0)
 						{
+							IsWinAuth = true;
+							DBUser = null;
+							DBPassword = null;
 							foreach (var item in parameters2)
 							{
 								// Keys are matched case-insensitively after trimming, and
-								// unrecognised keys are ignored. Only a User ID entry changes
-								// IsWinAuth, and it sets it to false.
+								// unrecognised keys are ignored. IsWinAuth starts as true and
+								// only a User ID entry sets it to false.
 								switch (item.Key.ToLower().Trim())
 								{
 									case "data source":
