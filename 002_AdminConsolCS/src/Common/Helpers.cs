@@ -105,10 +105,16 @@ namespace AdminConsolCS.Common
         {
             ThreadPool.QueueUserWorkItem(o =>
             {
-                using (var log = new EventLog("Application"))
+                try
                 {
-                    log.Source = "MELMERO Admin Console";
-                    log.WriteEntry(message, EventLogEntryType.Error);
+                    using (var log = new EventLog("Application"))
+                    {
+                        log.Source = "MELMERO Admin Console";
+                        log.WriteEntry(message, EventLogEntryType.Error);
+                    }
+                }
+                catch (Exception)
+                {
                 }
             });
         }
@@ -255,7 +261,7 @@ namespace AdminConsolCS.Common
                 }
                 else if (!string.IsNullOrEmpty(childName))
                 {
-                    var frameworkElement = child as FilterEditorControl;
+                    var frameworkElement = child as FrameworkElement;
 
                     if (frameworkElement != null && frameworkElement.Name == childName)
                     {
