@@ -109,7 +109,7 @@ namespace AdminConsolCS.Common
 
     /// <summary>
     /// Holds the status last assigned through the setter and starts as Paused. Start and Stop
-    /// decide from this cached value instead of querying the service. Reading it also copies the
+    /// query the service instead of using this cached value. Reading it also copies the
     /// value into the static oldStatus, which all instances share.
     /// </summary>
     public System.ServiceProcess.ServiceControllerStatus State
@@ -251,11 +251,11 @@ namespace AdminConsolCS.Common
                               var line = streamReader.ReadLine();
                               if (!string.IsNullOrWhiteSpace(line))
                               {
-                                  // A header is any line containing a bracketed run of word
-                                  // characters. The name is taken by dropping the line's first and
-                                  // last characters, so "[General]" gives General, and the
-                                  // brackets must be the first and last characters of the line.
-                                  if (System.Text.RegularExpressions.Regex.IsMatch(line, @"[[](\w)+[]]", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.IgnorePatternWhitespace))
+                                  // A header is a line holding only a bracketed run of word
+                                  // characters. The name is taken by dropping the trimmed line's
+                                  // first and last characters, so "[General]" gives General, and the
+                                  // brackets must be the first and last characters of the trimmed line.
+                                  if (System.Text.RegularExpressions.Regex.IsMatch(line, @"^\s*[[](\w)+[]]\s*$", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.IgnorePatternWhitespace))
                                   {
                                       // A section is stored only when the next header arrives or
                                       // the file ends. Pairs read before the first header are not
@@ -266,7 +266,7 @@ namespace AdminConsolCS.Common
                                           section.Add(sectionName, settings);
                                           settings = new Dictionary<string, string>();
                                       }
-                                      sectionName = line.Substring(1, line.Length - 2);
+                                      sectionName = line.Trim().Substring(1, line.Trim().Length - 2);
                                   }
                                   else
                                   {
@@ -543,23 +543,23 @@ namespace AdminConsolCS.Common
     }
     
     /// <summary>
-    /// StartStopService acts on the live status, so this guard on the cached State only prevents a
-    /// call when State already reads Running.
+    /// StartStopService acts on the live status, so this guard calls it only when the live status
+    /// reads Stopped.
     /// </summary>
     public void Start()
     {
         if(IsInstalled)
-            if(State != System.ServiceProcess.ServiceControllerStatus.Running)
+            if(GetServiceState(Name) == System.ServiceProcess.ServiceControllerStatus.Stopped)
             ServiceHelper.StartStopService(Name);
     }
 
     /// <summary>
-    /// Like Start, it makes no call when the cached State already reads Stopped.
+    /// Like Start, it makes no call when the live status already reads Stopped.
     /// </summary>
     public void Stop()
     {
       if (IsInstalled)
-          if(State != System.ServiceProcess.ServiceControllerStatus.Stopped)
+          if(GetServiceState(Name) != System.ServiceProcess.ServiceControllerStatus.Stopped)
             ServiceHelper.StartStopService(Name);
     }
 
