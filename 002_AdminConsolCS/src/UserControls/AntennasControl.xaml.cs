@@ -1,5 +1,5 @@
 /*
- * Builds a horizontal row of toggle buttons, one per antenna, when the control is constructed. The
+ * Builds a horizontal row of toggle buttons, one per antenna, when the control first loads. The
  * count comes from the Size dependency property, which is read as a string and parsed as an
  * integer, and each button is wrapped in its own DockPanel.
  */
@@ -17,7 +17,7 @@ namespace AdminConsolCS.UserControls
     {
         public static readonly DependencyProperty SizeProperty =
             DependencyProperty.Register("Size",
-            typeof(object), typeof(ContentElement),
+            typeof(object), typeof(AntennasControl),
             new FrameworkPropertyMetadata(null,
             FrameworkPropertyMetadataOptions.AffectsParentMeasure |
             FrameworkPropertyMetadataOptions.AffectsRender));
@@ -35,8 +35,14 @@ namespace AdminConsolCS.UserControls
         public AntennasControl()
         {
             InitializeComponent();
+            Loaded += AntennasControl_Loaded;
+        }
 
-            // Size is read only once, here; changing it later does not rebuild the panel. A null
+        private void AntennasControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            Loaded -= AntennasControl_Loaded;
+
+            // Size is read only once, on first load; changing it later does not rebuild the panel. A null
             // value, a non-numeric string, zero or a negative count adds no buttons.
             int antennasCount;
             if(int.TryParse((string)Size, out antennasCount))
@@ -45,15 +51,15 @@ namespace AdminConsolCS.UserControls
                 {
                     for (int i = 0; i < antennasCount; i++)
                     {
-                        panel.Children.Add(CreateDockPanel(i.ToString()));
+                        panel.Children.Add(CreateDockPanel("antenna" + i.ToString()));
                     }
                 }
             }
         }
 
         /// <summary>
-        /// The panel is named by the zero-based index as text: with a count of 3, the panels are
-        /// named "0", "1" and "2".
+        /// The panel is named "antenna" followed by the zero-based index: with a count of 3, the
+        /// panels are named "antenna0", "antenna1" and "antenna2".
         /// </summary>
         private static DockPanel CreateDockPanel(string name)
         {
