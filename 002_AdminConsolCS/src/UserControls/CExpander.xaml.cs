@@ -306,11 +306,10 @@ namespace AdminConsolCS.UserControls
             if (listView.Tag != null)
             {
                 win.Close();
-                // When the selected row is a leaf, nothing is inserted on this path even though
-                // the dialog has already been closed.
-                if ((listView.Tag as TreeViewItem).Header is TagParameter)
+                // When the selected row is a leaf, the new item goes to the leaf's containing node.
+                TagParameter tag = ((TreeViewItem)listView.Tag).Header as TagParameter ?? GetParentTagParameter(((TreeViewItem)listView.Tag).Header as IParameter);
+                if (tag != null)
                 {
-                    TagParameter tag = ((TreeViewItem)listView.Tag).Header as TagParameter;
                     if (tag.Items == null)
                     {
                         // A node with null Items gets a one-element array holding the new item.
@@ -580,6 +579,7 @@ namespace AdminConsolCS.UserControls
                             object[] o = sourceList.ToArray();
                             // A new array is assigned so the Items setter sees the change.
                             parentOfSource.Items = o;
+                            IsChanged = true;
                         }
                         catch (Exception ex)
                         {
@@ -891,6 +891,10 @@ namespace AdminConsolCS.UserControls
 
                             currentTag = tvitEditTag.DataContext as IParameter;
                             parentTag = GetParentTagParameter(currentTag);
+                            if (copiedParam == null)
+                            {
+                                return;
+                            }
                             if (parentTag != null)
                             {
                                 List<object> items = new List<object>();
@@ -902,6 +906,7 @@ namespace AdminConsolCS.UserControls
                                 items.Insert(curIndex, param);
                                 object[] o = items.ToArray();
                                 parentTag.Items = o;
+                                IsChanged = true;
                             }
                             else
                             {
@@ -923,6 +928,7 @@ namespace AdminConsolCS.UserControls
 
                                 TagParameter[] o = topTags.ToArray();
                                 Config.Parameter = o;
+                                IsChanged = true;
                             }
                         }
                     }
