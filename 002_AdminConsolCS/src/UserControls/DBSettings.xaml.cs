@@ -22,8 +22,8 @@ namespace AdminConsolCS.UserControls
     public partial class DBSettings : System.Windows.Controls.UserControl
     {
         /// <summary>
-        /// Server is set only by the constructors. TestDB and the no-connection message use this
-        /// value, not what is typed in the box.
+        /// Server is set only by the constructors. The no-connection message uses this value, not
+        /// what is typed in the box.
         /// </summary>
         private string Server;
         private string User;
@@ -163,7 +163,7 @@ namespace AdminConsolCS.UserControls
             string nameToCheck = DbOptions.DBName;
             string sqlSelect = "SELECT 1 FROM master.sys.databases as dtb where name=@name";
 
-            if (!string.IsNullOrWhiteSpace(this.Server))
+            if (!string.IsNullOrWhiteSpace(DbOptions.DBServer))
             {
                 if (!string.IsNullOrWhiteSpace(DbOptions.DBName))
                 {
@@ -310,7 +310,7 @@ namespace AdminConsolCS.UserControls
                                     commandText = commandText.Replace(pathToBD, pathDB);
                                 }
 
-                                result = string.Format("БД {0}/{1} создана.", DbOptions.DBServer, DbOptions.DBName);
+                                result = string.Format("БД {0}/{1} создана.", DbOptions.DBServer, this.dbname.Text);
 
                             }
 
