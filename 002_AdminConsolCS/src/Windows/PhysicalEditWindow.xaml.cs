@@ -328,6 +328,11 @@ namespace AdminConsolCS.Windows
                     AlertWindow.Show("Не задан IP.");
                     return;
                 }
+                if (cbxPhysicalType.Visibility == Visibility.Visible && cbxPhysicalType.SelectedValue == null)
+                {
+                    AlertWindow.Show("Не выбран физический тип считывателя!");
+                    return;
+                }
                 var host = txbIPAddress.Text;
 
                 var t = ReaderTypeEnum.ZeroReader;
@@ -434,6 +439,11 @@ namespace AdminConsolCS.Windows
 
         private void btnClose_Click(object sender, RoutedEventArgs e)
         {
+            Close();
+        }
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
             // если до сохранения изменений считыватеь был xPortal
             if (reader != null && reader.AdapterType == ReaderTypeEnum.LLRPReader &&
                 reader.Type == ReaderTypeEnum.ImpinjReader && reader.ModelName == Models.Impinj_R640_xPortal)
@@ -442,11 +452,6 @@ namespace AdminConsolCS.Windows
                 reader.Type = ReaderTypeEnum.ImpinjXPortalReader;
             }
 
-            Close();
-        }
-
-        private void Window_Closed(object sender, EventArgs e)
-        {
             // сообщаем компонентам, что данные о ридерах обновились
             if (isAdd)
             {
