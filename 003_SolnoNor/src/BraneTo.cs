@@ -40,11 +40,11 @@ namespace SolnoNor
         /// <returns></returns>
         public static bool CreateSerialConn(string seriaParam, IAsynchronousMessage log)
         {
-            if (!DIC_CONNECT.ContainsKey(seriaParam) && DIC_CONNECT.Count <= MAX_CONNCET_COUNT)
+            if (!DIC_CONNECT.ContainsKey(seriaParam) && DIC_CONNECT.Count < MAX_CONNCET_COUNT)
             {
                 BaseConnect connect = new SerialConnect(seriaParam);
                 connect.log = log;
-                if (connect.OpenConnect()) DIC_CONNECT.Add(seriaParam, connect);
+                if (connect.OpenConnect()) lock (DIC_CONNECT) DIC_CONNECT.Add(seriaParam, connect);
                 else return false;
                 return true;
             }
@@ -62,11 +62,11 @@ namespace SolnoNor
         /// <returns></returns>
         public static bool CreateTcpConn(string tcpParam, IAsynchronousMessage log)
         {
-            if (!DIC_CONNECT.ContainsKey(tcpParam) && DIC_CONNECT.Count <= MAX_CONNCET_COUNT)
+            if (!DIC_CONNECT.ContainsKey(tcpParam) && DIC_CONNECT.Count < MAX_CONNCET_COUNT)
             {
                 BaseConnect connect = new TcpConnect(tcpParam);
                 connect.log = log;
-                if (connect.OpenConnect()) DIC_CONNECT.Add(tcpParam, connect);
+                if (connect.OpenConnect()) lock (DIC_CONNECT) DIC_CONNECT.Add(tcpParam, connect);
                 else return false;
                 return true;
             }
@@ -85,13 +85,13 @@ namespace SolnoNor
             try
             {
                 string[] tmpArray = _485Param.Split(':');
-                if (!DIC_CONNECT.ContainsKey(_485Param) && DIC_CONNECT.Count <= MAX_CONNCET_COUNT)
+                if (!DIC_CONNECT.ContainsKey(_485Param) && DIC_CONNECT.Count < MAX_CONNCET_COUNT)
                 {
                     BaseConnect connect = new SerialConnect(tmpArray[1] + ":" + tmpArray[2]);
                     connect.Is485 = true;
                     connect._485Mac = Byte.Parse(tmpArray[0]);
                     connect.log = log;
-                    if (connect.OpenConnect()) DIC_CONNECT.Add(_485Param, connect);
+                    if (connect.OpenConnect()) lock (DIC_CONNECT) DIC_CONNECT.Add(_485Param, connect);
                     else return false;
                     return true;
                 }
@@ -152,6 +152,7 @@ namespace SolnoNor
             bool ret = false;
             try
             {
+                if (LISTENER != null) LISTENER.Close();
                 LISTENER = new Listener(serverIP, serverPort, log);
                 LISTENER.Start();
                 ret = true;
