@@ -36,6 +36,13 @@ namespace SolnoNor.Models
             {
                 Init6B(param);
             }
+            switch (this.ANT_NUM)
+            {
+                case 1: this._ANT1_COUNT++; break;
+                case 2: this._ANT2_COUNT++; break;
+                case 3: this._ANT3_COUNT++; break;
+                case 4: this._ANT4_COUNT++; break;
+            }
         }
 
         public Tag_Model(byte[] param, int type, string ReaderName) : this(param, type)
@@ -172,10 +179,6 @@ namespace SolnoNor.Models
         {
             get
             {
-                if (this.ANT_NUM == 1)
-                {
-                    this._ANT1_COUNT++;
-                }
                 return this._ANT1_COUNT;
             }
             set
@@ -188,10 +191,6 @@ namespace SolnoNor.Models
         {
             get
             {
-                if (this.ANT_NUM == 2)
-                {
-                    this._ANT2_COUNT++;
-                }
                 return this._ANT2_COUNT;
             }
             set
@@ -204,10 +203,6 @@ namespace SolnoNor.Models
         {
             get
             {
-                if (this.ANT_NUM == 3)
-                {
-                    this._ANT3_COUNT++;
-                }
                 return this._ANT3_COUNT;
             }
             set
@@ -220,10 +215,6 @@ namespace SolnoNor.Models
         {
             get
             {
-                if (this.ANT_NUM == 4)
-                {
-                    this._ANT4_COUNT++;
-                }
                 return this._ANT4_COUNT;
             }
             set
