@@ -281,7 +281,7 @@ namespace SolnoNor.MyConnect
                         LastProcessFrame = null;
                     }
                 }
-                else
+                if (tempFrame == null)
                 {
                     for (int i = 0; i < 3; i++)
                     {
