@@ -149,9 +149,11 @@ namespace SolnoNor.MyConnect
             // blocked inside Accept.
             while (isLisStartOrStop)
             {
+                Socket tmpSocket = null;
+                bool registered = false;
                 try
                 {
-                    Socket tmpSocket = listenSocket.Accept();
+                    tmpSocket = listenSocket.Accept();
 
                     TcpConnect tc = new TcpConnect();
                     tc.ConnectType = 3;
@@ -171,12 +173,13 @@ namespace SolnoNor.MyConnect
                         tc.ConnectName = remote_ipe.Address.ToString() + ":" + remote_ipe.Port;
 
                         // The connection is registered only if its address:port key is new and the
-                        // dictionary count is not above BraneTo.MAX_CONNCET_COUNT. Otherwise the
+                        // dictionary count is below BraneTo.MAX_CONNCET_COUNT. Otherwise the
                         // accepted socket is closed.
                         if (!BraneTo.DIC_CONNECT.ContainsKey(remote_ipe.Address.ToString() + ":" + remote_ipe.Port)
-                            && BraneTo.DIC_CONNECT.Count <= BraneTo.MAX_CONNCET_COUNT)
+                            && BraneTo.DIC_CONNECT.Count < BraneTo.MAX_CONNCET_COUNT)
                         {
-                            BraneTo.DIC_CONNECT.Add(remote_ipe.Address.ToString() + ":" + remote_ipe.Port, tc);
+                            lock (BraneTo.DIC_CONNECT) BraneTo.DIC_CONNECT.Add(remote_ipe.Address.ToString() + ":" + remote_ipe.Port, tc);
+                            registered = true;
                             log.PortConneting(remote_ipe.Address.ToString() + ":" + remote_ipe.Port);
                         }
                         else
@@ -188,9 +191,17 @@ namespace SolnoNor.MyConnect
                 }
                 catch (Exception)
                 {
-                    // Any exception, including the one raised when Close shuts the listening
-                    // socket, ends the loop silently.
-                    return;
+                    // An exception from Accept, including the one raised when Close shuts the
+                    // listening socket, ends the loop silently. A failure with one accepted client
+                    // closes that socket and keeps listening.
+                    if (tmpSocket == null)
+                    {
+                        return;
+                    }
+                    if (!registered)
+                    {
+                        tmpSocket.Close();
+                    }
                 }
             }
         }
