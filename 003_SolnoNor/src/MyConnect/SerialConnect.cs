@@ -143,8 +143,8 @@ namespace SolnoNor.MyConnect
                 {
                     try
                     {
-                        // Read errors, timeouts included, are only logged and the loop retries, so
-                        // the worker keeps running until IsStartReceive is cleared.
+                        // Read errors, timeouts included, are only logged and the loop retries after
+                        // a short pause, so the worker keeps running until IsStartReceive is cleared.
                         int recvLen = _COM.Read(receiveBuffer, 0, receiveBuffer.Length);
                         if (recvLen > 0)
                         {
@@ -167,6 +167,7 @@ namespace SolnoNor.MyConnect
                     catch (Exception)
                     {
                         WriteDebugMsg($"...");
+                        Thread.Sleep(_RcvTimeOut);
                     }
                 }
             });
