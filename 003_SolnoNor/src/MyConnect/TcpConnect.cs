@@ -109,7 +109,7 @@ namespace SolnoNor.MyConnect
                 {
                     byte[] cmd = frame.GetFreamData(false);
                     //c# netsocket: The current TCP/IP connection is closed. TCP/IP连接已断开,对方强行关闭连接,那台Server程序当掉了.
-                    //当你的远程Server连接中断的，发生什么情况？对异常忽略不归
+                    //当你的远程Server连接中断的，发生什么情况？对异常记录后返回false
                     lock (sendLock)
                     {
                         try
@@ -120,6 +120,7 @@ namespace SolnoNor.MyConnect
                         catch (Exception e)
                         {
                             WriteDebugMsg($"￥￥￥￥￥￥{e.Message}");
+                            return false;
                         }
                     }
 
@@ -237,24 +238,26 @@ namespace SolnoNor.MyConnect
         public bool CheckServerPort(IPAddress ipStr)
         {
             bool pingable = false;
-            System.Net.NetworkInformation.Ping pingSender = new System.Net.NetworkInformation.Ping();
-            System.Net.NetworkInformation.PingOptions options = new System.Net.NetworkInformation.PingOptions();
-            options.DontFragment = true;
+            using (System.Net.NetworkInformation.Ping pingSender = new System.Net.NetworkInformation.Ping())
+            {
+                System.Net.NetworkInformation.PingOptions options = new System.Net.NetworkInformation.PingOptions();
+                options.DontFragment = true;
 
-            // The ping carries an 8-byte ASCII payload with DontFragment set. Any status other
-            // than Success counts as unreachable, and an exception from Send reaches OpenConnect's
-            // catch.
-            string data = "ffffffff";
-            byte[] buffer = System.Text.Encoding.ASCII.GetBytes(data);
-            int timeout = 800;
-            System.Net.NetworkInformation.PingReply reply = pingSender.Send(ipStr, timeout, buffer, options);
-            if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
-            {
-                pingable = true;
-            }
-            else
-            {
-                pingable = false;
+                // The ping carries an 8-byte ASCII payload with DontFragment set. Any status other
+                // than Success counts as unreachable, and an exception from Send reaches OpenConnect's
+                // catch.
+                string data = "ffffffff";
+                byte[] buffer = System.Text.Encoding.ASCII.GetBytes(data);
+                int timeout = 800;
+                System.Net.NetworkInformation.PingReply reply = pingSender.Send(ipStr, timeout, buffer, options);
+                if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
+                {
+                    pingable = true;
+                }
+                else
+                {
+                    pingable = false;
+                }
             }
             return pingable;
         }
