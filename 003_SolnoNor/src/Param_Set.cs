@@ -233,14 +233,8 @@ namespace SolnoNor
 
         public void ReSetReader(string connID)
         {
-            try
-            {
-                BaseFrame frm = new Frame_0001_0F();
-                BraneTo.DIC_CONNECT[connID].SendSingleFrame(frm);
-            }
-            catch (Exception)
-            {
-            }
+            BaseFrame frm = new Frame_0001_0F();
+            BraneTo.DIC_CONNECT[connID].SendSingleFrame(frm);
         }
 
         public string SetReader485(string connID, string param)
