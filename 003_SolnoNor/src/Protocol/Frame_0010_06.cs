@@ -31,6 +31,7 @@ namespace SolnoNor.Protocol
         {
             var retnString = Data[0] + "|";
             var broadcastTime=GetU16ByBytes(Data,1);
+            retnString = retnString + broadcastTime + "|";
 
             int i = 3;
             for (; i < Data.Length; i++)
