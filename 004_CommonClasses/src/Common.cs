@@ -16,9 +16,9 @@ namespace CommonClasses
         {
             IPAddress address = System.Net.IPAddress.Parse(readerName);
             PingOptions po = new PingOptions(255, true);
-            Ping pingSender = new Ping();
             byte[] buffer = new byte[32];
 
+            using (Ping pingSender = new Ping())
             lock (LockObjects.LockPing)
             {
                 returnMessage = String.Empty;
