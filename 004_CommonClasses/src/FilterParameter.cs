@@ -87,76 +87,82 @@ namespace CommonClasses
             Dictionary<string, string> filtParameters = new Dictionary<string, string>();
             XmlTextReader XTR = new XmlTextReader(_configName);
             XTR.XmlResolver = null;
-            while (XTR.Read())
+            try
             {
-                switch (XTR.NodeType)
+                while (XTR.Read())
                 {
-                    case XmlNodeType.EndElement:
-                        {
-                            isSetupString = false;
-                            if (canReadValues)
-                                if (XTR.Name == "ArrayOfString")
-                                    canReadValues = false;
-                            break;
-                        }
-                    case XmlNodeType.Element:
-                        {
-                            isSetupString = false;
-                            if (XTR.Name == "setting")
+                    switch (XTR.NodeType)
+                    {
+                        case XmlNodeType.EndElement:
                             {
-                                if (XTR.AttributeCount == 0)
-                                {
-                                    break;
-                                }
-                                else if (XTR.GetAttribute(0) == find)
-                                    canReadValues = true;
-                            }
-                            else if (XTR.Name == "string")
+                                isSetupString = false;
                                 if (canReadValues)
-                                    isSetupString = true;
-                                else
-                                    isSetupString = false;
-                            break;
-                        }
-                    case XmlNodeType.Text:
-                        {
-
-                            if (isSetupString)
-                            {
-                                if (XTR.Value.Length > 0)
-                                    if (XTR.Value.Contains("="))
-                                    {
-                                        string one = "";
-                                        if (XTR.Value.Contains(";"))
-                                            one = XTR.Value.Split(';')[0];
-                                        else one = XTR.Value;
-                                        if (!one.Contains("="))
-                                            break;
-                                        bool writeValue = false;
-                                        string key = "";
-                                        string value = "";
-                                        foreach (char c in one.ToArray())
-                                        {
-                                            if (c == '=')
-                                            {
-                                                writeValue = true;
-                                            }
-                                            else
-                                                if (!writeValue)
-                                                    key += c;
-                                                else
-                                                    value += c;
-                                        }
-                                        filtParameters.Add(key.Trim(), value.Trim());
-                                    }
+                                    if (XTR.Name == "ArrayOfString")
+                                        canReadValues = false;
+                                break;
                             }
+                        case XmlNodeType.Element:
+                            {
+                                isSetupString = false;
+                                if (XTR.Name == "setting")
+                                {
+                                    if (XTR.AttributeCount == 0)
+                                    {
+                                        break;
+                                    }
+                                    else if (XTR.GetAttribute(0) == find)
+                                        canReadValues = true;
+                                }
+                                else if (XTR.Name == "string")
+                                    if (canReadValues)
+                                        isSetupString = true;
+                                    else
+                                        isSetupString = false;
+                                break;
+                            }
+                        case XmlNodeType.Text:
+                            {
+
+                                if (isSetupString)
+                                {
+                                    if (XTR.Value.Length > 0)
+                                        if (XTR.Value.Contains("="))
+                                        {
+                                            string one = "";
+                                            if (XTR.Value.Contains(";"))
+                                                one = XTR.Value.Split(';')[0];
+                                            else one = XTR.Value;
+                                            if (!one.Contains("="))
+                                                break;
+                                            bool writeValue = false;
+                                            string key = "";
+                                            string value = "";
+                                            foreach (char c in one.ToArray())
+                                            {
+                                                if (c == '=' && !writeValue)
+                                                {
+                                                    writeValue = true;
+                                                }
+                                                else
+                                                    if (!writeValue)
+                                                        key += c;
+                                                    else
+                                                        value += c;
+                                            }
+                                            filtParameters.Add(key.Trim(), value.Trim());
+                                        }
+                                }
+                                break;
+                            }
+                        default:
                             break;
-                        }
-                    default:
-                        break;
+                    }
                 }
             }
-            XTR.Close();
+            finally
+            {
+                XTR.Close();
+            }
             return filtParameters;
         }
     }
