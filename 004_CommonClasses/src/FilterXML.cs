@@ -27,8 +27,8 @@ namespace CommonClasses
     {
         /// <summary>
         /// Held only while GetValue loads the file, so concurrent reads do not open it at the same
-        /// moment. It is a different object from lockAppFile, so a read can run while a write
-        /// through the wrappers is in progress.
+        /// moment. GetValue also takes lockAppFile while loading, so a read does not run while a
+        /// write through the wrappers is in progress.
         /// </summary>
         private static object lockGetValue = new object();
         /// <summary>
@@ -242,10 +242,10 @@ namespace CommonClasses
 
             var phReaders = GetList(configFile, "PhisicalReaders");
 
-            // With a port, a reader exists when some entry contains ip:port;. Without a port, any
-            // entry containing ip; or ip: counts, so an ip already listed with any port blocks the
+            // With a port, a reader exists when some entry starts with ip:port;. Without a port, any
+            // entry starting with ip; or ip: counts, so an ip already listed with any port blocks the
             // add.
-            bool isExistReader = port != null ? phReaders.Exists(x => x.Contains(string.Format("{0}:{1};", ip, port))) : phReaders.Exists(x => x.Contains(string.Format("{0};", ip)) || x.Contains(string.Format("{0}:", ip)));
+            bool isExistReader = port != null ? phReaders.Exists(x => x.StartsWith(string.Format("{0}:{1};", ip, port))) : phReaders.Exists(x => x.StartsWith(string.Format("{0};", ip)) || x.StartsWith(string.Format("{0}:", ip)));
 
             if (!isExistReader)
             {
@@ -260,8 +260,8 @@ namespace CommonClasses
 
                 // AddValue with a null filter appends after the last existing string element, or
                 // under an existing ArrayOfString element when the list is empty. This call goes
-                // straight to AddValue and does not take lockAppFile.
-                AddValue(configFile, "configuration/applicationSettings/MELMERO.CommunicationServer.Properties.Settings/setting[@name = 'PhisicalReaders']/value/ArrayOfString/string", null, null, phForApp);
+                // through AddArrayOfStringValue, which takes lockAppFile.
+                AddArrayOfStringValue(configFile, "PhisicalReaders", phForApp);
                 isAdded = true;
             }
             return isAdded;
@@ -287,8 +287,8 @@ namespace CommonClasses
 
             #region Write filter
 
-            // AddOrReplaceValue matches by substring, so every entry that contains name= anywhere
-            // is overwritten.
+            // AddOrReplaceValue matches by prefix, so every entry that starts with name= is
+            // overwritten.
             var findString = string.Format("{0}=", name);
             if (!string.IsNullOrEmpty(filterName))
             {
@@ -577,10 +577,13 @@ namespace CommonClasses
                     {
                         Monitor.Enter(lockGetValue, ref lt);
                         // read the xml file
-                        using (var fs = new FileStream(xmlFilePath, FileMode.Open, FileAccess.Read,
-                                  FileShare.ReadWrite))
+                        lock (lockAppFile)
                         {
-                            xml.Load(fs);
+                            using (var fs = new FileStream(xmlFilePath, FileMode.Open, FileAccess.Read,
+                                      FileShare.ReadWrite))
+                            {
+                                xml.Load(fs);
+                            }
                         }
                     }
                     finally
@@ -951,7 +954,7 @@ namespace CommonClasses
         }
 
         /// <summary>
-        /// Replaces the string entries of the named setting that contain filter, or appends
+        /// Replaces the string entries of the named setting that start with filter, or appends
         /// itemValue when none does, while holding lockAppFile.
         /// </summary>
         private static void AddOrReplaceArrayOfStringValue(string configFile, string nodeName, string filter, string itemValue)
@@ -975,8 +978,8 @@ namespace CommonClasses
 
 
         /// <summary>
-        /// Loads configFile as given, so a relative path resolves against the current directory and
-        /// not the application base directory. Overwrites every selected node whose text or named
+        /// Combines configFile with the application base directory, and an absolute path is used as
+        /// it stands. Overwrites every selected node whose text starts with filter or whose named
         /// attribute contains filter (all of them when filter is null), and appends value as a new
         /// element when none matched. Returns true after a save; any error returns false and leaves
         /// the file unchanged.
@@ -989,10 +992,11 @@ namespace CommonClasses
                 bool result = false;
 
 
+                string xmlFilePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, configFile);
                 // create XmlDocument class and load xml file
                 XmlDocument xmlDocument = new XmlDocument();
                 xmlDocument.XmlResolver = null;
-                using (var fs = new FileStream(configFile, FileMode.Open))
+                using (var fs = new FileStream(xmlFilePath, FileMode.Open))
                 {
                     xmlDocument.Load(fs);
                 }
@@ -1033,9 +1037,9 @@ namespace CommonClasses
                             if (filter != null)
                             {
 
-                                // Substring match, so filter Door= also matches an entry such as
-                                // BackDoor=X, which is overwritten as well.
-                                if (node.InnerText.Contains(filter))
+                                // Prefix match, so filter Door= matches Door=X but not an entry
+                                // such as BackDoor=X.
+                                if (node.InnerText.StartsWith(filter))
                                 {
                                     node.InnerText = value;
                                     result = true;
@@ -1112,7 +1116,7 @@ namespace CommonClasses
                 }
 
                 // save the modified file
-                xmlDocument.Save(configFile);
+                xmlDocument.Save(xmlFilePath);
 
             }
             catch (Exception)
