@@ -238,10 +238,12 @@ namespace CommonReader
         {
             try
             {
-                Ping ping = new Ping();
-                PingReply reply = ping.Send(hostNameOrAddress, PING_TIMEOUT);
+                using (Ping ping = new Ping())
+                {
+                    PingReply reply = ping.Send(hostNameOrAddress, PING_TIMEOUT);
 
-                return reply.Status == IPStatus.Success;
+                    return reply.Status == IPStatus.Success;
+                }
             }
             catch
             {
