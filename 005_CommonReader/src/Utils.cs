@@ -99,9 +99,9 @@ namespace CommonReader
 
             double drob = tmPower % step;
 
-            var tm = Math.Round(drob, 0, MidpointRounding.AwayFromZero);
+            var tm = Math.Round(drob / step, 0, MidpointRounding.AwayFromZero);
 
-            tmPower = Math.Floor(tmPower) + tm * step;
+            tmPower = tmPower - drob + tm * step;
             
             if (tmPower >= maxPower) return maxPower;
             if (tmPower <= minPower) return minPower;
@@ -262,7 +262,7 @@ namespace CommonReader
             }
             else if (valueList.Count == 1)
             {
-                result = (ushort)valueList[0];
+                result = 100;
             }
             else if (valueList.Count >= 2)
             {
@@ -313,7 +313,7 @@ namespace CommonReader
             }
             else if (valueList.Count == 1)
             {
-                result = valueList[0];
+                result = 100;
             }
             else if (valueList.Count >= 2)
             {

@@ -91,6 +91,9 @@ namespace CommonReader.Tests
             Assert.Equal(20, reader.CleanTx(20));
             Assert.Equal(100, reader.CleanPercent(120));
             Assert.Equal(0, reader.CleanPercent(-5));
+            // a computed power snaps to the nearest step; one level is the whole range
+            Assert.Equal(13.5, 33.PercentToPower(20.0, 10.0, 0.5), 6);
+            Assert.Equal(100, 300.ValueToPercent(new List<int> { 300 }));
             Assert.Throws<NotImplementedException>(() => reader.SetAntennaPower(new List<AntennaConfig> { new AntennaConfig { Antenna = 1, Tx = 20 } }));
 
             Assert.Equal(ConnectionMode.TCP, Reader.GetConnectionMode("192.168.1.20:5084"));
