@@ -78,6 +78,12 @@ namespace MELMERO.TCP
                     // Clear the array.
                     Array.Clear(bytes, 0, bytes.Length);
                     i = NetStream.Read(bytes, 0, bytes.Length);
+                    //Соединение закрыто удаленной стороной
+                    if (i == 0)
+                    {
+                        NetStream = null;
+                        break;
+                    }
                     lock (lockObj)
                     {
                         //Если считано что то, то сохранить
@@ -112,6 +118,8 @@ namespace MELMERO.TCP
                 }
                 catch
                 {
+                    NetStream = null;
+                    break;
                 }
                 Thread.Sleep(50);
             }
@@ -185,6 +193,9 @@ namespace MELMERO.TCP
             catch (Exception ex)
             {
                 Staus = ex.Message;
+                NetStream = null;
+                if (ClientObj != null)
+                    ClientObj.Close();
                 return false;
             }
             return true;
