@@ -31,10 +31,10 @@ namespace CommonClasses
             // The TTL is 255 with the don't-fragment flag set, and the 32-byte zero buffer is the
             // echo payload.
             var pingOptions = new PingOptions(255, true);
-            var pingSender = new Ping();
             var buffer = new byte[32];
             // Only one caller pings at a time. With four 2500 ms timeouts, a host that never
             // answers holds the lock for about ten seconds.
+            using (var pingSender = new Ping())
             lock (LockObjects.LockPing)
             {
                 // There are up to four attempts, and success returns at once, so a host that
