@@ -16,18 +16,33 @@ namespace CommonClasses
         {
             messageQueue.Enqueue(message);
 
-            if (task == null || (task != null && task.Status != TaskStatus.Running))
+            lock (lockWrite)
             {
-                task = new Task(() => { WriteAsync(); });
-                task.Start();
+                if (task == null || task.IsCompleted)
+                {
+                    task = new Task(() => { WriteAsync(); });
+                    task.Start();
+                }
             }
         }
 
         private static void WriteAsync()
         {
             string outItem;
-            while (messageQueue.TryDequeue(out outItem))
+            while (true)
             {
+                if (!messageQueue.TryDequeue(out outItem))
+                {
+                    lock (lockWrite)
+                    {
+                        if (!messageQueue.TryDequeue(out outItem))
+                        {
+                            task = null;
+                            return;
+                        }
+                    }
+                }
+
                 if (String.IsNullOrWhiteSpace(FilePath))
                 {
                     DateTime d = DateTime.Now;
