@@ -75,90 +75,91 @@ namespace CommonClasses
                 default: throw new Exception("Отсутствует реализация метода получения параметров фильтра");
             }
             Dictionary<string, string> _values = new Dictionary<string, string>();
-            XmlTextReader reader = new XmlTextReader(_configName);
-            // No external DTDs or entities are fetched while the file is read.
-            reader.XmlResolver = null;
-
-            while (reader.Read())
+            using (XmlTextReader reader = new XmlTextReader(_configName))
             {
-                switch (reader.NodeType)
+                // No external DTDs or entities are fetched while the file is read.
+                reader.XmlResolver = null;
+
+                while (reader.Read())
                 {
-                    // Any closing tag clears the string flag, but only the end of an ArrayOfString
-                    // stops collection.
-                    case XmlNodeType.EndElement:
-                        isSetupString = false;
-                        if (canReadValues)
-                            if (reader.Name == "ArrayOfString")
-                                canReadValues = false;
+                    switch (reader.NodeType)
+                    {
+                        // Any closing tag clears the string flag, but only the end of an ArrayOfString
+                        // stops collection.
+                        case XmlNodeType.EndElement:
+                            isSetupString = false;
+                            if (canReadValues)
+                                if (reader.Name == "ArrayOfString")
+                                    canReadValues = false;
 
-                        break;
+                            break;
 
-                    case XmlNodeType.Element:
-                        isSetupString = false;
-                        if (reader.Name == "setting")
-                        {
-                            if (reader.AttributeCount == 0)
+                        case XmlNodeType.Element:
+                            isSetupString = false;
+                            if (reader.Name == "setting")
                             {
-                                break;
-                            }
-                            // The setting's first attribute, whatever it is called, must equal the
-                            // setting name for collection to start.
-                            if (reader.GetAttribute(0) == tagName)
-                                canReadValues = true;
-                        }
-                        else
-                        {
-                            // Any other element, such as value or ArrayOfString, leaves the string
-                            // flag false.
-                            if (reader.Name == "string")
-                                if (canReadValues)
-                                    isSetupString = true;
-                                else
-                                    isSetupString = false;
-                        }
-                        break;
-
-                    case XmlNodeType.Text:
-                        if (isSetupString)
-                        {
-                            if (reader.Value.Length > 0)
-                                if (reader.Value.Contains("="))
+                                if (reader.AttributeCount == 0)
                                 {
-                                    string _valstr = "";
-                                    // Only the text before the first semicolon is parsed, so
-                                    // 'Timeout=500;True;Wait time' gives Timeout → 500.
-                                    if (reader.Value.Contains(";"))
-                                        _valstr = reader.Value.Split(';')[0];
-                                    else
-                                        _valstr = reader.Value;
-                                    if (!_valstr.Contains("="))
-                                    {
-                                        break;
-                                    }
-                                    bool r = false;
-                                    string name = "";
-                                    string val = "";
-                                    char[] ch = _valstr.ToArray();
-                                    // The text before the first '=' becomes the name, and every
-                                    // '=' is dropped, so 'a=b=c' yields a → bc.
-                                    foreach (char c in ch)
-                                    {
-                                        if (c == '=')
-                                        { r = true; continue; }
-                                        if (!r)
-                                            name += c.ToString();
-                                        else
-                                            val += c.ToString();
-                                    }
-                                    // Name and value are trimmed; a name that appears twice makes
-                                    // Add throw out of this method.
-                                    _values.Add(name.Trim(), val.Trim());
+                                    break;
                                 }
-                        }
-                        break;
+                                // The setting's first attribute, whatever it is called, must equal the
+                                // setting name for collection to start.
+                                if (reader.GetAttribute(0) == tagName)
+                                    canReadValues = true;
+                            }
+                            else
+                            {
+                                // Any other element, such as value or ArrayOfString, leaves the string
+                                // flag false.
+                                if (reader.Name == "string")
+                                    if (canReadValues)
+                                        isSetupString = true;
+                                    else
+                                        isSetupString = false;
+                            }
+                            break;
+
+                        case XmlNodeType.Text:
+                            if (isSetupString)
+                            {
+                                if (reader.Value.Length > 0)
+                                    if (reader.Value.Contains("="))
+                                    {
+                                        string _valstr = "";
+                                        // Only the text before the first semicolon is parsed, so
+                                        // 'Timeout=500;True;Wait time' gives Timeout → 500.
+                                        if (reader.Value.Contains(";"))
+                                            _valstr = reader.Value.Split(';')[0];
+                                        else
+                                            _valstr = reader.Value;
+                                        if (!_valstr.Contains("="))
+                                        {
+                                            break;
+                                        }
+                                        bool r = false;
+                                        string name = "";
+                                        string val = "";
+                                        char[] ch = _valstr.ToArray();
+                                        // The text before the first '=' becomes the name, and every
+                                        // '=' is dropped, so 'a=b=c' yields a → bc.
+                                        foreach (char c in ch)
+                                        {
+                                            if (c == '=')
+                                            { r = true; continue; }
+                                            if (!r)
+                                                name += c.ToString();
+                                            else
+                                                val += c.ToString();
+                                        }
+                                        // Name and value are trimmed; a name that appears twice makes
+                                        // Add throw out of this method.
+                                        _values.Add(name.Trim(), val.Trim());
+                                    }
+                            }
+                            break;
+                    }
                 }
             }
-            reader.Close();
             return _values;
         }
     }
