@@ -1,10 +1,11 @@
 /*
  * Reads and edits string lists stored under named setting elements of an application configuration
  * file, and builds filter and reader entries from them. Every list lives at
- * setting[@name='X']/value/ArrayOfString/string. GetValue loads the file for reading under its own
+ * setting[@name='X']/value/ArrayOfString/string. GetValue loads the file for reading under a
  * lock. Each writer (AddValue, DeleteValue and the AddOrReplace variants) loads the whole
  * document, changes the matching string nodes and saves it back. The private wrappers build the
- * path from a setting name and take lockAppFile around the write. Most methods swallow exceptions
+ * path from a setting name and take lockAppFile around the write, and GetValue takes the same
+ * lock around its load. Most methods swallow exceptions
  * and return empty results or leave the file unchanged.
  */
 using System.Collections.Generic;
@@ -20,10 +21,6 @@ namespace CommonClasses
 {
     public static class FilterXML
     {
-        /// <summary>
-        /// Used only by GetValue to serialize document loads; writers use lockAppFile instead.
-        /// </summary>
-        static object lockGetValue = new object();
         /// <summary>
         /// Builds a map from each setting's name to its parsed key/value dictionary, covering every
         /// setting element in the file. A repeated setting name stops the loop, and the entries
@@ -70,7 +67,7 @@ namespace CommonClasses
                     if (si != null)
                     {
                         string[] words_si = si.Split('=');
-                        if (words_si != null && words_si.Length > 0)
+                        if (words_si != null && words_si.Length > 1)
                         {
                             string name_si = words_si[0];
                             // Later strings with the same key are ignored.
@@ -211,7 +208,7 @@ namespace CommonClasses
                 doc.XmlResolver = null;
                 try
                 {
-                    lock (lockGetValue)
+                    lock (lockAppFile)
                     {
                         // FileShare.ReadWrite lets the load go ahead while another handle has the
                         // file open for writing.
@@ -601,7 +598,7 @@ namespace CommonClasses
             lock (lockAppFile)
             {
                 string path = string.Format("configuration/applicationSettings/MELMERO.CommunicationServer.Properties.Settings/setting[@name = '{0}']/value/ArrayOfString/string", nodeName);
-                AddOrReplaceValue(configFile, path, null, filter, itemValue);
+                AddOrReplaceValue(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, configFile), path, null, filter, itemValue);
             }
         }
 
@@ -761,12 +758,12 @@ namespace CommonClasses
 
             List<string> list = GetList(configFile, "PhisicalReaders");
             bool isFind;
-            // With a port, an entry counts as present only if it contains 'ip:port;'. Without a
-            // port, any entry containing 'ip;' or 'ip:' matches.
+            // With a port, an entry counts as present only if it starts with 'ip:port;'. Without a
+            // port, any entry starting with 'ip;' or 'ip:' matches.
             if (port.HasValue)
-                isFind = list.Exists(x => x.Contains(string.Format("{0}:{1};", ip, port)));
+                isFind = list.Exists(x => x.StartsWith(string.Format("{0}:{1};", ip, port)));
             else
-                isFind = list.Exists(x => x.Contains(string.Format("{0};", ip)) || x.Contains(string.Format("{0}:", ip)));
+                isFind = list.Exists(x => x.StartsWith(string.Format("{0};", ip)) || x.StartsWith(string.Format("{0}:", ip)));
 
             if (!isFind)
             {
@@ -780,7 +777,7 @@ namespace CommonClasses
 
                 // AddValue with no filter always appends the line, and the caller is told to
                 // reload only when something was added.
-                AddValue(configFile, @"configuration/applicationSettings/MELMERO.CommunicationServer.Properties.Settings/setting[@name = 'PhisicalReaders']/value/ArrayOfString/string", null, null, strToConfigInner);
+                AddArrayOfStringValue(configFile, "PhisicalReaders", strToConfigInner);
                 reboot = true;
             }
             return reboot;
@@ -823,12 +820,12 @@ namespace CommonClasses
             if (!string.IsNullOrEmpty(filterName))
             {
                 string strToConfigInnerFilter = string.Format("{0}={1}", name, filterName);
-                AddOrReplaceArrayOfStringValue(configFile, "EventsFilters", findString, strToConfigInnerFilter);
+                AddOrReplaceArrayOfStringValueStartFilter(configFile, "EventsFilters", findString, strToConfigInnerFilter);
             }
             // запись в БД
             string strToConfigInnerWriteToDB = string.Format("{0}={1}", name, isWriteToDB);
             // A bool formats as True or False, for example 'Gate1=True'.
-            AddOrReplaceArrayOfStringValue(configFile, "WriteToDBReaders", findString, strToConfigInnerWriteToDB);
+            AddOrReplaceArrayOfStringValueStartFilter(configFile, "WriteToDBReaders", findString, strToConfigInnerWriteToDB);
             // описание
             if (string.IsNullOrEmpty(description))
             {
@@ -837,7 +834,7 @@ namespace CommonClasses
             else
             {
                 string strToConfigInnerDescr = string.Format("{0}={1}", name, description);
-                AddOrReplaceArrayOfStringValue(configFile, "LogicalReadersDescriptions", findString, strToConfigInnerDescr);
+                AddOrReplaceArrayOfStringValueStartFilter(configFile, "LogicalReadersDescriptions", findString, strToConfigInnerDescr);
             }
             // Ридер-Антенна (ReaderIdentifier) в последнюю очередь
             if (!string.IsNullOrEmpty(ip))

@@ -49,8 +49,12 @@ namespace CommonClasses.Tests
 
             // a logical reader writes its filter, DB flag, description and antenna mapping
             FilterXML.AddLReader(file, "10.0.0.5", 1, "Gate2", "AccumulateFilter", "Back door", true);
+            FilterXML.AddLReader(file, "10.0.0.5", 3, "BackGate1", "SimpleFilter", "Rear", true);
             FilterXML.AddLReader(file, "10.0.0.5", 2, "Gate1", "NullFilter", "", false);
             data = FilterXML.GetFiltersData(file);
+            // a name that ends another reader's name leaves that reader's entries alone
+            Assert.Equal("SimpleFilter", data["EventsFilters"]["BackGate1"]);
+            Assert.Equal("True", data["WriteToDBReaders"]["BackGate1"]);
             Assert.Equal("AccumulateFilter", data["EventsFilters"]["Gate2"]);
             Assert.Equal("NullFilter", data["EventsFilters"]["Gate1"]);
             Assert.Equal("True", data["WriteToDBReaders"]["Gate2"]);
