@@ -72,28 +72,28 @@ namespace CommonClasses
         {
             try
             {
-                var eMailClient = new SmtpClient(ProgramConfiguration.GetStringOnce("MailServerName", ""),
+                using (var eMailClient = new SmtpClient(ProgramConfiguration.GetStringOnce("MailServerName", ""),
                                                  ProgramConfiguration.GetNumeric("MailServerPort", 0))
                 {
                     EnableSsl = true,
                     Credentials =
                         new NetworkCredential(ProgramConfiguration.GetStringOnce("MailUser", ""),
                                               ProgramConfiguration.GetString("MailPassword", ""))
-                };
-
-                var eMailMsg = new MailMessage
+                })
+                using (var eMailMsg = new MailMessage
                 {
                     From = new MailAddress(ProgramConfiguration.GetStringOnce("MailFrom", "")),
                     Body = message,
                     IsBodyHtml = true,
                     Subject = "MELMERO Communication Server"
-                };
-
-                foreach (var sTo in ProgramConfiguration.GetList("MailTo"))
+                })
                 {
-                    eMailMsg.To.Add(new MailAddress(sTo));
+                    foreach (var sTo in ProgramConfiguration.GetList("MailTo"))
+                    {
+                        eMailMsg.To.Add(new MailAddress(sTo));
+                    }
+                    eMailClient.Send(eMailMsg);
                 }
-                eMailClient.Send(eMailMsg);
             }
             catch (Exception e)
             {
