@@ -67,11 +67,12 @@ namespace CommonClasses
                     }
 
                     // и обновляю из памяти
-                    listConfigElements.Clear();
+                    var actualNames = new HashSet<string>();
                     try
                     {
                         foreach (SettingElement settingElement in settingElements)
                         {
+                            actualNames.Add(settingElement.Name);
                             List<string> elementValues =
                                 settingElement.Value.ValueXml.InnerText.Split('\n', '\r')
                                               .Where(value => value.Trim().Length > 0)
@@ -82,6 +83,12 @@ namespace CommonClasses
                                 settingElement.Name,
                                 elementValues.ToArray(),
                                 (exKey, exVal) => { return elementValues.ToArray(); });
+                        }
+
+                        foreach (var staleKey in listConfigElements.Keys.Where(k => !actualNames.Contains(k)).ToList())
+                        {
+                            string[] removed;
+                            listConfigElements.TryRemove(staleKey, out removed);
                         }
                     }
                     catch
@@ -127,7 +134,7 @@ namespace CommonClasses
 
             while (!listConfigElements.TryGetValue(settingName, out retVal)) Thread.Sleep(20);
 
-            if (retVal == null)
+            if (retVal == null || retVal.Length == 0)
             {
                 Log.Write("В конфигурационном файле отсутствует параметр '" + settingName + "'.", System.Diagnostics.EventLogEntryType.Warning);
                 return defaultValue;
@@ -188,7 +195,7 @@ namespace CommonClasses
                 if (retVal != null && retVal.Length == 1)
                 {
                     bool bVal = false;
-                    Boolean.TryParse(retVal[0], out bVal);
+                    if (!Boolean.TryParse(retVal[0], out bVal)) bVal = defaultValue;
                     return bVal;
                 }
             CheckRetVal(retVal, settingName);
