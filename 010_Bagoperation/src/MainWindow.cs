@@ -334,11 +334,17 @@ namespace Bagoperation
             bool result = false;
             try
             {
-                InitCommands();
+                string status = InitCommands();
+                tbGlobalMessage.Dispatcher.Invoke(new Action(() =>
+                {
+                    tbGlobalMessage.Text = status;
+                }));
                 result = true;
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                OnError(ex);
+            }
             return result;
         }
 
@@ -515,12 +521,8 @@ namespace Bagoperation
             {
                 RFIDMessage msg;
                 int j = 0;
-                while (melmeroClient.Messages.TryDequeue(out msg))
+                while (j <= tagForProcess && melmeroClient.Messages.TryDequeue(out msg))
                 {
-                    if (j > tagForProcess)
-                    {
-                        break;
-                    }
                     GetMessageHelper(msg);
                     j++;
                     Thread.Sleep(0);
@@ -721,9 +723,12 @@ namespace Bagoperation
             try
             {
                 isRun = true;
-                ProcMsgQueueThread = new Thread(ProcMsgQueue);
-                ProcMsgQueueThread.IsBackground = true;
-                ProcMsgQueueThread.Start();
+                if (ProcMsgQueueThread == null || !ProcMsgQueueThread.IsAlive)
+                {
+                    ProcMsgQueueThread = new Thread(ProcMsgQueue);
+                    ProcMsgQueueThread.IsBackground = true;
+                    ProcMsgQueueThread.Start();
+                }
 
                 melmeroClient.SubscribeEvent();
                 melmeroClient.Subscribe(readerName);
