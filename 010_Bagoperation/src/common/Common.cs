@@ -194,6 +194,7 @@ namespace Bagoperation.common
                 // если и родительского узла нет - создание нового узла настроек
                 String[] nodeArray = xpath.Split('/');
                 String lastNodeName = nodeArray[nodeArray.Length - 1];
+                String settingNodeName = nodeArray[nodeArray.Length - 2];
                 StringBuilder pathBuilder = new StringBuilder();
                 // в этот момент выражение ввида ".../123/val'имя последнего узла'" разбито по узлам в массиве дополнительных настроек
                 foreach (String node in nodeArray)
@@ -201,17 +202,25 @@ namespace Bagoperation.common
                     pathBuilder.Append(node);
                     pathBuilder.Append("/");
                 }
-                // удаляется последний узел и все лишние слеши в конце выражения
-                pathBuilder.Remove(pathBuilder.Length - lastNodeName.Length - 2, lastNodeName.Length + 2);
+                // удаляются два последних узла и все лишние слеши в конце выражения
+                pathBuilder.Remove(pathBuilder.Length - lastNodeName.Length - settingNodeName.Length - 3, lastNodeName.Length + settingNodeName.Length + 3);
                 // происходит поиск родительского узла
                 XmlNodeList parentNodes = config.SelectNodes(pathBuilder.ToString());
                 // создается новый узел настроек с переданным значением, если родительский узел был найден
                 if (parentNodes != null && parentNodes.Count > 0)
                 {
                     XmlNode parent = parentNodes[0];
+                    XmlElement settingItem = config.CreateElement("setting");
+                    settingItem.SetAttribute("name", valName);
+                    settingItem.SetAttribute("serializeAs", "String");
                     XmlElement newConfigItem = config.CreateElement(lastNodeName);
                     newConfigItem.InnerText = value;
-                    parent.AppendChild(newConfigItem);
+                    settingItem.AppendChild(newConfigItem);
+                    parent.AppendChild(settingItem);
+                }
+                else
+                {
+                    return false;
                 }
                 config.Save(configFile);
             }
