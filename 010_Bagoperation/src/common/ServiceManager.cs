@@ -245,6 +245,7 @@ namespace Bagoperation.common
                 {   //не установлен файл лицензи
                     Exception ex = err;
                     System.Windows.MessageBox.Show("Файл лицензии не установлен. " + Environment.NewLine + ex.Message, "Ошибка");
+                    return false;
                 }
                 //необходим перезапуск драйвера если он запущен
                 if ((!Equals(filePath, newfilePath)) && (Status == ServiceControllerStatus.Running))
@@ -515,11 +516,17 @@ namespace Bagoperation.common
                                 ofd.Filter = str_txtFileDlg;
                                 ofd.FileName = Path.Combine(ofd.InitialDirectory, "SerialNumbersRFID.txt");
                                 ofd.RestoreDirectory = true;
-                                if (ofd.ShowDialog() == DialogResult.OK)
+                                ofd.CheckFileExists = false;
+                                DialogResult dlgResult = DialogResult.None;
+                                Thread dlgThread = new Thread(() => dlgResult = ofd.ShowDialog());
+                                dlgThread.SetApartmentState(ApartmentState.STA);
+                                dlgThread.Start();
+                                dlgThread.Join();
+                                if (dlgResult == DialogResult.OK)
                                 {
                                     string file = ofd.FileName;
                                     if (!File.Exists(file))
-                                        File.Create(file);
+                                        File.Create(file).Dispose();
                                     File.AppendAllLines(file, lr.SerialNumbers);
                                 }
                             }
