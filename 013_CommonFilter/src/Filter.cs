@@ -219,7 +219,10 @@ namespace CommonFilter
                             if (webResp != RFIDEnvironment.CommonStatusOK)
                                 Log.Write(string.Format("Фильтр \"{0}\"; Статус \"HTTP Callback\": {1}", FilterName, webResp), EventLogEntryType.Warning, 1);
                         }
-                        catch { }
+                        catch (Exception exp)
+                        {
+                            Log.Write(string.Format("Фильтр \"{0}\"; Ошибка \"HTTP Callback\": {1}", FilterName, exp.Message), EventLogEntryType.Error, 1);
+                        }
                     };
                     act.BeginInvoke(null, null);
                 }
