@@ -74,7 +74,16 @@ namespace MELMERO.ALE
                         break;
                     case ChannelType.HTTP:
                         ALEBase.ALECCCallback.ALECCCallbackSoapClient cc_client = new ALEBase.ALECCCallback.ALECCCallbackSoapClient(CommonClasses.ProgramConfiguration.GetString("ALECCBindingName", "ALECCCallbackSoap"), PubUri.AbsoluteUri);
-                        cc_client.callbackResults(DataToSend);
+                        try
+                        {
+                            cc_client.callbackResults(DataToSend);
+                            cc_client.Close();
+                        }
+                        catch
+                        {
+                            cc_client.Abort();
+                            throw;
+                        }
                          break;
                 }
 
