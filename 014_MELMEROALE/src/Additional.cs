@@ -283,6 +283,9 @@ namespace MELMERO.ALE
                         String[] range = s1.Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
                         if (range.Length != 2)
                             return false;
+                        ulong tagNum, lowNum, highNum;
+                        if (ulong.TryParse(CheckValue.Substring(i), out tagNum) && ulong.TryParse(range[0], out lowNum) && ulong.TryParse(range[1], out highNum))
+                            return tagNum >= lowNum && tagNum <= highNum;
                         if (CheckValue.Substring(i).CompareTo(range[0]) < 0)
                             return false;
                         if (CheckValue.Substring(i).CompareTo(range[1]) > 0)
@@ -649,13 +652,7 @@ namespace MELMERO.ALE
                 {
                     using (var xmlWriter = System.Xml.XmlWriter.Create(textWriter, settings))
                     {
-                        try
-                        {
-                            ser.Serialize(xmlWriter, SerializedObject, new System.Xml.Serialization.XmlSerializerNamespaces());
-                        }
-                        catch
-                        { 
-                        }
+                        ser.Serialize(xmlWriter, SerializedObject, new System.Xml.Serialization.XmlSerializerNamespaces());
                         xmlWriter.Close();
                         retVal = textWriter.ToString();
                     }

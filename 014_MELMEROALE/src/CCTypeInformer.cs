@@ -136,6 +136,10 @@ namespace MELMERO.ALE
                             return false;
 
                         string TagValue = CheckValue.Substring(TagRK);
+                        ulong tagNum, lowNum, highNum;
+                        if (ulong.TryParse(TagValue, out tagNum) && ulong.TryParse(rangeParts[0], out lowNum) && ulong.TryParse(rangeParts[1], out highNum))
+                            return tagNum >= lowNum && tagNum <= highNum;
+
                         if (TagValue.CompareTo(rangeParts[0]) < 0)
                             return false;
 
@@ -251,7 +255,7 @@ namespace MELMERO.ALE
             {
                 try
                 {
-                    FileStream tmpFS = File.Open(checkUri.AbsolutePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                    FileStream tmpFS = File.Open(checkUri.LocalPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                     tmpFS.Close();
                 }
                 catch (Exception ex)
@@ -324,7 +328,7 @@ namespace MELMERO.ALE
             if (String.IsNullOrWhiteSpace(GroupPattern))
                 return retVal;
 
-            if (IsTagFilterValid(null, GroupPattern, out CheckStatus))
+            if (!IsTagFilterValid(null, GroupPattern, out CheckStatus))
                 return retVal;
 
             retVal = GroupPattern;
@@ -353,13 +357,7 @@ namespace MELMERO.ALE
                 using (StringWriter stream = new StringWriterUtf8())
                 {
                     XmlWriter writer = XmlWriter.Create(stream, settings);
-                    try
-                    {
-                        serializer.Serialize(writer, SerializedObject, new XmlSerializerNamespaces());
-                    }
-                    catch
-                    { 
-                    }
+                    serializer.Serialize(writer, SerializedObject, new XmlSerializerNamespaces());
                     writer.Close();
                     
                     retVal = stream.ToString();

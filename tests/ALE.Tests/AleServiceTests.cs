@@ -119,7 +119,10 @@ namespace ALE.Tests
             {
                 fieldList = new[] { new ECReportOutputFieldSpec() { fieldspec = new ECFieldSpec() { fieldname = "@1.16.32" } } }
             };
-            client.define(new Define() { specName = "gate", spec = Spec("Gate1", grouped, filtered) });
+            // a range compares numbers, so 6789 lies between 6000 and 10000
+            ECReportSpec ranged = Report("ranged");
+            ranged.filterSpec = new ECFilterSpec() { includePatterns = new[] { "urn:epc:pat:sgtin-96:3.0614141.812345.[6000-10000]" } };
+            client.define(new Define() { specName = "gate", spec = Spec("Gate1", grouped, filtered, ranged) });
             client.define(new Define() { specName = "dock", spec = Spec("Dock1", Report("all")) });
 
             Assert.Equal(new[] { "dock", "gate" }, client.getECSpecNames(new EmptyParms()).OrderBy(item => item));
@@ -134,6 +137,7 @@ namespace ALE.Tests
             Assert.Equal("urn:epc:pat:sgtin-96:3.0614141.*.*", group.groupName);
             Assert.Equal(2, group.groupCount.count);
             Assert.Equal(new[] { "urn:epc:tag:sgtin-96:3.0614141.812345.6789" }, Tags(reports, "filtered"));
+            Assert.Equal(new[] { "urn:epc:tag:sgtin-96:3.0614141.812345.6789", "urn:epc:tag:sgtin-96:3.0614141.812345.6790" }, Tags(reports, "ranged"));
             ECReportMemberField field = reports.reports.Single(item => item.reportName == "filtered").group.Single().groupList.member.Single().extension.fieldList.Single();
             Assert.Equal("3074", field.value);
         }
