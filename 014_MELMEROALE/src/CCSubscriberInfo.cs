@@ -58,7 +58,7 @@ namespace MELMERO.ALE
                 {
                     case ChannelType.FILE:
 
-                        System.IO.FileInfo nfile = new System.IO.FileInfo(PubUri.AbsolutePath);
+                        System.IO.FileInfo nfile = new System.IO.FileInfo(PubUri.LocalPath);
                         if (!nfile.Exists ) nfile.Create().Close();
                         using (System.IO.StreamWriter sw = nfile.AppendText())
                         {

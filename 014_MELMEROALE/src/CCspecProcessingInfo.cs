@@ -408,7 +408,7 @@ namespace MELMERO.ALE
                         }
                         if (GetSubscriptionTypeByUri(channel) == ChannelType.FILE)
                         {
-                            file = new FileInfo(channel.AbsolutePath);
+                            file = new FileInfo(channel.LocalPath);
                             StarterFILEClient.Add(file);
                         }
 
@@ -436,7 +436,7 @@ namespace MELMERO.ALE
 
                         if (GetSubscriptionTypeByUri(channel) == ChannelType.FILE)
                         {
-                            file = new FileInfo(channel.AbsolutePath);
+                            file = new FileInfo(channel.LocalPath);
                             StopFILEClient.Add(file);
                         }
 
@@ -500,6 +500,8 @@ namespace MELMERO.ALE
                 case SpecInfoState.UnRequested:
                     State = SpecInfoState.Requested;
                     if (StartTriggerList.Count == 0) State = SpecInfoState.Active;
+                    break;
+                case SpecInfoState.Active:
                     break;
                 default:
                     State = SpecInfoState.Requested;
