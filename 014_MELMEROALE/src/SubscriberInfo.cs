@@ -92,7 +92,7 @@ namespace MELMERO.ALE
                     bool HasGroup=false;
                     try
                     {
-                        HasGroup=DataToSend.reports.Any(item => item.group.Length > 0);
+                        HasGroup=DataToSend.reports.Any(item => item != null && item.group != null && item.group.Length > 0);
                     }
                     catch { }
                     if (!HasGroup)
@@ -141,7 +141,16 @@ namespace MELMERO.ALE
                         break;
                     case ChannelType.HTTP:
                         ALEBase.ALEECCallback.ALEECCallbackSoapClient ALEECCallbackSoapClient = new ALEBase.ALEECCallback.ALEECCallbackSoapClient(CommonClasses.ProgramConfiguration.GetString("ALEECBindingName", "ALEECCallbackSoap"), PubUri.AbsoluteUri);
-                        ALEECCallbackSoapClient.callbackResults(DataToSend);
+                        try
+                        {
+                            ALEECCallbackSoapClient.callbackResults(DataToSend);
+                            ALEECCallbackSoapClient.Close();
+                        }
+                        catch
+                        {
+                            ALEECCallbackSoapClient.Abort();
+                            throw;
+                        }
                         break;
                     default:
                         break;
