@@ -102,8 +102,10 @@ namespace MELMERO.EPCIS
 			if (nD == 0) nD = Items[0];
 			if (nD != wDate.Day)
 			{
-				wDate = new DateTime(wDate.Year, wDate.Month, nD, 0, 0, 0);
+				wDate = new DateTime(wDate.Year, wDate.Month, 1, 0, 0, 0);
 				if (nD < wTime.Day) wDate = wDate.AddMonths(1);
+				if (nD > DateTime.DaysInMonth(wDate.Year, wDate.Month)) wDate = wDate.AddMonths(1);
+				wDate = new DateTime(wDate.Year, wDate.Month, nD, 0, 0, 0);
 				if (wTime.Month != wDate.Month) wDate = GetPatMonth(wDate);
 			}
 			return wDate;
@@ -117,14 +119,14 @@ namespace MELMERO.EPCIS
 			CheckPattern(SubscriptionParam.controls.schedule.dayOfWeek, out Items, out FaultInfo);
 			if (Items.Count == 0) return wDate;
 
-			int nD = Items.FirstOrDefault(item => item >= wTime.Day);
+			int nD = Items.FirstOrDefault(item => item >= GetDayOfWeekNum(wTime.DayOfWeek));
 			if (nD == 0) nD = Items[0];
 			if (nD != GetDayOfWeekNum(wDate.DayOfWeek))
 			{
 				wDate = new DateTime(wDate.Year, wDate.Month, wDate.Day, 0, 0, 0);
-				if (nD < wDate.Day)
+				if (nD < GetDayOfWeekNum(wDate.DayOfWeek))
 					wDate = wDate.AddDays(7 - GetDayOfWeekNum(wDate.DayOfWeek) + nD);
-				if (nD > wDate.Day)
+				if (nD > GetDayOfWeekNum(wDate.DayOfWeek))
 					wDate = wDate.AddDays(nD - GetDayOfWeekNum(wDate.DayOfWeek));
 			}
 			if (wTime.Month != wDate.Month) wDate = GetPatMonth(wDate);
@@ -169,7 +171,11 @@ namespace MELMERO.EPCIS
 				wDate = new DateTime(wDate.Year, wDate.Month, wDate.Day, wDate.Hour, nM, 0);
 				if (nM < wTime.Minute) wDate = wDate.AddHours(1);
 			}
-			if (wTime.Hour != wDate.Hour) wDate = GetPatHour(wDate);
+			if (wTime.Hour != wDate.Hour)
+			{
+				DateTime hDate = GetPatHour(wDate);
+				if (hDate != wDate) wDate = GetPatMinute(hDate);
+			}
 			return wDate;
 		}
 
@@ -264,7 +270,7 @@ namespace MELMERO.EPCIS
 					item =>
 					{
 						tmpBool = VALID_PATTERN_CHARS.Contains(item);
-						if (!tmpBool) return;
+						if (!tmpBool) throw new FaultException<SubscriptionControlsException>(new SubscriptionControlsException(), new FaultReason(""));
 
 						// Открываем диапазон
 						tmpBool = (item == '[');
@@ -373,8 +379,8 @@ namespace MELMERO.EPCIS
 					Enumerable.Range(num1, num2 - num1 + 1).ToList().ForEach(
 						item =>
 						{
-							// Значения в диапазоне должны быть положительными и неравными 0
-							if (item <= 0) throw new FaultException<SubscriptionControlsException>(new SubscriptionControlsException(), new FaultReason(""));
+							// Значения в диапазоне не могут быть отрицательными
+							if (item < 0) throw new FaultException<SubscriptionControlsException>(new SubscriptionControlsException(), new FaultReason(""));
 							retVal.Add(item);
 						}
 					);
@@ -459,10 +465,10 @@ namespace MELMERO.EPCIS
 			switch (queryName)
 			{
 				case "SimpleEventQuery":
-					qResults.resultsBody.Item = GetSimpleEventQueryData(queryParam).ToArray();
+					qResults.resultsBody.Item = new EventListType() { Items = GetSimpleEventQueryData(queryParam).ToArray() };
 					break;
 				case "SimpleMasterDataQuery":
-					qResults.resultsBody.Item = GetSimpleMasterDataQueryData(queryParam).ToArray();
+					qResults.resultsBody.Item = new EventListType() { Items = GetSimpleMasterDataQueryData(queryParam).ToArray() };
 					break;
 			}
 			return qResults;
