@@ -651,18 +651,24 @@ namespace AdapterConsole
         private string GetPath()
         {
             string path = string.Empty;
-            ManagementClass mgmt = new ManagementClass("Win32_Service");
-            foreach (ManagementObject svo in mgmt.GetInstances())
+            using (ManagementClass mgmt = new ManagementClass("Win32_Service"))
+            using (ManagementObjectCollection instances = mgmt.GetInstances())
             {
-                //match by name service
-                if (svo.GetPropertyValue("Name").ToString().Equals(this.Name))
+                foreach (ManagementObject svo in instances)
                 {
-                    //Get path file service 
-                    string temppath = svo.GetPropertyValue("PathName").ToString().Trim(new char[] { '"' });
-                    //Get path folder service
-                    temppath = Path.GetDirectoryName(temppath);
+                    using (svo)
+                    {
+                        //match by name service
+                        if (svo.GetPropertyValue("Name").ToString().Equals(this.Name))
+                        {
+                            //Get path file service 
+                            string temppath = svo.GetPropertyValue("PathName").ToString().Trim(new char[] { '"' });
+                            //Get path folder service
+                            temppath = Path.GetDirectoryName(temppath);
 
-                    return temppath;
+                            return temppath;
+                        }
+                    }
                 }
             }
             return path;
