@@ -85,6 +85,11 @@ namespace AdapterManager
                 {
                     SaveConfigFileClientOwnerData();
                 }
+                else
+                {
+                    MessageBox.Show("Служба не установлена, идентификатор клиента не сохранен!");
+                    return;
+                }
                 MessageBox.Show("Идентификатор клиента сохранен!");
             }
             catch (Exception ex)
