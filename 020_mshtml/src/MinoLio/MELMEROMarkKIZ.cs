@@ -66,6 +66,7 @@ namespace MinoLio
 			if (key != null)
 			{
 				key.DeleteSubKey (guid, false);
+				key.Close ();
 			}
 		}
 
@@ -96,7 +97,7 @@ namespace MinoLio
 				IHTMLElementCollection nodes = doc3.getElementsByTagName ("h4");
 				foreach (IHTMLElement node in nodes)
 				{
-					if (node.innerText.ToLower ().Equals ("маркировка"))
+					if (node.innerText != null && node.innerText.ToLower ().Equals ("маркировка"))
 					{
 						try
 						{
@@ -109,7 +110,7 @@ namespace MinoLio
 									continue;
 
 								IHTMLElement tempNode = (IHTMLElement)node1;
-								if (tempNode.className.Equals ("ui grid four column"))
+								if ("ui grid four column".Equals (tempNode.className))
 								{
 									IHTMLDOMNode nodeGrid = node1;
 
@@ -232,11 +233,12 @@ namespace MinoLio
 		public void GetSite (ref Guid riid, out object ppvSite)
 		{
 			IntPtr pUnkBrowser = Marshal.GetIUnknownForObject (browser);
-			ppvSite = new object();
-			IntPtr ppvUnkSiteBrowser = Marshal.GetIUnknownForObject (ppvSite);
+			ppvSite = null;
+			IntPtr ppvUnkSiteBrowser;
 			int hr = Marshal.QueryInterface (pUnkBrowser, ref riid, out ppvUnkSiteBrowser);
-			Marshal.ThrowExceptionForHR (hr);
 			Marshal.Release (pUnkBrowser);
+			Marshal.ThrowExceptionForHR (hr);
+			ppvSite = Marshal.GetObjectForIUnknown (ppvUnkSiteBrowser);
 			Marshal.Release (ppvUnkSiteBrowser);
 		}
 
