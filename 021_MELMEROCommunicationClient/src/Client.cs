@@ -332,7 +332,13 @@ namespace MELMERO.CommunicationClient
                     {
                         foreach (var item in _com.ReaderNames)
                         {
-                            _com.ProxySub.UnSubscribe(item);
+                            try
+                            {
+                                _com.ProxySub.UnSubscribe(item);
+                            }
+                            catch
+                            {
+                            }
                         }
                         _com.ReaderNames.Clear();
                     }
@@ -622,12 +628,12 @@ namespace MELMERO.CommunicationClient
             if (_com == null)
                 return;
 
-            _com.StopReadMessage();
-            _com.ReaderNames.Clear();
             if (isSubscribed)
             {
                 UnSubscribe();
             }
+            _com.StopReadMessage();
+            _com.ReaderNames.Clear();
 
             // If Close throws on a faulted factory, Abort is tried instead so the channel is still
             // torn down.
