@@ -84,10 +84,10 @@ namespace MELMERO.CommunicationClient.Interfaces
           // the constructor's value in the copy.
           continue;
         }
-        if (pi.GetType().GetInterface("ICloneable", true) != null)
+        if (pi.PropertyType.GetInterface("ICloneable", true) != null)
         {
           var newPiValueIClonable = (ICloneable) pi.GetValue(this, null);
-          pi.SetValue(newRfidCommand, newPiValueIClonable.Clone(), null);
+          pi.SetValue(newRfidCommand, newPiValueIClonable == null ? null : newPiValueIClonable.Clone(), null);
         }
         else
         {
