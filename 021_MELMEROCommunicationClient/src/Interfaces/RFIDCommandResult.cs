@@ -84,7 +84,7 @@ namespace MELMERO.CommunicationClient.Interfaces
           // the constructor gave it.
           continue;
         }
-        if (pi.GetType().GetInterface("ICloneable", true) != null)
+        if (pi.PropertyType.GetInterface("ICloneable", true) != null && pi.GetValue(this, null) != null)
         {
           var newPiValueIClonable = (ICloneable) pi.GetValue(this, null);
           pi.SetValue(newRfidCommand, newPiValueIClonable.Clone(), null);
