@@ -5,6 +5,7 @@ namespace MELMERO.CommunicationClient.Interfaces
   /// <summary>
   /// Устанавливает в считывателе выбранного кем-либо режима по его ID (управляется отдельно)
   /// </summary>
+  [DataContract]
   public class RFIDCommandSetWorkMode : RFIDCommand
   {
     /// <summary>
