@@ -91,6 +91,8 @@ namespace CommunicationClient.Tests
                     string status;
                     Assert.True(subscriber.Subscribe("Gate1", out status), status);
                     Assert.False(subscriber.Subscribe(" ", out status));
+                    // the server check takes a host name as well as an address
+                    Assert.True(MELMERO.CommunicationClient.SubscriberFaultResilenceHelper.SubscribeReconnectionHelper.IsServerUp("net.tcp://localhost:18731/x"));
 
                     publisher.SendMessage(new RFIDMessage[] { Tag("Gate1", "A1"), Tag("Gate2", "B1"), Tag("Gate1", "A2") });
                     WaitFor(received, r => r.Count >= 2);

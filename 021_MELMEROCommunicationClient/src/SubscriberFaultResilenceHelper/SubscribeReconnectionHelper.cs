@@ -3,7 +3,7 @@
  * probes the current channel with KeepAlive(true). If the probe throws, it aborts the factory,
  * rebuilds the channel under its endpoint name and subscribes every reader in ReaderNames again.
  * IsServerUp and Connect test a TCP endpoint with a timed asynchronous connect. Connect and its
- * callback share a static event and a static exception field.
+ * callback share a per-call event and exception field.
  */
 using System;
 using System.Net;
@@ -17,7 +17,6 @@ namespace MELMERO.CommunicationClient.SubscriberFaultResilenceHelper
 {
     public class SubscribeReconnectionHelper
     {
-        private static System.Exception _asynexception;
         /// <summary>
         /// Returns true when the channel answered or was rebuilt and resubscribed. It returns false
         /// when the channel is null or any step fails.
@@ -126,10 +125,24 @@ namespace MELMERO.CommunicationClient.SubscriberFaultResilenceHelper
                 if (str[0] == "net.pipe")
                     return true;
             }
-            if (str[1] != null && str[2] != null)
+            Uri uri;
+            if (Uri.TryCreate(endpoint, UriKind.Absolute, out uri) && uri.Port > 0)
             {
-                var ipAddress = IPAddress.Parse(str[1].Remove(0, 2));
-                var port = Convert.ToInt32((str[2].Split("/".ToCharArray()))[0]);
+                IPAddress ipAddress;
+                if (!IPAddress.TryParse(uri.DnsSafeHost, out ipAddress))
+                {
+                    try
+                    {
+                        ipAddress = Array.Find(Dns.GetHostAddresses(uri.DnsSafeHost), a => a.AddressFamily == AddressFamily.InterNetwork);
+                    }
+                    catch (SocketException)
+                    {
+                        return false;
+                    }
+                    if (ipAddress == null)
+                        return false;
+                }
+                var port = uri.Port;
                 var remoteEndPoint = new IPEndPoint(ipAddress, port);
 
                 var isSuccessfulConnection = Connect(remoteEndPoint, 4000);
@@ -148,39 +161,39 @@ namespace MELMERO.CommunicationClient.SubscriberFaultResilenceHelper
         {
             // Starts an asynchronous connect and waits up to timeoutMSec for the callback to
             // signal. It returns true only if the signal came in time with no recorded exception;
-            // on a timeout it closes the client and returns false.
+            // it closes the client in every case.
             var serverIP = Convert.ToString(remoteEndPoint.Address);
             var serverPort = remoteEndPoint.Port;
-            // Reset before each attempt so a signal left over from an earlier call is not taken as
-            // this call's result.
-            Waitob.Reset();
-            _asynexception = null;
+            // Each attempt has its own state so a signal left over from an earlier call is not
+            // taken as this call's result.
             TcpClient tcpclient = new TcpClient();
-            tcpclient.BeginConnect(serverIP, serverPort, ConnectCallBack, tcpclient);
-            if (Waitob.WaitOne(timeoutMSec, false))
+            var state = new ConnectState { Client = tcpclient };
+            tcpclient.BeginConnect(serverIP, serverPort, ConnectCallBack, state);
+            if (state.Done.WaitOne(timeoutMSec, false))
             {
-                if (_asynexception == null)
+                tcpclient.Close();
+                if (state.Error == null)
                 {
                     return true;
                 }
                 return false;
             }
-            Waitob.Reset();
             tcpclient.Close();
 
             return false;
         }
 
         /// <summary>
-        /// Completes the connect and records any failure in _asynexception, including a client that
-        /// is still not connected afterwards. The finally block always sets Waitob, so Connect
+        /// Completes the connect and records any failure in the call's state, including a client that
+        /// is still not connected afterwards. The finally block always sets the call's event, so Connect
         /// wakes even on error.
         /// </summary>
         private static void ConnectCallBack(IAsyncResult ar)
         {
+            var state = (ConnectState)ar.AsyncState;
             try
             {
-                var tcp = ar.AsyncState as TcpClient;
+                var tcp = state.Client;
 
                 if (tcp != null)
                 {
@@ -190,21 +203,25 @@ namespace MELMERO.CommunicationClient.SubscriberFaultResilenceHelper
                     }
                     if (!tcp.Connected)
                     {
-                        _asynexception = new System.Exception();
+                        state.Error = new System.Exception();
                     }
                 }
             }
             catch (System.Exception e)
             {
-                _asynexception = e;
+                state.Error = e;
             }
             finally
             {
-                Waitob.Set();
+                state.Done.Set();
             }
         }
 
-        private static readonly ManualResetEvent Waitob = new ManualResetEvent(false);
-
+        private sealed class ConnectState
+        {
+            public TcpClient Client;
+            public readonly ManualResetEvent Done = new ManualResetEvent(false);
+            public System.Exception Error;
+        }
     }
 }
