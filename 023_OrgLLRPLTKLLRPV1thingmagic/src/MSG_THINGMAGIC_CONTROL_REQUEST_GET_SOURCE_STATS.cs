@@ -231,7 +231,7 @@ namespace Org.LLRP.LTK.LLRPV1.thingmagic
 
 			try
 			{
-			THINGMAGIC_CONTROL_REQUEST_GET_SOURCE_STATS.MSG_ID = System.Convert.ToUInt16(XmlUtil.GetNodeAttrValue(THINGMAGIC_CONTROL_REQUEST_GET_SOURCE_STATS_node, "MessageID"));
+			THINGMAGIC_CONTROL_REQUEST_GET_SOURCE_STATS.MSG_ID = System.Convert.ToUInt32(XmlUtil.GetNodeAttrValue(THINGMAGIC_CONTROL_REQUEST_GET_SOURCE_STATS_node, "MessageID"));
 			}
 			catch {}
 
