@@ -586,7 +586,7 @@ mgr.AddNamespace("thingmagic", "http://www.thingmagic.com/ltk/schema/extension/x
 MSG_THINGMAGIC_CONTROL_RESPONSE_GET_SOURCE_STATS msg = new MSG_THINGMAGIC_CONTROL_RESPONSE_GET_SOURCE_STATS();
 try
 {
-  msg.MSG_ID = System.Convert.ToUInt16(XmlUtil.GetNodeAttrValue(node,"MessageID"));
+  msg.MSG_ID = System.Convert.ToUInt32(XmlUtil.GetNodeAttrValue(node,"MessageID"));
 }
 catch{ }
 string val_str;
