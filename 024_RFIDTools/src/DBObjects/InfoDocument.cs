@@ -242,14 +242,13 @@ namespace RFIDTools.DBObjects
 
             List<Dictionary<string, object>> Result = new List<Dictionary<string, object>>();
 
-            // NULLIF(col, @p) is null holds when the column equals the parameter or when the
-            // column itself is NULL, so a NULL column matches any value. For example, purpose
-            // 'OUT', type 'T1' and number '7' match a row ('OUT','T1','7') and also a row
-            // (NULL,'T1','7').
+            // Each column must equal its parameter, so a row with a NULL key column never matches.
+            // For example, purpose 'OUT', type 'T1' and number '7' match a row ('OUT','T1','7')
+            // but not a row (NULL,'T1','7').
             CommonTools.execSQL(@"select * from VO_DOCUMENT dc 
-   where NULLIF(dc.[DOCUMENT_PURPOSE], @PURPOSE) is null
-     and NULLIF(dc.[DOCUMENT_TYPE_CODE], @TYPE) is null
-     and NULLIF(dc.[NUMBER], @NUMBER) is null"
+   where dc.[DOCUMENT_PURPOSE] = @PURPOSE
+     and dc.[DOCUMENT_TYPE_CODE] = @TYPE
+     and dc.[NUMBER] = @NUMBER"
                                 , new Dictionary<string, object>() { { "PURPOSE", DocPurpose }
                                                                     , { "TYPE", DocTypeCode }
                                                                     , { "NUMBER", DocNumber }
@@ -295,6 +294,7 @@ namespace RFIDTools.DBObjects
           if (string.IsNullOrWhiteSpace(this.GUID)) return;
           string Result;
           Result = CommonTools.execSQL("UPDATE dbo.[DOCUMENT] SET [LOCATION_LOAD_GUID] = null WHERE [GUID] = @GUID", new Dictionary<string, object>() { { "GUID", this.GUID } });
+          if (Result != RFIDEnvironment.CommonStatusOK) return;
           // Only records with ACTIVE_TO later than now are touched. Records already closed keep
           // their original end time, and a repeated call changes nothing more.
           Result = CommonTools.execSQL("update unl set unl.ACTIVE_TO = GETDATE() from dbo.[DOCUMENT] doc inner join dbo.[DOCUMENT_DETAIL] ddt on ddt.[DOCUMENT_GUID] = doc.[GUID] inner join dbo.[UNIT_LOCATION] unl on unl.[UNIT_GUID] = ddt.[UNIT_GUID] and unl.[LOCATION_TYPE] = 'LOADING_PLASE' where doc.[GUID] = @GUID and unl.[ACTIVE_TO] > GETDATE()", new Dictionary<string, object>() { { "GUID", this.GUID } });
