@@ -352,7 +352,7 @@ namespace RFIDTools.DBObjects
             var res = new List<Dictionary<string, object>>();
             CommonTools.execSQL(
 @"SELECT dpr.*
-   FROM [dbo].[VO_DOCUMENT_PRODUCT] dpr inner join
+   FROM [dbo].[VO_DOCUMENT_PRODUCT] dpr left join
         [dbo].[VO_PRODUCT_DESC] prd on prd.[GUID] = dpr.[PRODUCT_DESC_GUID]
   WHERE (dpr.[GUID] = @DOCUMENT) 
     AND (dpr.[PRODUCT_GUID] = @PRODUCT) 
