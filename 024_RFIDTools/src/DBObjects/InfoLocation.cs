@@ -5,8 +5,8 @@
  * to a column through _ObjDBFieldLink and reads or writes through the base helpers. _ObjFldType
  * and _ObjDBParamLink are keyed by column and give the SQL type and the parameter for
  * dbo.[MOD_LOCATION_TREE], and dbo.[VO_LOCATION_TREE] is the named view. Nodes link to their
- * parent only by PARENT_GUID. Setting ID on a node that already has a GUID queries the view and
- * can replace that GUID.
+ * parent only by PARENT_GUID. Setting ID on a node with a blank GUID queries the view and
+ * fills that GUID from it.
  */
 using System;
 using System.Collections.Generic;
@@ -116,9 +116,9 @@ namespace RFIDTools.DBObjects
               // A null ID skips the lookup and is simply stored.
               if (value != null)
               {
-                  // The lookup runs only when the node already has a non-blank GUID. With a blank
-                  // GUID the ID is stored and GUID stays unset.
-                  if (!string.IsNullOrWhiteSpace(GUID))
+                  // The lookup runs only when the node's GUID is blank. A node that already has a
+                  // GUID keeps it and only the ID is stored.
+                  if (string.IsNullOrWhiteSpace(GUID))
                   {
                       List<Dictionary<string, object>> res = new List<Dictionary<string, object>>();
                       // Fills res with one dictionary per returned row, keyed by column, holding
@@ -126,8 +126,8 @@ namespace RFIDTools.DBObjects
                       CommonTools.execSQL(
                        @"select [GUID] from dbo.[VO_LOCATION_TREE] where [ID] = @ID",
                        new Dictionary<string, object>() { { "ID", value.Value } }, ref res);
-                      // With no row, the current GUID is kept. Otherwise the first row wins: if ID
-                      // 7 is found under GUID A, a current GUID B is replaced by A.
+                      // With no row, GUID stays blank. Otherwise the first row's GUID is
+                      // taken.
                       if (res.Count > 0)
                       {
                           if (res[0]["GUID"] != null)
