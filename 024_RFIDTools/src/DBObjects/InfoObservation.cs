@@ -109,9 +109,8 @@ namespace RFIDTools.DBObjects
                                    new Dictionary<string, object>() { { "ID", _FieldsData["ID"] } }, ref res);
                // Zero or several matching rows leave GUID unset, so only a unique match is ever
                // taken.
-               if (res == null) return;
-               if (res.Count != 1) return;
-               GUID = res[0]["GUID"].ToString();
+               if (res != null && res.Count == 1)
+                  GUID = res[0]["GUID"].ToString();
             }
             // Raises the change notice for ID by name once any GUID lookup has finished.
             NotifyChanged("ID");
