@@ -307,7 +307,7 @@ namespace RFIDTools.DBObjects
                 {
                     if (cube.StartsWith("[")) cube = cube.Substring(1);
                     if (cube.EndsWith("]")) cube = cube.Substring(0, cube.Length - 1);
-                    if (cube.StartsWith("INFO"))
+                    if (cube.StartsWith("INFO") && cube.Length > 4)
                     {
                         cube = "Info" + cube.Substring(4, 1) + cube.Substring(5).ToLower();
                         try
@@ -334,14 +334,42 @@ namespace RFIDTools.DBObjects
         {
             if (string.IsNullOrEmpty(caseTRoProcess)) return "";
 
-            var data = caseTRoProcess.Trim().ToUpper();
-            if (!caseTRoProcess.ToUpper().Contains("WHERE")) data = @"WHERE " + data;
+            var literals = new List<string>();
+            var data = MaskLiterals(caseTRoProcess.Trim(), literals).ToUpper();
+            if (!data.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Contains("WHERE")) data = @"WHERE " + data;
 
             var operations = data.Split(new []{' '}, StringSplitOptions.RemoveEmptyEntries);
             data = string.Concat(Enumerable.Range(0, operations.Length).Select(item => getDataObject(operations[item])+' ').ToArray());
             data = data.Trim();
             if (data.EndsWith(".")) data = data.Remove(data.Length - 1);
-            return data;
+            return RestoreLiterals(data, literals);
+        }
+
+        private static string MaskLiterals(string text, List<string> literals)
+        {
+            var sb = new System.Text.StringBuilder();
+            int start = -1;
+            for (int i = 0; i < text.Length; i++)
+            {
+                if (text[i] != '\'') { if (start < 0) sb.Append(text[i]); continue; }
+                if (start < 0) { start = i; continue; }
+                literals.Add(text.Substring(start, i - start + 1));
+                sb.Append('\u0001').Append(literals.Count - 1).Append('\u0002');
+                start = -1;
+            }
+            if (start >= 0)
+            {
+                literals.Add(text.Substring(start));
+                sb.Append('\u0001').Append(literals.Count - 1).Append('\u0002');
+            }
+            return sb.ToString();
+        }
+
+        private static string RestoreLiterals(string text, List<string> literals)
+        {
+            for (int i = literals.Count - 1; i >= 0; i--)
+                text = text.Replace("\u0001" + i + "\u0002", literals[i]);
+            return text;
         }
 
         /// <summary>
@@ -364,8 +392,9 @@ namespace RFIDTools.DBObjects
 
             var charData = cases.ToCharArray();
             var textTrenchFlg = false;
-            foreach (var operChar in charData)
+            for (int idx = 0; idx < charData.Length; idx++)
             {
+                var operChar = charData[idx];
                 if (operChar == '\'') textTrenchFlg = !textTrenchFlg;
                 if (operChar == ';')
                     if (!textTrenchFlg)
@@ -376,7 +405,8 @@ namespace RFIDTools.DBObjects
                 rv += operChar;
                 oper += operChar;
                 if (Delimiters.Contains(operChar)) oper = "";
-                if (ObjDBFieldLink.ContainsKey(oper))
+                if (!textTrenchFlg && ObjDBFieldLink.ContainsKey(oper) &&
+                    (idx + 1 >= charData.Length || !(char.IsLetterOrDigit(charData[idx + 1]) || charData[idx + 1] == '_')))
                 {
                     rv = rv.Substring(0, rv.Length - oper.Length);
                     rv = rv + "[" + ObjDBFieldLink[oper] + "]";
