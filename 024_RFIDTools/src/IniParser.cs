@@ -8,8 +8,6 @@ namespace RFIDTools
 {
     public class IniParser
     {
-        private object lockGetValue = new object();
-
         private object lockSetValue = new object();
 
         private Dictionary<string, Dictionary<string, string>> _fileInfo =
@@ -57,7 +55,7 @@ namespace RFIDTools
 
                                 if (currentSection == null) currentSection = "ROOT";
 
-                                if (keyPair.Length > 1) AddSetting(currentSection, keyPair[0], keyPair[1]);
+                                if (keyPair.Length > 1) AddSetting(currentSection, keyPair[0].Trim(), keyPair[1].Trim());
                             }
                         }
 
@@ -113,7 +111,7 @@ namespace RFIDTools
 
         public string GetSetting(string sectionName, string settingName)
         {
-            lock (this.lockGetValue)
+            lock (this.lockSetValue)
             {
                 if (!_fileInfo.Keys.Contains(sectionName)) return "";
 
