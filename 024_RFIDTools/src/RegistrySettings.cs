@@ -61,25 +61,25 @@ namespace RFIDTools
         public static string getRegConfigParam(string ParamName)
         {
             string[] subkeyNames = null;
+            MicrosoftWin32.RegistryKey RegistryKeyCMX = MicrosoftWin32.Registry.LocalMachine;
             try
             {
-                MicrosoftWin32.RegistryKey RegistryKeyCMX = MicrosoftWin32.Registry.LocalMachine;
                 subkeyNames = RegistryKeyCMX.GetSubKeyNames();
                 if (subkeyNames.Contains("SOFTWARE"))
-                    RegistryKeyCMX = RegistryKeyCMX.OpenSubKey("SOFTWARE", false) as MicrosoftWin32.RegistryKey;
+                    RegistryKeyCMX = openSubKeyAndClose(RegistryKeyCMX, "SOFTWARE");
                 else
                     return "";
 
                 subkeyNames = RegistryKeyCMX.GetSubKeyNames();
                 if (subkeyNames.Contains("MELMERO"))
-                    RegistryKeyCMX = RegistryKeyCMX.OpenSubKey("MELMERO", false) as MicrosoftWin32.RegistryKey;
+                    RegistryKeyCMX = openSubKeyAndClose(RegistryKeyCMX, "MELMERO");
                 else
                 {
                     return "";
                 }
                 subkeyNames = RegistryKeyCMX.GetSubKeyNames();
                 if (subkeyNames.Contains("RFID_COMLibrary"))
-                    RegistryKeyCMX = RegistryKeyCMX.OpenSubKey("RFID_COMLibrary", false) as MicrosoftWin32.RegistryKey;
+                    RegistryKeyCMX = openSubKeyAndClose(RegistryKeyCMX, "RFID_COMLibrary");
                 else
                     return "";
 
@@ -88,6 +88,10 @@ namespace RFIDTools
             catch
             {
                 return "";
+            }
+            finally
+            {
+                closeKey(RegistryKeyCMX);
             }
         }
         /// <summary>
@@ -99,25 +103,25 @@ namespace RFIDTools
         public static string getRegConfigParam(string ParamName, string SectionName)
         {
             string[] subkeyNames = null;
+            MicrosoftWin32.RegistryKey RegistryKeyCMX = MicrosoftWin32.Registry.LocalMachine;
             try
             {
-                MicrosoftWin32.RegistryKey RegistryKeyCMX = MicrosoftWin32.Registry.LocalMachine;
                 subkeyNames = RegistryKeyCMX.GetSubKeyNames();
                 if (subkeyNames.Contains("SOFTWARE"))
-                    RegistryKeyCMX = RegistryKeyCMX.OpenSubKey("SOFTWARE", false) as MicrosoftWin32.RegistryKey;
+                    RegistryKeyCMX = openSubKeyAndClose(RegistryKeyCMX, "SOFTWARE");
                 else
                     return "";
 
                 subkeyNames = RegistryKeyCMX.GetSubKeyNames();
                 if (subkeyNames.Contains("MELMERO"))
-                    RegistryKeyCMX = RegistryKeyCMX.OpenSubKey("MELMERO", false) as MicrosoftWin32.RegistryKey;
+                    RegistryKeyCMX = openSubKeyAndClose(RegistryKeyCMX, "MELMERO");
                 else
                 {
                     return "";
                 }
                 subkeyNames = RegistryKeyCMX.GetSubKeyNames();
                 if (subkeyNames.Contains(SectionName))
-                    RegistryKeyCMX = RegistryKeyCMX.OpenSubKey(SectionName, false) as MicrosoftWin32.RegistryKey;
+                    RegistryKeyCMX = openSubKeyAndClose(RegistryKeyCMX, SectionName);
                 else
                     return "";
 
@@ -127,6 +131,10 @@ namespace RFIDTools
             catch
             {
                 return "";
+            }
+            finally
+            {
+                closeKey(RegistryKeyCMX);
             }
         }
         /// <summary>
@@ -146,10 +154,12 @@ namespace RFIDTools
                     MicrosoftWin32.RegistryKey RegistryKeyCMX = getMELMEROKey();
                     if (RegistryKeyCMX == null)
                     {
-                        return null;
+                        ConfigParam.Add(ParamName, DefaultValue);
+                        return DefaultValue;
                     }
                     string[] values = RegistryKeyCMX.GetValueNames();
                     string temp = RegistryKeyCMX.GetValue(ParamName, DefaultValue).ToString();
+                    RegistryKeyCMX.Close();
                     switch (ParamType)
                     {
                         case ConfigParamType.BOOL:
@@ -259,6 +269,7 @@ namespace RFIDTools
                     TempRegistryKeyCMX = RegistryKeyCMX.CreateSubKey("MELMERO") as MicrosoftWin32.RegistryKey;
                     TempRegistryKeyCMX.Flush();
                 }
+                RegistryKeyCMX.Close();
                 RegistryKeyCMX = TempRegistryKeyCMX;
 
                 subkeyNames = RegistryKeyCMX.GetSubKeyNames();
@@ -269,6 +280,7 @@ namespace RFIDTools
                     TempRegistryKeyCMX = RegistryKeyCMX.CreateSubKey("RFID_COMLibrary") as MicrosoftWin32.RegistryKey;
                     TempRegistryKeyCMX.Flush();
                 }
+                RegistryKeyCMX.Close();
                 RegistryKeyCMX = TempRegistryKeyCMX;
             }
             catch
@@ -280,6 +292,19 @@ namespace RFIDTools
                 RegistryKeyCMX = null;
             }
             return RegistryKeyCMX;
+        }
+
+        private static MicrosoftWin32.RegistryKey openSubKeyAndClose(MicrosoftWin32.RegistryKey ParentKey, string SubKeyName)
+        {
+            MicrosoftWin32.RegistryKey SubKey = ParentKey.OpenSubKey(SubKeyName, false) as MicrosoftWin32.RegistryKey;
+            closeKey(ParentKey);
+            return SubKey;
+        }
+
+        private static void closeKey(MicrosoftWin32.RegistryKey Key)
+        {
+            if (Key != null && Key != MicrosoftWin32.Registry.LocalMachine)
+                Key.Close();
         }
     }
 }
