@@ -176,7 +176,7 @@ namespace RFIDTools.SerializedObjects {
 
         public static string GetDateTimeAsString(DateTime dateTimeValue) {
             try {
-                return String.Format("{0:yyyy-MM-ddTHH:mm:ss}", dateTimeValue); //  "2020-09-29T11:44:19"
+                return String.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-ddTHH:mm:ss}", dateTimeValue); //  "2020-09-29T11:44:19"
             }
             catch {
                 return String.Format("{0:yyyy-MM-ddTHH:mm:ss}", new DateTime());
