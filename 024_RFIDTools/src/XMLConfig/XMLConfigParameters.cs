@@ -41,7 +41,10 @@ namespace RFIDTools.XMLConfig
             ConfigurationObject = null;
             string status = "";
             if (String.IsNullOrWhiteSpace(XMLSource))
+            {
+                ConfigurationObject = new MELMEROConfig();
                 return;
+            }
             ConfigurationObject = Deserialize(XMLSource, out status);
             if (ConfigurationObject == null)
             {
@@ -191,6 +194,8 @@ namespace RFIDTools.XMLConfig
                     }
                     catch
                     {
+                        writer.Close();
+                        throw;
                     }
                     writer.Close();
                     ret = sww.ToString();
@@ -234,6 +239,8 @@ namespace RFIDTools.XMLConfig
                     }
                     catch
                     {
+                        writer.Close();
+                        throw;
                     }
                     writer.Close();
                     ret = true;
@@ -314,6 +321,11 @@ namespace RFIDTools.XMLConfig
                         if ((item as TagParameter).Items != null)
                         {
                             ret = (item as TagParameter).Items.AsEnumerable().ToList<object>();
+                            findParam = true;
+                        }
+                        else
+                        {
+                            ret = new List<object>();
                             findParam = true;
                         }
                     }
