@@ -88,8 +88,10 @@ namespace MELMERO.TagConverter
                     default:
                         throw wrpart;
                 }
-                this.comprefix = Add0(this.comprefix, l).Substring(0, l);
-                this.documenttype = Add0(this.documenttype, le).Substring(0, le);
+                this.comprefix = Add0(this.comprefix, l);
+                this.comprefix = this.comprefix.Substring(this.comprefix.Length - l);
+                this.documenttype = Add0(this.documenttype, le);
+                this.documenttype = this.documenttype.Substring(this.documenttype.Length - le);
             }
         }
         public string Comprefix
@@ -353,7 +355,7 @@ namespace MELMERO.TagConverter
             this.gtin = Add0(BinToDec(this.comprefix), cplen) + Add0(BinToDec(this.documenttype), 12 - cplen).Substring(0, 12 - cplen);
             this.gtin += findsum(this.gtin);
                 
-            this.gtin = DecToBin(this.gtin, gtinLen);
+            this.gtin = DecToBin(this.gtin, DecToBin(new String('9', gtinLen)).Length);
         }
         private void toHexfEPC()
         {

@@ -87,8 +87,10 @@ namespace MELMERO.TagConverter
                     default:
                         throw wrpart;
                 }
-                this.comprefix = Add0(this.comprefix, l).Substring(0, l);
-                this.documenttype = Add0(this.documenttype, le).Substring(0, le);
+                this.comprefix = Add0(this.comprefix, l);
+                this.comprefix = this.comprefix.Substring(this.comprefix.Length - l);
+                this.documenttype = Add0(this.documenttype, le);
+                this.documenttype = this.documenttype.Substring(this.documenttype.Length - le);
             }
         }
         public string Comprefix
@@ -202,7 +204,7 @@ namespace MELMERO.TagConverter
             this.serialnum = DecToBin(serial, 41);
             if (this.serialnum.Length != 41) throw wrlen;
             if (BinToDec(this.comprefix).Length > Convert.ToInt16(this.clen)) throw wrcpir;
-            if (BinToDec(this.documenttype).Length > 12 - Convert.ToInt16(this.clen)) throw wrcpir;
+            if (BinToDec(this.documenttype).Length > 12 - Convert.ToInt16(this.clen) && BinToDec(this.documenttype) != "0") throw wrcpir;
             fromEPC();
         }
         public GDTI96(string gs1key, string serial, int comppreflen)
@@ -344,7 +346,7 @@ namespace MELMERO.TagConverter
             this.gtin = Add0(BinToDec(this.comprefix), cplen) + Add0(BinToDec(this.documenttype), 12 - cplen).Substring(0, 12 - cplen);
             this.gtin += findsum(this.gtin);
 
-            this.gtin = DecToBin(this.gtin, gtinLen);
+            this.gtin = DecToBin(this.gtin, DecToBin(new String('9', gtinLen)).Length);
         }
         private void toHexfEPC()
         {
