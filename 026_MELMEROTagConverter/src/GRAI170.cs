@@ -85,8 +85,10 @@ namespace MELMERO.TagConverter
                     default:
                         throw MELMERO.TagConverter.TagM.wrpart;
                 }
-                comprefix = Add0(comprefix, a).Substring(0, a);
-                ast = Add0(ast, b).Substring(0, b);
+                comprefix = Add0(comprefix, a);
+                comprefix = comprefix.Substring(comprefix.Length - a);
+                ast = Add0(ast, b);
+                ast = ast.Substring(ast.Length - b);
             }
         }
         public string Comprefix
@@ -156,7 +158,7 @@ namespace MELMERO.TagConverter
         public GRAI170()
         {
             // empty constructor
-            HEX = "370000000000001800000000000000000000000000";
+            HEX = "3700000000000018000000000000000000000000000";
             fromHex();
         }
 
@@ -251,7 +253,7 @@ namespace MELMERO.TagConverter
                 throw wrlen;
             if (BinToDec(comprefix).Length > clen)
                 throw MELMERO.TagConverter.TagM.wrcpir;
-            if (BinToDec(ast).Length > 12 - clen)
+            if (BinToDec(ast).Length > 12 - clen && BinToDec(ast) != "0")
                 throw MELMERO.TagConverter.TagM.wrcpir;
             fromEPC();
         }
@@ -342,7 +344,7 @@ namespace MELMERO.TagConverter
             ast = hexs.Substring(14 + a, b);
             if (BinToDec(comprefix).Length > clen)
                 throw MELMERO.TagConverter.TagM.wrcpir;
-            if (BinToDec(ast).Length > 12 - clen || BinToDec(ast) == "0")
+            if (BinToDec(ast).Length > 12 - clen && BinToDec(ast) != "0")
                 throw wrcpir;
         }
 
@@ -402,7 +404,7 @@ namespace MELMERO.TagConverter
             serial = serialnum;
             gtin = Add0(BinToDec(comprefix), cplen) + Add0(BinToDec(ast), 12 - cplen);
             gtin += findsum(gtin);
-            gtin = DecToBin(gtin, gtinLen);
+            gtin = DecToBin(gtin, DecToBin(new String('9', gtinLen)).Length);
         }
 
         private void toHexfEPC()
