@@ -85,8 +85,10 @@ namespace MELMERO.TagConverter
                     default:
                         throw MELMERO.TagConverter.TagM.wrpart;
                 }
-                comprefix = Add0(comprefix, a).Substring(0, a);
-                ast = Add0(ast, b).Substring(0, b);
+                comprefix = Add0(comprefix, a);
+                comprefix = comprefix.Substring(comprefix.Length - a);
+                ast = Add0(ast, b);
+                ast = ast.Substring(ast.Length - b);
             }
         }
         public string Comprefix
@@ -237,7 +239,7 @@ namespace MELMERO.TagConverter
                 throw wrlen;
             if (BinToDec(comprefix).Length > clen)
                 throw MELMERO.TagConverter.TagM.wrcpir;
-            if (BinToDec(ast).Length > 12 - clen)
+            if (BinToDec(ast).Length > 12 - clen && BinToDec(ast) != "0")
                 throw MELMERO.TagConverter.TagM.wrcpir;
             fromEPC();
         }
@@ -328,7 +330,7 @@ namespace MELMERO.TagConverter
             ast = hexs.Substring(14 + a, b);
             if (BinToDec(comprefix).Length > clen)
                 throw MELMERO.TagConverter.TagM.wrcpir;
-            if (BinToDec(ast).Length > 12 - clen || BinToDec(ast) == "0")
+            if (BinToDec(ast).Length > 12 - clen && BinToDec(ast) != "0")
                 throw wrcpir;
         }
 
