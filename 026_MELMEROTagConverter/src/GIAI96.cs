@@ -125,8 +125,10 @@ namespace MELMERO.TagConverter
                         throw wrpart;
 
                 }
-                comprefix = (Add0(comprefix, i)).Substring(0, i);
-                ast = (Add0(ast, j)).Substring(0, j);
+                comprefix = Add0(comprefix, i);
+                comprefix = comprefix.Substring(comprefix.Length - i);
+                ast = Add0(ast, j);
+                ast = ast.Substring(ast.Length - j);
             }
         }
 

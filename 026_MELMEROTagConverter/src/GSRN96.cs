@@ -145,8 +145,8 @@ namespace MELMERO.TagConverter
                 }
 
 
-                comprefix = (Add0(comprefix, i)).Substring(0, i);
-                serialref = (Add0(serialref, j)).Substring(0, j);
+                comprefix = (Add0(comprefix, i)).Substring(Add0(comprefix, i).Length - i);
+                serialref = (Add0(serialref, j)).Substring(Add0(serialref, j).Length - j);
             }
         }
 
@@ -523,7 +523,7 @@ namespace MELMERO.TagConverter
             cplen = clen;
             gtin = (Add0(BinToDec(comprefix), cplen) + Add0(BinToDec(serialref), 17 - cplen));
             gtin = gtin + findsum(gtin);
-            gtin = DecToBin(gtin, gtinLen);
+            gtin = DecToBin(gtin, DecToBin(new String('9', gtinLen)).Length);
         }
 
         private void toHexfEPC()
