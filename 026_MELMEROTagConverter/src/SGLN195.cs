@@ -86,8 +86,10 @@ namespace MELMERO.TagConverter
                     default:
                         throw MELMERO.TagConverter.TagM.wrpart;
                 }
-                comprefix = Add0(comprefix, a).Substring(0, a);
-                locref = Add0(locref, b).Substring(0, b);
+                comprefix = Add0(comprefix, a);
+                comprefix = comprefix.Substring(comprefix.Length - a);
+                locref = Add0(locref, b);
+                locref = locref.Substring(locref.Length - b);
             }
         }
         public string Comprefix
@@ -249,7 +251,7 @@ namespace MELMERO.TagConverter
                 throw wrlen;
             if (BinToDec(comprefix).Length > clen)
                 throw MELMERO.TagConverter.TagM.wrcpir;
-            if (BinToDec(this.locref).Length > 12 - clen)
+            if (BinToDec(this.locref).Length > 12 - clen && BinToDec(this.locref) != "0")
                 throw MELMERO.TagConverter.TagM.wrcpir;
             fromEPC();
         }
@@ -340,7 +342,7 @@ namespace MELMERO.TagConverter
             locref = hexs.Substring(14 + a, b);
             if (BinToDec(comprefix).Length > clen)
                 throw MELMERO.TagConverter.TagM.wrcpir;
-            if (BinToDec(locref).Length > 12 - clen || BinToDec(locref) == "0")
+            if (BinToDec(locref).Length > 12 - clen && BinToDec(locref) != "0")
                 throw wrcpir;
         }
 
@@ -401,7 +403,7 @@ namespace MELMERO.TagConverter
             gtin = Add0(BinToDec(comprefix), cplen)
                 + Add0(BinToDec(locref), 12 - cplen);
             gtin += findsum(gtin);
-            gtin = DecToBin(gtin, gtinLen);
+            gtin = DecToBin(gtin, DecToBin(new String('9', gtinLen)).Length);
         }
 
         private void toHexfEPC()
@@ -439,11 +441,11 @@ namespace MELMERO.TagConverter
         public override string getGS1()
         {
             string str = BinToString7(serial);
-            while (str.Substring(str.Length - 1, 1) == "\0")
+            while (str.Length > 0 && str.Substring(str.Length - 1, 1) == "\0")
             {
                 str = str.Substring(0, str.Length - 1);
             }
-            if (str == "0")
+            if (str == "0" || str.Length == 0)
             {
                 return ("(414)"
             + Add0(BinToDec(gtin), gtinLen));
