@@ -64,8 +64,10 @@ namespace MELMERO.TagConverter
 					case 6: { clen = 6; complen = 20; locreflen = 21; break; }
 					default: throw wrpart;
 				}
-				comprefix = Add0(comprefix, complen).Substring(0, complen);
-				locref = Add0(locref, locreflen).Substring(0, locreflen);
+				comprefix = Add0(comprefix, complen);
+				comprefix = comprefix.Substring(comprefix.Length - complen);
+				locref = Add0(locref, locreflen);
+				locref = locref.Substring(locref.Length - locreflen);
 			}
 		}
 		public String Comprefix {
@@ -157,7 +159,7 @@ namespace MELMERO.TagConverter
 			extens = DecToBin(extension, 41);
 			if (extens.Length != 41) throw wrlen;
 			if (BinToDec(comprefix).Length > clen) throw wrcpir;
-			if (BinToDec(this.locref).Length > (12 - clen)) throw wrcpir;
+			if (BinToDec(this.locref).Length > (12 - clen) && BinToDec(this.locref) != "0") throw wrcpir;
 			fromEPC();
 		}
 
@@ -207,7 +209,7 @@ namespace MELMERO.TagConverter
 			comprefix = bin.Substring(14, complen);
 			locref = bin.Substring(14 + complen, locreflen);
 			if (BinToDec(comprefix).Length > clen) throw wrcpir;
-			if (BinToDec(locref).Length > (12 - clen) || BinToDec(locref)=="0") throw wrcpir;
+			if (BinToDec(locref).Length > (12 - clen) && BinToDec(locref) != "0") throw wrcpir;
 		}
 
 		private void toEPCfGS1() {
