@@ -127,10 +127,10 @@ namespace MELMERO.TagConverter
                 }
 
                 comprefix = Add0(comprefix, CPIlen);
-                comprefix = comprefix.Substring(0, CPIlen);
+                comprefix = comprefix.Substring(comprefix.Length - CPIlen);
 
                 itemref = Add0(itemref, ITEMlen);
-                itemref = itemref.Substring(0, ITEMlen);
+                itemref = itemref.Substring(itemref.Length - ITEMlen);
             }
         }
         public string Comprefix
@@ -406,7 +406,7 @@ namespace MELMERO.TagConverter
 
             gtin = Add0(BinToDec(itemref),13-cplen).Substring(0, 1) + Add0(BinToDec(comprefix), cplen) + Add0(BinToDec(itemref), 13 - cplen).Substring(1, 12 - cplen);
             gtin += findsum(gtin);
-            gtin = DecToBin(gtin, gtinLen);
+            gtin = DecToBin(gtin, DecToBin(new String('9', gtinLen)).Length);
         }
         private void toHexfEPC()
         {

@@ -103,10 +103,10 @@ namespace MELMERO.TagConverter
                 }
 
                 comprefix = Add0(comprefix, CPIlen);
-                comprefix = comprefix.Substring(0, CPIlen);
+                comprefix = comprefix.Substring(comprefix.Length - CPIlen);
 
                 itemref = Add0(itemref, ITEMlen);
-                itemref = itemref.Substring(0, ITEMlen);
+                itemref = itemref.Substring(itemref.Length - ITEMlen);
             }
         }
         public string Comprefix
@@ -371,7 +371,7 @@ namespace MELMERO.TagConverter
 
             gtin = Add0(BinToDec(itemref), 13-cplen).Substring(0,1) + Add0(BinToDec(comprefix), cplen) + Add0(BinToDec(itemref), 13-cplen).Substring(1, 12 - cplen);
             gtin += findsum(gtin);
-            gtin = DecToBin(gtin, gtinLen);//previous line calculates sum and adds it
+            gtin = DecToBin(gtin, DecToBin(new String('9', gtinLen)).Length);//previous line calculates sum and adds it
         }
         private void toHexfEPC()
         {
