@@ -51,9 +51,9 @@ namespace MELMERO.TagConverter
 				return BinToDec(partition);
 			}
 			set {
-				partition = DecToBin(value, partition.Length);
+				String p = DecToBin(value, partition.Length);
 				Int32 complen, itemlen;
-				switch (Convert.ToInt16(partition, 2)) {
+				switch (Convert.ToInt16(p, 2)) {
 					case 0: { clen = 12; complen = 40; itemlen = 18; break; }
 					case 1: { clen = 11; complen = 37; itemlen = 21; break; }
 					case 2: { clen = 10; complen = 34; itemlen = 24; break; }
@@ -63,8 +63,11 @@ namespace MELMERO.TagConverter
 					case 6: { clen = 6; complen = 20; itemlen = 38; break; }
 					default: throw wrpart;
 				}
-				comprefix = Add0(comprefix, complen).Substring(0, complen);
-				serialref = Add0(serialref, itemlen).Substring(0, itemlen);
+				partition = p;
+				comprefix = Add0(comprefix, complen);
+				comprefix = comprefix.Substring(comprefix.Length - complen);
+				serialref = Add0(serialref, itemlen);
+				serialref = serialref.Substring(serialref.Length - itemlen);
 			}
 		}
 		public String Comprefix {
@@ -229,7 +232,7 @@ namespace MELMERO.TagConverter
 			cplen = clen;
 			gtin = Add0(BinToDec(serialref), 17 - cplen).Substring(0, 1) + Add0(BinToDec(comprefix), cplen) + Add0(BinToDec(serialref), 17 - cplen).Substring(1, 16 - cplen);
 			gtin += findsum(gtin);
-			gtin = DecToBin(gtin, gtinLen);
+			gtin = DecToBin(gtin, DecToBin(new String('9', gtinLen)).Length);
 		}
 
 		private void toHexfEPC() {
