@@ -65,7 +65,7 @@ namespace MELMERO.TagConverter
         {
             if (TID.Length < 5) throw wrtidlengthforvendor;
             string res = "";
-            if (TID.Substring(0, 2).Equals("E2"))
+            if (TID.Substring(0, 2).Equals("E2", StringComparison.OrdinalIgnoreCase))
             {
                 string iid = TID.Substring(2, 3);
                 if (VendorsMasks.ContainsKey(iid))
