@@ -221,7 +221,7 @@ namespace MELMERO.TagConverter {
 		/// </summary>
 		protected static String BinToHex(String bin) {
 			String hex = "";
-			bin.PadLeft(bin.Length + 4 - (bin.Length & 3), '0');
+			bin = bin.PadLeft((bin.Length + 3) / 4 * 4, '0');
 			for (Int32 i = 0; i < bin.Length / 4; i++) hex += Convert.ToString(Convert.ToInt16(bin.Substring(i * 4, 4), 2), 16);
 			return hex;
 		}
@@ -381,7 +381,7 @@ namespace MELMERO.TagConverter {
 		/// </summary>
 		protected static String badcol(String s)
 		{
-			for (Int32 i = 0; i < badsymb.Count; i++)
+			for (Int32 i = badsymb.Count - 1; i >= 0; i--)
 			{
 				s = s.Replace("%" + badsymb[badsymb.Keys.ElementAt(i)], badsymb.Keys.ElementAt(i).ToString());
 			}
