@@ -419,6 +419,7 @@ namespace MELMERO.TagConverter
             }
             catch
             {
+                strtype = "0";
                 type = TAG_TYPE.RAW;
                 Tag = new RAW(s);
             }
@@ -432,9 +433,9 @@ namespace MELMERO.TagConverter
             if (String.IsNullOrEmpty(s)) throw exlowlen;
             if (s.Length < 12) throw exlowlen;
             strtype = "0";
-            string head = s.Substring(0, 2);
+            string head = s.Substring(0, 2).ToUpper();
             string head1 = s.Substring(0, 1);
-            string head11 = s.Substring(1, 1);
+            string head11 = s.Substring(1, 1).ToUpper();
             if (head == "2C" || head == "2D" || head == "2F" || ((head1 == "3")&&(head11 !="C")&&(head11 !="D")&&(head11 !="E")&&(head11 !="F")))
             {   
                 SetHEX(s);
@@ -544,7 +545,7 @@ namespace MELMERO.TagConverter
         private void SetHEX(string s)
         {
             strtype = "HEX";
-            string hex = s.Substring(0, 2);
+            string hex = s.Substring(0, 2).ToUpper();
             switch (hex)
             {
                     case "2C":

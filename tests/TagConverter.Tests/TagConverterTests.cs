@@ -68,6 +68,23 @@ namespace TagConverter.Tests
         }
 
         [Fact]
+        public void ZeroReferencesPartitionsAndKeysAreAccepted()
+        {
+            // the parameterless constructors decode a 12-digit company prefix with a zero reference
+            Assert.Equal("urn:epc:tag:sgln-96:0.000000000000.0.0", new SGLN96().getEPC());
+            Assert.Equal("(8003)000000000000000", new GRAI170().getGS1());
+            // hex in lower case is the same tag
+            Assert.Equal(TAG_TYPE.GSRN96, new UniTag("2d74257bf4499602d2000000").type);
+            // a narrower partition keeps the company prefix value
+            var sgtin = new SGTIN96("3074257BF7194E4000001A85");
+            sgtin.Partition = "6";
+            Assert.Equal("614141", sgtin.Comprefix);
+            var sscc = new SSCC96();
+            sscc.GS1Key = "106141412345678908";
+            Assert.Equal("(00)106141412345678908", sscc.getGS1());
+        }
+
+        [Fact]
         public void BadInputRaisesTheConvertersOwnErrors()
         {
             // an item reference too long for the partition
