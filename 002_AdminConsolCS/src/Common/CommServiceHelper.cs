@@ -291,8 +291,7 @@ namespace AdminConsolCS.Common
                         // keyword and value pairs, with keywords trimmed and matched without
                         // regard to case. For Data Source=srv;Initial Catalog=rfid;Integrated
                         // Security=SSPI this sets DBServer to srv, DBName to rfid and IsWinAuth to
-                        // true, and leaves DBUser and DBPassword as they were. Other keywords are
-                        // ignored.
+                        // true, and clears DBUser and DBPassword. Other keywords are ignored.
                         if (GetValue("configuration/applicationSettings/MELMERO.CommunicationServer.Properties.Settings/setting[@name = 'ConnectionString']/value", null, null, out dbStr))
                         {
                             DBObj.DBConnectionString = dbStr;

@@ -23,7 +23,7 @@ namespace AdminConsolCS.UserControls
             FrameworkPropertyMetadataOptions.AffectsRender));
 
         /// <summary>
-        /// Boxed untyped value; the constructor casts it to string, so it is expected to hold text
+        /// Boxed untyped value; the first load casts it to string, so it is expected to hold text
         /// such as "4".
         /// </summary>
         public object Size
