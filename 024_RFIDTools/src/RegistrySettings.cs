@@ -296,7 +296,7 @@ namespace RFIDTools
 
         private static MicrosoftWin32.RegistryKey openSubKeyAndClose(MicrosoftWin32.RegistryKey ParentKey, string SubKeyName)
         {
-            MicrosoftWin32.RegistryKey SubKey = ParentKey.OpenSubKey(SubKeyName, false) as MicrosoftWin32.RegistryKey;
+            MicrosoftWin32.RegistryKey SubKey = ParentKey.OpenSubKey(SubKeyName, false);
             closeKey(ParentKey);
             return SubKey;
         }
