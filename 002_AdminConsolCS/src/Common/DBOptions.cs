@@ -53,40 +53,36 @@ namespace AdminConsolCS.Common
 				{
 					if (!string.IsNullOrWhiteSpace(_DBConnectionString))
 					{
-						var strs = _DBConnectionString.Split(';');
 						// The string is parsed with connection string rules. Each key maps to its
 						// whole value, so "Data Source=srv" gives the pair ("Data Source", "srv").
 						var parser = new DbConnectionStringBuilder { ConnectionString = _DBConnectionString };
 						var parameters2 = parser.Keys.Cast<string>().Select(k => new KeyValuePair<string, string>(k, Convert.ToString(parser[k])));
-						if (strs.Length > 0)
+						IsWinAuth = true;
+						DBUser = null;
+						DBPassword = null;
+						foreach (var item in parameters2)
 						{
-							IsWinAuth = true;
-							DBUser = null;
-							DBPassword = null;
-							foreach (var item in parameters2)
+							// Keys are matched case-insensitively after trimming, and
+							// unrecognised keys are ignored. IsWinAuth starts as true and
+							// only a User ID entry sets it to false.
+							switch (item.Key.ToLower().Trim())
 							{
-								// Keys are matched case-insensitively after trimming, and
-								// unrecognised keys are ignored. IsWinAuth starts as true and
-								// only a User ID entry sets it to false.
-								switch (item.Key.ToLower().Trim())
-								{
-									case "data source":
-										DBServer = item.Value;
-										break;
-									case "initial catalog":
-										DBName = item.Value;
-										break;
-									case "persist security info":
-										PersistSecurityInfo = item.Value;
-										break;
-									case "user id":
-										IsWinAuth = false;
-										DBUser = item.Value;
-										break;
-									case "password":
-										DBPassword = item.Value;
-										break;
-								}
+								case "data source":
+									DBServer = item.Value;
+									break;
+								case "initial catalog":
+									DBName = item.Value;
+									break;
+								case "persist security info":
+									PersistSecurityInfo = item.Value;
+									break;
+								case "user id":
+									IsWinAuth = false;
+									DBUser = item.Value;
+									break;
+								case "password":
+									DBPassword = item.Value;
+									break;
 							}
 						}
 					};
