@@ -88,6 +88,18 @@ namespace AdminConsolCS.Tests
         }
 
         [Fact]
+        public void DatabaseSettingsSurviveTheirConnectionString()
+        {
+            // DBSettings builds the string from the fields and reads the fields back from it
+            var options = new DBOptions { DBServer = "srv", DBName = "rfid", DBUser = "sa", DBPassword = "p=1;x" };
+            options.BuildConnString();
+            Assert.Equal("p=1;x", options.DBPassword);
+            options.DBConnectionString = "Data Source=srv;Initial Catalog=rfid;Integrated Security=True;";
+            Assert.True(options.IsWinAuth);
+            Assert.Null(options.DBUser);
+        }
+
+        [Fact]
         public void XArrayPowerIsReadForTheAntennaAsked()
         {
             File.WriteAllText(file, "<Config><Antennas>" +
