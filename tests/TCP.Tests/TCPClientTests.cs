@@ -42,6 +42,16 @@ namespace TCP.Tests
                 Assert.Equal("pong", text);
                 Assert.Equal("", client.GetReceivedString());
             }
+            // the server has closed the connection, so the next send connects again
+            Thread.Sleep(300);
+            Assert.Equal(1, client.SendData("again", out status));
+            var next = listener.AcceptTcpClientAsync();
+            Assert.True(next.Wait(3000));
+            using (var server = next.Result)
+            {
+                var buffer = new byte[16];
+                Assert.Equal("again", Encoding.UTF8.GetString(buffer, 0, server.GetStream().Read(buffer, 0, buffer.Length)));
+            }
             Assert.True(client.Stop(out status), status);
             listener.Stop();
         }
