@@ -126,6 +126,9 @@ namespace CommonClasses.Tests
             // several values where one is expected, or a missing one, give the default
             Assert.Equal("def", ProgramConfiguration.GetStringOnce("MailTo", "def"));
             Assert.Equal(7, ProgramConfiguration.GetNumeric("NoSuchSetting", 7));
+            // so do an empty value and a value that is no boolean
+            Assert.Equal("none", ProgramConfiguration.GetString("MailUser", "none"));
+            Assert.True(ProgramConfiguration.GetBooleanOnce("WriteToDB", true));
             Assert.Throws<Exception>(() => ProgramConfiguration.GetString("NoSuchSetting", "x"));
         }
     }
