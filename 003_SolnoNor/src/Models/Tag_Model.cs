@@ -55,40 +55,40 @@ namespace SolnoNor.Models
             try
             {
                 this.TagType = "6B";
-                int num = 0;
+                int offset = 0;
                 byte[] destinationArray = new byte[8];
-                Array.Copy(param, num, destinationArray, 0, 8);
+                Array.Copy(param, offset, destinationArray, 0, 8);
                 this.TID = SolnoNor.MyHelper.MyString.ByteToString(destinationArray);
-                num += 8;
-                this.ANT_NUM = param[num];
-                num++;
-                for (int i = 0; (i < 3) && (num < param.Length); i++)
+                offset += 8;
+                this.ANT_NUM = param[offset];
+                offset++;
+                for (int i = 0; (i < 3) && (offset < param.Length); i++)
                 {
-                    if (param[num] == 1)
+                    if (param[offset] == 1)
                     {
-                        num++;
-                        this.RSSI = param[num];
-                        num++;
+                        offset++;
+                        this.RSSI = param[offset];
+                        offset++;
                     }
-                    else if (param[num] == 2)
+                    else if (param[offset] == 2)
                     {
-                        num++;
-                        this.Result = param[num];
+                        offset++;
+                        this.Result = param[offset];
                         if (this.Result != 0)
                         {
                             break;
                         }
-                        num++;
+                        offset++;
                     }
-                    else if (param[num] == 3)
+                    else if (param[offset] == 3)
                     {
-                        num++;
-                        ushort num3 = SolnoNor.MyHelper.Helper_Protocol.ReverseBytesToU16(param, num);
-                        num += 2;
-                        destinationArray = new byte[num3];
-                        Array.Copy(param, num, destinationArray, 0, destinationArray.Length);
+                        offset++;
+                        ushort userDataLength = SolnoNor.MyHelper.Helper_Protocol.ReverseBytesToU16(param, offset);
+                        offset += 2;
+                        destinationArray = new byte[userDataLength];
+                        Array.Copy(param, offset, destinationArray, 0, destinationArray.Length);
                         this.UserData = SolnoNor.MyHelper.MyString.ByteToString(destinationArray);
-                        num += destinationArray.Length;
+                        offset += destinationArray.Length;
                     }
                 }
             }
@@ -102,69 +102,69 @@ namespace SolnoNor.Models
         {
             try
             {
-                int num = 0;
-                ushort num2 = SolnoNor.MyHelper.Helper_Protocol.ReverseBytesToU16(param, num);
-                num += 2;
-                byte[] destinationArray = new byte[num2];
-                Array.Copy(param, num, destinationArray, 0, destinationArray.Length);
+                int offset = 0;
+                ushort epcLength = SolnoNor.MyHelper.Helper_Protocol.ReverseBytesToU16(param, offset);
+                offset += 2;
+                byte[] destinationArray = new byte[epcLength];
+                Array.Copy(param, offset, destinationArray, 0, destinationArray.Length);
                 this.EPC = SolnoNor.MyHelper.MyString.ByteToString(destinationArray);
-                num += destinationArray.Length;
-                byte[] buffer2 = new byte[2];
-                Array.Copy(param, num, buffer2, 0, buffer2.Length);
-                this.PC = SolnoNor.MyHelper.MyString.ByteToString(buffer2);
-                num += 2;
-                this.ANT_NUM = param[num];
-                num++;
-                for (int i = 0; (i < 5) && (num < param.Length); i++)
+                offset += destinationArray.Length;
+                byte[] pcBytes = new byte[2];
+                Array.Copy(param, offset, pcBytes, 0, pcBytes.Length);
+                this.PC = SolnoNor.MyHelper.MyString.ByteToString(pcBytes);
+                offset += 2;
+                this.ANT_NUM = param[offset];
+                offset++;
+                for (int i = 0; (i < 5) && (offset < param.Length); i++)
                 {
-                    if (param[num] == 1)
+                    if (param[offset] == 1)
                     {
-                        num++;
-                        this.RSSI = param[num];
-                        num++;
+                        offset++;
+                        this.RSSI = param[offset];
+                        offset++;
                     }
                     else
                     {
-                        ushort num4;
-                        if (param[num] == 2)
+                        ushort fieldLength;
+                        if (param[offset] == 2)
                         {
-                            num++;
-                            this.Result = param[num];
+                            offset++;
+                            this.Result = param[offset];
                             if (this.Result != 0)
                             {
                                 break;
                             }
-                            num++;
+                            offset++;
                         }
-                        else if (param[num] == 3)
+                        else if (param[offset] == 3)
                         {
-                            num++;
-                            num4 = SolnoNor.MyHelper.Helper_Protocol.ReverseBytesToU16(param, num);
-                            num += 2;
-                            destinationArray = new byte[num4];
-                            Array.Copy(param, num, destinationArray, 0, destinationArray.Length);
+                            offset++;
+                            fieldLength = SolnoNor.MyHelper.Helper_Protocol.ReverseBytesToU16(param, offset);
+                            offset += 2;
+                            destinationArray = new byte[fieldLength];
+                            Array.Copy(param, offset, destinationArray, 0, destinationArray.Length);
                             this.TID = SolnoNor.MyHelper.MyString.ByteToString(destinationArray);
-                            num += destinationArray.Length;
+                            offset += destinationArray.Length;
                         }
-                        else if (param[num] == 4)
+                        else if (param[offset] == 4)
                         {
-                            num++;
-                            num4 = SolnoNor.MyHelper.Helper_Protocol.ReverseBytesToU16(param, num);
-                            num += 2;
-                            destinationArray = new byte[num4];
-                            Array.Copy(param, num, destinationArray, 0, destinationArray.Length);
+                            offset++;
+                            fieldLength = SolnoNor.MyHelper.Helper_Protocol.ReverseBytesToU16(param, offset);
+                            offset += 2;
+                            destinationArray = new byte[fieldLength];
+                            Array.Copy(param, offset, destinationArray, 0, destinationArray.Length);
                             this.UserData = SolnoNor.MyHelper.MyString.ByteToString(destinationArray);
-                            num += destinationArray.Length;
+                            offset += destinationArray.Length;
                         }
-                        else if (param[num] == 5)
+                        else if (param[offset] == 5)
                         {
-                            num++;
-                            num4 = SolnoNor.MyHelper.Helper_Protocol.ReverseBytesToU16(param, num);
-                            num += 2;
-                            destinationArray = new byte[num4];
-                            Array.Copy(param, num, destinationArray, 0, destinationArray.Length);
+                            offset++;
+                            fieldLength = SolnoNor.MyHelper.Helper_Protocol.ReverseBytesToU16(param, offset);
+                            offset += 2;
+                            destinationArray = new byte[fieldLength];
+                            Array.Copy(param, offset, destinationArray, 0, destinationArray.Length);
                             this.TagetData = SolnoNor.MyHelper.MyString.ByteToString(destinationArray);
-                            num += destinationArray.Length;
+                            offset += destinationArray.Length;
                         }
                     }
                 }
