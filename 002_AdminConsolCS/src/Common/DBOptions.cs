@@ -56,11 +56,11 @@ namespace AdminConsolCS.Common
 						// The string is parsed with connection string rules. Each key maps to its
 						// whole value, so "Data Source=srv" gives the pair ("Data Source", "srv").
 						var parser = new DbConnectionStringBuilder { ConnectionString = _DBConnectionString };
-						var parameters2 = parser.Keys.Cast<string>().Select(k => new KeyValuePair<string, string>(k, Convert.ToString(parser[k])));
+						var parameters = parser.Keys.Cast<string>().Select(k => new KeyValuePair<string, string>(k, Convert.ToString(parser[k])));
 						IsWinAuth = true;
 						DBUser = null;
 						DBPassword = null;
-						foreach (var item in parameters2)
+						foreach (var item in parameters)
 						{
 							// Keys are matched case-insensitively after trimming, and
 							// unrecognised keys are ignored. IsWinAuth starts as true and
