@@ -749,6 +749,10 @@ namespace AdminConsolCS
             {
                 AddOrReplaceArrayOfStringValueEndFilter("LogicalReaders", addAnts[i], addAnts[i]);
             }
+            for (int i = 0; i < delAnts.Length; i++)
+            {
+                RemoveArrayOfStringValue("LogicalReaders", delAnts[i]);
+            }
         }
 
         public void AddPhReaderRelation(string lReaderName, string ip, string ant)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using AdminConsolCS.Common;
@@ -77,6 +78,12 @@ namespace AdminConsolCS.Tests
             Assert.Equal("NullFilter", config.GetFilter("Gate3"));
             Assert.Equal("", config.GetFilter("Dock1"));
             Assert.Equal("третий", config.GetLReaderDescription("Gate3"));
+
+            // Gate1 moves from antenna 1 to antenna 2: only the new link is left
+            config.UpdateAntennas("Gate1", new List<KeyValuePair<int, string>> { new KeyValuePair<int, string>(2, "127.0.0.1") });
+            var antennas = Config().GetAntennas();
+            var links = Enumerable.Range(0, antennas.GetLength(0)).Select(i => antennas[i, 1] + ";" + antennas[i, 0] + "=" + antennas[i, 2]);
+            Assert.Equal(new[] { "127.0.0.1;2=Gate1", "127.0.0.3;2=Gate3" }, links.OrderBy(l => l));
         }
 
         [Fact]
