@@ -396,7 +396,7 @@ namespace AdminConsolCS
                     newValue.InnerText = value;
                     if (parentNode != null) parentNode.AppendChild(newValue);
                 }
-                else
+                else if (!ret)
                 {
                     String[] splitedPath = path.Split('/'); //split path into seperate values which are seperated by a '/'
                     string lastField = splitedPath[splitedPath.Length - 1]; //this returns always the last item of the splitted text
@@ -424,7 +424,8 @@ namespace AdminConsolCS
                         if (!string.IsNullOrEmpty(sectionName))
                         {
                             ReplaceSettingSection(res, sectionName);
-                            if (list != null)
+                            list = res.SelectNodes(lastPath.ToString());
+                            if (list != null && list.Count > 0)
                             {
                                 var parentNode = list[0];
                                 XmlElement newValue = res.CreateElement(lastField);
@@ -550,7 +551,8 @@ namespace AdminConsolCS
                             if (!string.IsNullOrEmpty(sectionName))
                             {
                                 ReplaceSettingSection(res, sectionName);
-                                if (list != null)
+                                list = res.SelectNodes(lastPath.ToString());
+                                if (list != null && list.Count > 0)
                                 {
                                     var parentNode = list[0];
                                     XmlElement newValue = res.CreateElement(lastField);
@@ -676,7 +678,8 @@ namespace AdminConsolCS
                             if (!string.IsNullOrEmpty(sectionName))
                             {
                                 ReplaceSettingSection(res, sectionName);
-                                if (list != null)
+                                list = res.SelectNodes(lastPath.ToString());
+                                if (list != null && list.Count > 0)
                                 {
                                     var parentNode = list[0];
                                     XmlElement newValue = res.CreateElement(lastField);
@@ -802,7 +805,8 @@ namespace AdminConsolCS
                             if (!string.IsNullOrEmpty(sectionName))
                             {
                                 ReplaceSettingSection(res, sectionName);
-                                if (list != null)
+                                list = res.SelectNodes(lastPath.ToString());
+                                if (list != null && list.Count > 0)
                                 {
                                     var parentNode = list[0];
                                     XmlElement newValue = res.CreateElement(lastField);

@@ -87,6 +87,29 @@ namespace AdminConsolCS.Tests
         }
 
         [Fact]
+        public void AReaderAddedToAFileWithoutReadersCreatesTheSettingOnce()
+        {
+            File.WriteAllText(file, "<configuration><applicationSettings><MELMERO.CommunicationServer.Properties.Settings /></applicationSettings></configuration>");
+            string consoleFile = XMLDealer.adminConsoleFilePath;
+            // the console's own file, which a created setting section is also written to
+            XMLDealer.adminConsoleFilePath = Path.GetTempFileName();
+            try
+            {
+                Assert.True(Config().AddPhReader("127.0.0.5", 4333, "NordicReader"));
+                Assert.Equal(new[] { "127.0.0.5:4333" }, Config().GetPhysicalReadersIPs());
+
+                // a value that the filter finds already is not added a second time
+                XMLDealer.AddValue(file, "configuration/applicationSettings/MELMERO.CommunicationServer.Properties.Settings/setting[@name = 'PhisicalReaders']/value/ArrayOfString/string", null, "127.0.0.5:", "127.0.0.5:4333;NordicReader");
+                Assert.Single(Config().GetPhysicalReadersIPs());
+            }
+            finally
+            {
+                File.Delete(XMLDealer.adminConsoleFilePath);
+                XMLDealer.adminConsoleFilePath = consoleFile;
+            }
+        }
+
+        [Fact]
         public void AFilterDefaultKeepsItsDescriptionBesideEntriesWithout()
         {
             Config().ChangeDefaultParam("Timeout", "3000", "AccumulateFilter", "True");
