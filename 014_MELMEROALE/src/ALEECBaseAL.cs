@@ -204,22 +204,25 @@ namespace MELMERO.ALE
 
             try
             {
-                // Обработка сообщений от считывателей
-                ProcessMsgQueue();
-
-                // Проверка статуса выполняемых спецификаций
-                CheckECSpecStatus();
-
-                // Выполнение спецификации
-                ProcessECSpec();
-
-                // очистка от неопределенных (при откате разрушенных подписок или не 
-                // корректном вызове define) спецификаций
-                SpecProcessingInfo curSpIn = ECSpecList.Where(item => item.State == SpecInfoState.UnDefined).FirstOrDefault();
-                while (curSpIn != null)
+                lock (ECSpecList)
                 {
-                    ECSpecList.Remove(curSpIn);
-                    curSpIn = ECSpecList.Where(item => item.State == SpecInfoState.UnDefined).FirstOrDefault();
+                    // Обработка сообщений от считывателей
+                    ProcessMsgQueue();
+
+                    // Проверка статуса выполняемых спецификаций
+                    CheckECSpecStatus();
+
+                    // Выполнение спецификации
+                    ProcessECSpec();
+
+                    // очистка от неопределенных (при откате разрушенных подписок или не 
+                    // корректном вызове define) спецификаций
+                    SpecProcessingInfo curSpIn = ECSpecList.Where(item => item.State == SpecInfoState.UnDefined).FirstOrDefault();
+                    while (curSpIn != null)
+                    {
+                        ECSpecList.Remove(curSpIn);
+                        curSpIn = ECSpecList.Where(item => item.State == SpecInfoState.UnDefined).FirstOrDefault();
+                    }
                 }
             }
             catch
@@ -1060,12 +1063,15 @@ namespace MELMERO.ALE
             defineResponse result = new defineResponse();
 
             // Удаление в процессе откатов неопределенных подписок (при исключениях на очередной итерации define)
-            SpecProcessingInfo curUndefSp = ECSpecList.Where(item => item.SpecInfo == null).FirstOrDefault();
-            while (curUndefSp != null)
+            lock (ECSpecList)
             {
-                ECSpecList.Remove(curUndefSp);
-                curUndefSp.UnDefine();
-                curUndefSp = ECSpecList.Where(item => item.SpecInfo == null).FirstOrDefault();
+                SpecProcessingInfo curUndefSp = ECSpecList.Where(item => item.SpecInfo == null).FirstOrDefault();
+                while (curUndefSp != null)
+                {
+                    ECSpecList.Remove(curUndefSp);
+                    curUndefSp.UnDefine();
+                    curUndefSp = ECSpecList.Where(item => item.SpecInfo == null).FirstOrDefault();
+                }
             }
 
             // Запуск фонового процесса мониторинга при первой удаленной подписке
@@ -1490,7 +1496,7 @@ namespace MELMERO.ALE
 
                 newSp.Define(request.Define);
 
-                ECSpecList.Add(newSp);
+                lock (ECSpecList) ECSpecList.Add(newSp);
             }
             catch (Exception exc)
             {
@@ -1518,7 +1524,7 @@ namespace MELMERO.ALE
             try
             {
                 curSp.UnDefine();
-                ECSpecList.Remove(curSp);
+                lock (ECSpecList) ECSpecList.Remove(curSp);
             }
             catch (Exception exc)
             {
@@ -1711,12 +1717,15 @@ namespace MELMERO.ALE
             // от дурака, а нескольких параллельно протекающих - многопоточностью
 
             // Удаление в процессе откатов неопределенных подписок (при исключениях на очередной итерации immediate)
-            SpecProcessingInfo curUndefSp = ECSpecList.Where(item => item.SpecInfo == null).FirstOrDefault();
-            while (curUndefSp != null)
+            lock (ECSpecList)
             {
-                ECSpecList.Remove(curUndefSp);
-                curUndefSp.UnDefine();
-                curUndefSp = ECSpecList.Where(item => item.SpecInfo == null).FirstOrDefault();
+                SpecProcessingInfo curUndefSp = ECSpecList.Where(item => item.SpecInfo == null).FirstOrDefault();
+                while (curUndefSp != null)
+                {
+                    ECSpecList.Remove(curUndefSp);
+                    curUndefSp.UnDefine();
+                    curUndefSp = ECSpecList.Where(item => item.SpecInfo == null).FirstOrDefault();
+                }
             }
 
             List<string> curSubscriptions = new List<string>();
@@ -1771,7 +1780,7 @@ namespace MELMERO.ALE
 
 
                     curSp.UnDefine();
-                    ECSpecList.Remove(curSp);
+                    lock (ECSpecList) ECSpecList.Remove(curSp);
 
                 }
 
@@ -1782,7 +1791,7 @@ namespace MELMERO.ALE
                 if (curIrregularSp != null)
                 {
                     curIrregularSp.UnDefine();
-                    ECSpecList.Remove(curIrregularSp);
+                    lock (ECSpecList) ECSpecList.Remove(curIrregularSp);
                 }
 
                 throw;
