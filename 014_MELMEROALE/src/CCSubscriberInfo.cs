@@ -70,6 +70,7 @@ namespace MELMERO.ALE
                         if (client.Start(out err))
                         {
                             client.SendData(MELMERO.ALE.CCTypeInformer.Serialize(DataToSend), out err);
+                            client.Stop(out err);
                         }
                         break;
                     case ChannelType.HTTP:
