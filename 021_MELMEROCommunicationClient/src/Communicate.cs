@@ -572,9 +572,6 @@ namespace MELMERO.CommunicationClient
                 if (!ReconnectProxyComAlive)
                 {
                     ReconnectProxyCom(false);
-                    // ReconnectProxyCom sets this flag through WaitForReconnectProxyCom and leaves
-                    // it set, so it is cleared here once the reconnect returns.
-                    ReconnectProxyComAlive = false;
                 }
                 else
                 {
@@ -661,6 +658,7 @@ namespace MELMERO.CommunicationClient
                         ii++;
                     }
                 }
+                ReconnectProxyComAlive = false;
             
         }
 

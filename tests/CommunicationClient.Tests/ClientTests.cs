@@ -145,6 +145,28 @@ namespace CommunicationClient.Tests
         }
 
         [Fact]
+        public void AServerCheckAfterADirectReconnectReturns()
+        {
+            var server = new TestServer(18731);
+            var client = new Client(ProtocolType.TCP);
+            try
+            {
+                var com = (Communicate)typeof(Client).GetField("_com", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(client);
+                com.ReconnectProxyCom(false);
+                // the command channel breaks: the check that follows reconnects it
+                com.ProxyCom.InnerChannel.Abort();
+                var check = System.Threading.Tasks.Task.Run(() => com.isServerOnline);
+                Assert.True(check.Wait(60000));
+                Assert.True(check.Result);
+            }
+            finally
+            {
+                client.Close();
+                server.Dispose();
+            }
+        }
+
+        [Fact]
         public void ReconnectsToTheAddressItWasGiven()
         {
             var server = new TestServer(18732);
