@@ -68,19 +68,22 @@ namespace InOutHKHighFilter
                 Status = "",
                 TagsList = new List<RFIDMessageTagData>()
             };
-            DataRow[] rows = Tags.Select("Reader = '" + EscapeFilterValue(readerID) + "'");
-            res.TagsList.AddRange(rows.Select(item => new RFIDMessageTagData
+            lock (lockObj)
             {
-                Antenna = "1",
-                Count = (int)item["CountOfRead"],
-                Direction = RFIDMessageTagData.TagDirection.IN,
-                MessageFrom = Topic,
-                MessageTo = ServerAgentName,
-                RSSI = item["RSSI"].ToString(),
-                Reader = readerID,
-                RfidTag = (string)item["RFID"],
-                CreationDate = DateTime.Now,
-            }).ToList());
+                DataRow[] rows = Tags.Select("Reader = '" + EscapeFilterValue(readerID) + "'");
+                res.TagsList.AddRange(rows.Select(item => new RFIDMessageTagData
+                {
+                    Antenna = "1",
+                    Count = (int)item["CountOfRead"],
+                    Direction = RFIDMessageTagData.TagDirection.IN,
+                    MessageFrom = Topic,
+                    MessageTo = ServerAgentName,
+                    RSSI = item["RSSI"].ToString(),
+                    Reader = readerID,
+                    RfidTag = (string)item["RFID"],
+                    CreationDate = DateTime.Now,
+                }).ToList());
+            }
             return res;
         }
 
@@ -352,8 +355,10 @@ namespace InOutHKHighFilter
                     }
                 }
                 if (Tags == null) return;
+                bool lockTaken = false;
                 try
                 {
+                    Monitor.Enter(lockObj, ref lockTaken);
                     for (int i = 0; i < Tags.Rows.Count; i++)
                     {
                         DataRow row;
@@ -520,6 +525,7 @@ namespace InOutHKHighFilter
                     + "\n\n--InnerException :\n" + ex.InnerException,
                     EventLogEntryType.Error, 2);
                 }
+                finally { if (lockTaken) Monitor.Exit(lockObj); }
                 Thread.Sleep(100);
             }
         }
