@@ -379,8 +379,8 @@ namespace DirectionFilter
                     {
                         if (!reqPub)
                             return;
-                        while (!incomeMsgSet.TryRemove(msgKey, out curTi))
-                            Thread.Sleep(20);
+                        if (!incomeMsgSet.TryRemove(msgKey, out curTi))
+                            continue;
                         string curReader = curTi.MsgData.Reader;
                         LogData(curReader, $"DirectionFilter (CheckData): deltete {curTi.MsgData.RfidTag}" +
                             $"\r\nFirst event - {curTi.FirstObservation.ToString()}" +
