@@ -114,6 +114,12 @@ namespace RFIDTools.Tests
             Assert.True(saved, status);
             Assert.Equal(new[] { "P0", "P1" }, InfoDocumentProduct.GetDocProductList(doc.GUID).Select(p => p.PRODUCTGUID).OrderBy(p => p));
 
+            // sent again with its header unchanged, the document keeps only the units its lines name
+            Save(Message("D-7", "Перемещение", "VERIFIED", Line("P1", null, "A1", "A2")), out saved, out status);
+            Save(Message("D-7", "Перемещение", "VERIFIED", Line("P1", null, "A1")), out saved, out status);
+            Assert.True(saved, status);
+            Assert.Single(InfoDocumentDetail.GetDocUnitList(doc.GUID));
+
             // a document without class is refused with the code's own text
             Save(@"<Сообщение><ВидСообщения>RFIDDOC</ВидСообщения><ВидДокумента>Документ</ВидДокумента><ТипДокумента>T</ТипДокумента><НомерДокумента>D-8</НомерДокумента></Сообщение>", out saved, out status);
             Assert.False(saved);

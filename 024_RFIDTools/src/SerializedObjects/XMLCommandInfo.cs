@@ -489,20 +489,20 @@ namespace RFIDTools.SerializedObjects
                                 if (oprStatus != RFIDEnvironment.CommonStatusOK)
                                     throw new Exception(oprStatus);
                                 oprStatus = string.Empty;
+                            }
 
-                                docProducts = InfoDocumentProduct.GetDocProductList(curDoc.GUID);
-                                docUnits = InfoDocumentDetail.GetDocUnitList(curDoc.GUID);
+                            docProducts = InfoDocumentProduct.GetDocProductList(curDoc.GUID);
+                            docUnits = InfoDocumentDetail.GetDocUnitList(curDoc.GUID);
 
-                                CommonTools.execSQL(@"select distinct pr.* 
+                            CommonTools.execSQL(@"select distinct pr.* 
      from [dbo].[DOCUMENT] doc inner join
           [dbo].[DOCUMENT_PRODUCT] dpr on  doc.[GUID] = dpr.[DOCUMENT_GUID] inner join 
           [dbo].[VO_PRODUCT_DESC] pr on dpr.[PRODUCT_DESC_GUID] = pr.[GUID]
     where doc.[GUID] = @DOC",
-                                    new Dictionary<string, object> { { "DOC", curDoc.GUID } }, ref tmpProds);
-                                foreach (Dictionary<string, object> item in tmpProds)
-                                {
-                                    productDescs.Add(new InfoProductDesc(item));
-                                }
+                                new Dictionary<string, object> { { "DOC", curDoc.GUID } }, ref tmpProds);
+                            foreach (Dictionary<string, object> item in tmpProds)
+                            {
+                                productDescs.Add(new InfoProductDesc(item));
                             }
                         }
                     }
