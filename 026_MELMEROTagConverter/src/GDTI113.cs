@@ -213,7 +213,7 @@ namespace MELMERO.TagConverter
             this.serialnum = DecToBin("1"+serial, 58);
             if (this.serialnum.Length != 58) throw wrlen;
             if (BinToDec(this.comprefix).Length>Convert.ToInt16(this.clen)) throw wrcpir;
-            if (BinToDec(this.documenttype).Length > 12 - Convert.ToInt16(this.clen)) throw wrcpir;
+            if (BinToDec(this.documenttype).Length > 12 - Convert.ToInt16(this.clen) && BinToDec(this.documenttype) != "0") throw wrcpir;
             fromEPC();
         }
         public GDTI113(string gs1key, string serial, int comppreflen)

@@ -181,7 +181,7 @@ namespace MELMERO.TagConverter
         {
             get
             {
-                return Add0(BinToDec(gtin), gtinLen);
+                return Add0(BinToDec(gtin.Substring(0, comprefix.Length)), cplen) + BinToString7(gtin.Substring(comprefix.Length));
             }
 
             set

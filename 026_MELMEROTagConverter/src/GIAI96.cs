@@ -551,7 +551,7 @@ namespace MELMERO.TagConverter
             string gs1key = Add0(BinToDec(gtin), gtinLen);
 
             gs1key = gs1key.Substring(cplen, gs1key.Length- cplen);
-            for (; gs1key.Substring(0,1) == "0"; gs1key = gs1key.Substring(1,(gs1key.Length-1)))
+            for (; gs1key.Length > 1 && gs1key.Substring(0,1) == "0"; gs1key = gs1key.Substring(1,(gs1key.Length-1)))
             {
             }
 

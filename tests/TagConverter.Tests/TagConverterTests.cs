@@ -60,6 +60,8 @@ namespace TagConverter.Tests
             var giai = new GIAI96("06141415678", 7);
             Assert.Equal("(8004)06141415678", giai.getGS1());
             Assert.Equal("0614141000000000000005678", giai.GS1Key);
+            // the GIAI-202 key is the company prefix followed by the asset text
+            Assert.Equal("061414112345400", new GIAI202("3874257BF58B266D1AB460C0000000000000000000000000000").GS1Key);
 
             var sgln = new SGLN195("3", "5", "0614141", "12345", "x");
             sgln.Extension = "32a%2Fb";
@@ -73,6 +75,9 @@ namespace TagConverter.Tests
             // the parameterless constructors decode a 12-digit company prefix with a zero reference
             Assert.Equal("urn:epc:tag:sgln-96:0.000000000000.0.0", new SGLN96().getEPC());
             Assert.Equal("(8003)000000000000000", new GRAI170().getGS1());
+            Assert.Equal("(8004)06141410", new UniTag("urn:epc:tag:giai-96:3.0614141.0").getGS1());
+            // partition 0 leaves the document type no digits
+            Assert.Equal("urn:epc:tag:gdti-113:3.061414112345..400", new GDTI113("3", "0", "061414112345", "0", "400").getEPC());
             // hex in lower case is the same tag
             Assert.Equal(TAG_TYPE.GSRN96, new UniTag("2d74257bf4499602d2000000").type);
             // a narrower partition keeps the company prefix value
