@@ -151,7 +151,7 @@ namespace RFIDTools
             {
                 try
                 {
-                    MicrosoftWin32.RegistryKey RegistryKeyCMX = getMELMEROKey();
+                    MicrosoftWin32.RegistryKey RegistryKeyCMX = MicrosoftWin32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\MELMERO\RFID_COMLibrary", false);
                     if (RegistryKeyCMX == null)
                     {
                         ConfigParam.Add(ParamName, DefaultValue);
