@@ -403,7 +403,7 @@ namespace AdminConsolCS
             System.Collections.Generic.List<string> phReaders = GetList("PhisicalReaders");
             for (int i = 0; i < phReaders.Count; i++)
             {
-                if (phReaders[i].Contains(string.Format("{0};", ip)) || phReaders[i].Contains(string.Format("{0}", ip)))
+                if (phReaders[i].Contains(string.Format("{0};", ip)) || phReaders[i].Contains(string.Format("{0}:", ip)))
                 {
                     readerType = StringToType(phReaders[i]);
                     break;

@@ -423,7 +423,7 @@ namespace AdminConsolCS
                         string sectionName = StringToSettingName(path);
                         if (!string.IsNullOrEmpty(sectionName))
                         {
-                            ReplaceSettingSection(res, sectionName);
+                            ReplaceSettingSection(res, sectionName, xmlPath);
                             list = res.SelectNodes(lastPath.ToString());
                             if (list != null && list.Count > 0)
                             {
@@ -550,7 +550,7 @@ namespace AdminConsolCS
                             string sectionName = StringToSettingName(path);
                             if (!string.IsNullOrEmpty(sectionName))
                             {
-                                ReplaceSettingSection(res, sectionName);
+                                ReplaceSettingSection(res, sectionName, xmlPath);
                                 list = res.SelectNodes(lastPath.ToString());
                                 if (list != null && list.Count > 0)
                                 {
@@ -677,7 +677,7 @@ namespace AdminConsolCS
                             string sectionName = StringToSettingName(path);
                             if (!string.IsNullOrEmpty(sectionName))
                             {
-                                ReplaceSettingSection(res, sectionName);
+                                ReplaceSettingSection(res, sectionName, xmlPath);
                                 list = res.SelectNodes(lastPath.ToString());
                                 if (list != null && list.Count > 0)
                                 {
@@ -804,7 +804,7 @@ namespace AdminConsolCS
                             string sectionName = StringToSettingName(path);
                             if (!string.IsNullOrEmpty(sectionName))
                             {
-                                ReplaceSettingSection(res, sectionName);
+                                ReplaceSettingSection(res, sectionName, xmlPath);
                                 list = res.SelectNodes(lastPath.ToString());
                                 if (list != null && list.Count > 0)
                                 {
@@ -1019,7 +1019,8 @@ namespace AdminConsolCS
         /// </summary>
         /// <param name="doc">текущий файл</param>
         /// <param name="settingName">имя найденной секции из файла</param>
-        private static void ReplaceSettingSection(XmlDocument doc, string settingName)
+        /// <param name="filePath">путь к текущему файлу</param>
+        private static void ReplaceSettingSection(XmlDocument doc, string settingName, string filePath)
         {
             if (doc.SelectSingleNode("configuration") == null)
             {
@@ -1097,7 +1098,7 @@ namespace AdminConsolCS
                             }
                         }
                     }
-                    doc.Save(adminConsoleFilePath);
+                    doc.Save(filePath);
                     XmlElement newSetting = doc.CreateElement("setting");
                     XmlAttribute newName = doc.CreateAttribute("name");
                     newName.Value = settingName;
@@ -1125,7 +1126,7 @@ namespace AdminConsolCS
                 }
             }
 
-            doc.Save(adminConsoleFilePath);
+            doc.Save(filePath);
         }
 
         private static string StringToSettingName(string str)
@@ -1533,7 +1534,7 @@ namespace AdminConsolCS
                     XmlNode ant = antennas[i].SelectSingleNode(".//AntennaID", managerRFID);
                     ant = ant ?? antennas[i].SelectSingleNode(".//llrp:AntennaID", managerRFID);
                     int antId;
-                    if (!Int32.TryParse(ant.InnerText, out antId))
+                    if (ant == null || !Int32.TryParse(ant.InnerText, out antId))
                     {
                         antId = -1;
                     }
@@ -1541,7 +1542,7 @@ namespace AdminConsolCS
                     XmlNode txPower = antennas[i].SelectSingleNode(".//RFTransmitter/TransmitPower", managerRFID);
                     txPower = txPower ?? antennas[i].SelectSingleNode(".//llrp:RFTransmitter/llrp:TransmitPower", managerRFID);
                     int pow;
-                    if (!Int32.TryParse(txPower.InnerText, out pow))
+                    if (txPower == null || !Int32.TryParse(txPower.InnerText, out pow))
                     {
                         pow = -1;
                     }
@@ -1549,7 +1550,7 @@ namespace AdminConsolCS
                     XmlNode txSession = antennas[i].SelectSingleNode(".//C1G2InventoryCommand/C1G2SingulationControl/Session", managerRFID);
                     txSession = txSession ?? antennas[i].SelectSingleNode(".//llrp:C1G2InventoryCommand/llrp:C1G2SingulationControl/llrp:Session", managerRFID);
                     int sess;
-                    if (!Int32.TryParse(txSession.InnerText, out sess))
+                    if (txSession == null || !Int32.TryParse(txSession.InnerText, out sess))
                     {
                         sess = -1;
                     }

@@ -66,6 +66,7 @@ namespace AdminConsolCS.Tests
             Assert.Equal("SimpleFilter", config.GetFilter("Dock1"));
             Assert.Equal("", config.GetFilter("Missing"));
 
+            Assert.True(config.AddPhReader("127.0.0.30", 5084, "LLRPReader"));
             Assert.True(config.AddPhReader("127.0.0.3", 4333, "NordicReader"));
             config.AddLReader("127.0.0.3", 2, "Gate3", "NullFilter", "третий", false);
             config.UpdateFilter("Gate1", "DirectionFilter");
@@ -73,6 +74,7 @@ namespace AdminConsolCS.Tests
 
             config = Config();
             Assert.Equal(4333, config.GetPort("127.0.0.3"));
+            Assert.Equal("NordicReader", config.GetType("127.0.0.3"));
             Assert.Equal(new[] { "Gate1", "Gate3" }, config.GetLogicalReadersNames());
             Assert.Equal("DirectionFilter", config.GetFilter("Gate1"));
             Assert.Equal("NullFilter", config.GetFilter("Gate3"));
@@ -91,12 +93,13 @@ namespace AdminConsolCS.Tests
         {
             File.WriteAllText(file, "<configuration><applicationSettings><MELMERO.CommunicationServer.Properties.Settings /></applicationSettings></configuration>");
             string consoleFile = XMLDealer.adminConsoleFilePath;
-            // the console's own file, which a created setting section is also written to
+            // the console's own file, which a created setting section leaves as it is
             XMLDealer.adminConsoleFilePath = Path.GetTempFileName();
             try
             {
                 Assert.True(Config().AddPhReader("127.0.0.5", 4333, "NordicReader"));
                 Assert.Equal(new[] { "127.0.0.5:4333" }, Config().GetPhysicalReadersIPs());
+                Assert.Equal("", File.ReadAllText(XMLDealer.adminConsoleFilePath));
 
                 // a value that the filter finds already is not added a second time
                 XMLDealer.AddValue(file, "configuration/applicationSettings/MELMERO.CommunicationServer.Properties.Settings/setting[@name = 'PhisicalReaders']/value/ArrayOfString/string", null, "127.0.0.5:", "127.0.0.5:4333;NordicReader");
@@ -139,6 +142,11 @@ namespace AdminConsolCS.Tests
 
             Assert.Equal(3000, XMLDealer.GetXMLPowerXArray(file, 2, "TransmitPower"));
             Assert.Equal(0, XMLDealer.GetXMLPowerXArray(file, 5, "TransmitPower"));
+
+            // an antenna configuration without the inventory command has no session
+            var unit = XMLDealer.GetPowerUnits("<Config><AntennaConfiguration><AntennaID>1</AntennaID><RFTransmitter><TransmitPower>10</TransmitPower></RFTransmitter></AntennaConfiguration></Config>").Single();
+            Assert.Equal(10, unit.Power);
+            Assert.Equal(-1, unit.Session);
         }
     }
 }
