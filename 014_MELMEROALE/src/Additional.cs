@@ -303,7 +303,7 @@ namespace MELMERO.ALE
                 }
             }
 
-            return true;
+            return i == CheckValue.Length;
         }
         //Tag Filter check
         //false - invalid

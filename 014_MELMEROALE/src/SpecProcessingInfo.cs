@@ -566,6 +566,8 @@ namespace MELMERO.ALE
             switch (State)
             {
                 case SpecInfoState.Requested:
+                case SpecInfoState.Active:
+                case SpecInfoState.UnRequested:
                     {
                         SubscriberInfo entry = SubscribersList.FirstOrDefault(item => item.NotificationURI == Name);
                         if (entry != null) SubscribersList.Remove(entry);

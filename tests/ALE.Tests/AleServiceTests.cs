@@ -114,7 +114,8 @@ namespace ALE.Tests
             ECReportSpec grouped = Report("grouped");
             grouped.groupSpec = new ECGroupSpec() { pattern = new[] { "urn:epc:pat:sgtin-96:3.X.*.*" } };
             ECReportSpec filtered = Report("filtered");
-            filtered.filterSpec = new ECFilterSpec() { excludePatterns = new[] { "urn:epc:pat:sgtin-96:3.0614141.812345.6790" } };
+            // a literal element matches the whole field: 678 does not exclude 6789
+            filtered.filterSpec = new ECFilterSpec() { excludePatterns = new[] { "urn:epc:pat:sgtin-96:3.0614141.812345.6790", "urn:epc:pat:sgtin-96:3.0614141.812345.678" } };
             filtered.output.extension = new ECReportOutputSpecExtension()
             {
                 fieldList = new[] { new ECReportOutputFieldSpec() { fieldspec = new ECFieldSpec() { fieldname = "@1.16.32" } } }
@@ -169,6 +170,9 @@ namespace ALE.Tests
                 client.define(new Define() { specName = "door", spec = Spec("Door1", Report("all")) });
                 client.subscribe(new Subscribe() { specName = "door", notificationURI = new Uri(file).AbsoluteUri });
                 client.subscribe(new Subscribe() { specName = "door", notificationURI = "http://127.0.0.1:18742/callback/" });
+                // one unsubscribed while the spec is active is no longer listed
+                client.subscribe(new Subscribe() { specName = "door", notificationURI = "http://127.0.0.1:18743/gone/" });
+                client.unsubscribe(new Unsubscribe() { specName = "door", notificationURI = "http://127.0.0.1:18743/gone/" });
                 Assert.Equal(2, client.getSubscribers(new GetSubscribers() { specName = "door" }).Length);
 
                 Read("Door1", Tag6789);
@@ -177,6 +181,10 @@ namespace ALE.Tests
                 var fromFile = (ECReports)new XmlSerializer(typeof(ECReports)).Deserialize(new StringReader(File.ReadAllText(file)));
                 Assert.Equal(new[] { "urn:epc:tag:sgtin-96:3.0614141.812345.6789" }, Tags(fromFile, "all"));
                 File.Delete(file);
+
+                // nor one unsubscribed after the cycle's report
+                client.unsubscribe(new Unsubscribe() { specName = "door", notificationURI = "http://127.0.0.1:18742/callback/" });
+                Assert.Single(client.getSubscribers(new GetSubscribers() { specName = "door" }));
             }
         }
 
