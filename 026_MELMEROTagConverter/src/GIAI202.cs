@@ -186,7 +186,7 @@ namespace MELMERO.TagConverter
 
             set
             {
-                gtin = TagM.DecToBin(value, gtin.Length, true);
+                gtin = TagM.DecToBin(value.Substring(0, cplen), comprefix.Length, true) + String7ToBin(value.Substring(cplen), gtin.Length - comprefix.Length, true);
             }
         }
 

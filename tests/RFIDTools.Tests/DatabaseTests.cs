@@ -109,10 +109,10 @@ namespace RFIDTools.Tests
             Assert.Equal(DocumentStatus.Filled, doc.STATUS);
             Assert.Single(InfoDocumentDetail.GetDocUnitList(doc.GUID));
 
-            // a product of the document that a line names again under a parent stays on the document
+            // a product of the document that a line names again under a parent stays on the document, the parent does not join it
             Save(Message("D-7", "Перемещение", "VERIFIED", Line("P1", null, "A1").Replace("</ID>", "</ID><ParentID>P0</ParentID>")), out saved, out status);
             Assert.True(saved, status);
-            Assert.Equal(new[] { "P0", "P1" }, InfoDocumentProduct.GetDocProductList(doc.GUID).Select(p => p.PRODUCTGUID).OrderBy(p => p));
+            Assert.Equal(new[] { "P1" }, InfoDocumentProduct.GetDocProductList(doc.GUID).Select(p => p.PRODUCTGUID));
 
             // sent again with its header unchanged, the document keeps only the units its lines name
             Save(Message("D-7", "Перемещение", "VERIFIED", Line("P1", null, "A1", "A2")), out saved, out status);

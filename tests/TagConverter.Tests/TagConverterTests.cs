@@ -61,7 +61,11 @@ namespace TagConverter.Tests
             Assert.Equal("(8004)06141415678", giai.getGS1());
             Assert.Equal("0614141000000000000005678", giai.GS1Key);
             // the GIAI-202 key is the company prefix followed by the asset text
-            Assert.Equal("061414112345400", new GIAI202("3874257BF58B266D1AB460C0000000000000000000000000000").GS1Key);
+            var giai202 = new GIAI202("3874257BF58B266D1AB460C0000000000000000000000000000");
+            Assert.Equal("061414112345400", giai202.GS1Key);
+            giai202.GS1Key = "0614141AB-7";
+            giai202.fromGS1();
+            Assert.Equal("urn:epc:tag:giai-202:0.0614141.AB-7", giai202.getEPC());
 
             var sgln = new SGLN195("3", "5", "0614141", "12345", "x");
             sgln.Extension = "32a%2Fb";

@@ -559,7 +559,8 @@ namespace RFIDTools.SerializedObjects
 
                             if (!string.IsNullOrWhiteSpace(curDocLine.Номенклатура.ParentID))
                             {
-                                CheckProduct(new Номенклатура() { ID = curDocLine.Номенклатура.ParentID }, ref replyData, out oprStatus, out curProduct);
+                                InfoProduct parentProduct;
+                                CheckProduct(new Номенклатура() { ID = curDocLine.Номенклатура.ParentID }, ref replyData, out oprStatus, out parentProduct);
                                 if (!string.IsNullOrWhiteSpace(oprStatus)) throw new Exception(oprStatus);
                             }
 
